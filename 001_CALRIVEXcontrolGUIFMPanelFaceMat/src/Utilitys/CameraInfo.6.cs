@@ -1,0 +1,6 @@
+namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
+{
+    public static partial class CameraInfo
+    {
+    }
+}

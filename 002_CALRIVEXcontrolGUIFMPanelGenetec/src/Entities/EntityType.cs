@@ -1,0 +1,19 @@
+namespace CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities
+{
+    /// <summary>
+    /// The supported entity types.
+    /// </summary>
+    public enum EntityType
+    {
+        /// <summary>Role</summary>
+        Role,
+        /// <summary>Camera</summary>
+        Camera,
+        /// <summary>Unit</summary>
+        Unit,
+        /// <summary>FmUnit</summary>
+        FmUnit,
+        /// <summary>Area</summary>
+        Area,
+    }
+}

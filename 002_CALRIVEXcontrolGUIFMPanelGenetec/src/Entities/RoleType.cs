@@ -1,0 +1,11 @@
+namespace CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities
+{
+    /// <summary>
+    /// The role type.
+    /// </summary>
+    public enum RoleType
+    {
+        /// <summary>Plugin</summary>
+        Plugin,
+    }
+}

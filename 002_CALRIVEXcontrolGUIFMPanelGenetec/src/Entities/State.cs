@@ -1,0 +1,11 @@
+namespace CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities
+{
+    /// <summary>
+    /// The state of the entity.
+    /// </summary>
+    public enum State
+    {
+        /// <summary>Running</summary>
+        Running,
+    }
+}
