@@ -11,7 +11,6 @@ using CALRIVEX.control.GUI.FMPanel.FaceMatching.Server;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Workspace;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Workspace.Concrete;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages;
-using Milestone.Plugins.FaceMatching.Common;
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Forms;

@@ -7,5 +7,9 @@ namespace CALRIVEX.control.GUI.FMPanel.Genetec.Sdk
     {
         /// <summary>Configuration tool</summary>
         ConfigTool,
+        /// <summary>The administrator application (the configuration tool)</summary>
+        Administrator = ConfigTool,
+        /// <summary>The operator client application</summary>
+        Client,
     }
 }

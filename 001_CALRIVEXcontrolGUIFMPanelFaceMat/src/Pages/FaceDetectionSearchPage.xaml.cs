@@ -1,6 +1,3 @@
-using CALRIVEX.control.GUI.FMPanel.AreaRegist.Share.Define;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.ControlModel;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Event;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;

@@ -9,7 +9,6 @@ using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities;
-using MilestonePlugins = Milestone.Plugins.FaceMatching.Common;
 using System.Web;
 using System.Windows.Media.Animation;
 

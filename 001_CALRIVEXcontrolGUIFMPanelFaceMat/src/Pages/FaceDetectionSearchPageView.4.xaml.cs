@@ -6,11 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
-using Milestone.Plugins.FaceMatching.Common;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Controls;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Windows;
-using VisibilityOrder = CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls.ListPanel.VisibilityOrder;
 using System.Windows.Threading;
 
 using CALRIVEX.control.GUI.FMPanel.Genetec;

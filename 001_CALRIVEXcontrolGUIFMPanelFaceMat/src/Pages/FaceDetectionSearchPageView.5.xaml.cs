@@ -8,15 +8,7 @@ using System.Globalization;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
 using System.Collections;
-using VideoOS.Platform.Client;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.ViewModels;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Views;
-using Milestone.Plugins.FaceMatching.Common;
 using CALRIVEX.control.GUI.FMPanel.AreaRegist;
-using Microsoft.Expression.Interactions.Core;
-using VideoOS.Platform;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.ViewModel;
-using FaceMatching.ViewModel;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages

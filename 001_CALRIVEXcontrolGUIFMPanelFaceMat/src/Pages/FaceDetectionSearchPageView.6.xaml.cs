@@ -23,6 +23,157 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
     /// </summary>
     public partial class FaceDetectionSearchPageView : UserControls.ucDateTimeContain, ISearchProcess, ISearchCancel
     {
+        #region 状態
+
+        /// <summary>SDKインタフェース</summary>
+        private IEngine Sdk { get; set; }
+
+        /// <summary>ワークスペース</summary>
+        private Genetec.Sdk.Workspace.Workspace Workspace { get; set; }
+
+        /// <summary>ライブ・再生の要求 (handed to the host by the page)</summary>
+        public event VideoControlEventHandler VideoControl;
+
+        /// <summary>タイムラインタブ選択中</summary>
+        private bool IsTimelineSelected = false;
+        /// <summary>ページ送り・タブ切替の検索中 (the tab handler then starts no second search)</summary>
+        private bool IsSearching = false;
+
+        /// <summary>最後の検索条件 (re-used when searchOfSaveCond)</summary>
+        private SearchCondition searchCondition = null;
+        /// <summary>V6.1: 類似度タブ・タイムラインタブそれぞれの最終検索条件</summary>
+        private SearchCondition searchConditionList = null;
+        private SearchCondition searchConditionTL = null;
+        /// <summary>HTML出力用の検索条件 (local start/end time)</summary>
+        private SearchCondition _htmlsearchCondition = null;
+
+        /// <summary>V6.1: ページ管理 (類似度タブ/タイムラインタブ)</summary>
+        private PageControlManage _pageContMgrList = null;
+        private PageControlManage _pageContMgrTL = null;
+        /// <summary>V6.1: タブごとの検索条件日時</summary>
+        private SearchCondDatetimeSave _saveCondDttmList = null;
+        private SearchCondDatetimeSave _saveCondDttmTL = null;
+
+        /// <summary>true: 保存した検索条件で検索する (paging, tab switch); false: 画面の入力から</summary>
+        private bool searchOfSaveCond = false;
+        /// <summary>類似度・タイムライン検索で一度だけ使うページ番号</summary>
+        private string searchPage = null;
+        private bool searchSimilarity = false;
+        private bool searchTimeline = false;
+
+        /// <summary>顔サーバのページ送り情報 (search_info_id / X-Mddb-Session-Id)</summary>
+        private string search_info_id = null;
+        private string x_Mddb_Session_id = null;
+
+        /// <summary>検索ダイアログ</summary>
+        private SearchDialogManager sdm = null;
+
+        /// <summary>画面スレッドのカルチャ (the search thread takes the same)</summary>
+        private System.Globalization.CultureInfo _curCulture;
+        private System.Globalization.CultureInfo _curUICulture;
+
+        #endregion
+
+        public FaceDetectionSearchPageView()
+        {
+            InitializeComponent();
+            _curCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            _curUICulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
+        }
+
+        /// <summary>
+        /// 初期化
+        /// </summary>
+        /// <param name="workspace">ワークスペースインスタンス</param>
+        public void Initialize(Genetec.Sdk.Workspace.Workspace workspace)
+        {
+            try
+            {
+                if (workspace == null)
+                {
+                    throw new ArgumentNullException("workspace");
+                }
+                Workspace = workspace;
+                Sdk = workspace.Sdk;
+
+                // 言語・日時表示形式
+                int langType = Sdk.LangType, dayType = Sdk.DayType, timeType = Sdk.TimeType;
+                SetCulture(langType);
+                SetDayFormat(dayType, timeType);
+                uCPersonSearchView1.SetCulture(langType);
+                uCPersonSearchView1.SetDayFormat(dayType, timeType);
+                uCTimelinePanel1.SetCulture(langType);
+                uCTimelinePanel1.SetDayFormat(dayType, timeType);
+                uCSimilarityPanel1.SetCulture(langType);
+                uCSimilarityPanel1.SetDayFormat(dayType, timeType);
+                uCSimilarityPanel1.uCFaceHTMLCreate1.LangType = langType;
+
+                // ツリービュー初期化
+                uCCameraTreeView1.Initialize(Sdk, UCCameraTreeView.MODE_FACE_SEARCH);
+                uCTimelinePanel1.Initialize(false);
+
+                // HTML出力は表示中の検索結果を出力する
+                uCSimilarityPanel1.uCFaceHTMLCreate1.GetFaceSearchResult = GetFaceSearchResult;
+                SetButtonEnable(false);
+
+                InitCalendar();
+                ClearSearchCondition();
+            }
+            catch (Exception ex)
+            {
+                throw new FaceMatchingException(ex);
+            }
+        }
+
+        /// <summary>
+        /// 【共通】タブコントロールで選択変更された際の処理: V6.1以上のサーバは条件の保存・復帰、
+        /// それ以前は他方のタブの検索を再実行する
+        /// </summary>
+        private void ModeTab_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            try
+            {
+                // SelectionChanged bubbles up from the selectors inside the tabs (lists, combo
+                // boxes); only ModeTab's own change is a tab switch.
+                if (e.OriginalSource != ModeTab || uCTimelinePanel1 == null || uCSimilarityPanel1 == null)
+                {
+                    return;
+                }
+                if (CommonUtil.IsOverFMVer6_01())
+                {
+                    ModeTab_SelectionChangedV61(sender, e);
+                }
+                else
+                {
+                    ModeTab_SelectionChangedExisting(sender, e);
+                }
+                e.Handled = true;
+            }
+            catch (Exception ex)
+            {
+                ExceptionAfterProc.AfterProc(ex);
+            }
+        }
+
+        /// <summary>
+        /// 検索ボタン: 画面の入力から検索する
+        /// </summary>
+        private void SearchButton_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                searchTimeline = false;
+                searchSimilarity = false;
+                searchOfSaveCond = false;
+                Search();
+            }
+            catch (Exception ex)
+            {
+                ExceptionAfterProc.AfterProc(ex);
+                e.Handled = true;
+            }
+        }
+
         private delegate ArrayList ArrayListDelegate();
         private delegate BitmapImage BitmapImageDelegate();
         private delegate object ObjectDelegate();
@@ -175,6 +326,11 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
     #endregion 検索
 
     #region FaceDetectWindow
+
+    /// <summary>
+    /// FaceDetectWindowを閉じた時に呼出し元画面の有効/無効を設定する
+    /// </summary>
+    public delegate void MainFormEnableSetDelegate(bool enable);
 
     public partial class FaceDetectWindow : Window
     {

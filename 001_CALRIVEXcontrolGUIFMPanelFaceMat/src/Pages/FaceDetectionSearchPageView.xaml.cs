@@ -1,7 +1,6 @@
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities;
-using Milestone.Plugins.FaceMatching.Common;
 using System;
 using System.Windows.Media.Imaging;
 using System.Windows;

@@ -1,4 +1,3 @@
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Displays;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;
@@ -7,7 +6,6 @@ using System;
 using System.Collections;
 using System.Linq;
 using System.Windows;
-using VideoOS.Platform;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
 {

@@ -5,23 +5,18 @@ using System.Windows.Controls;
 using System.Collections;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using Milestone.Plugins.FaceMatching.Common;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities;
 
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Models;
 using System.ServiceModel;
-using VideoOS.Platform;
 using System.Net.NetworkInformation;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Admin;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Queries;
 using System.Windows.Threading;
-using Microsoft.Expression.Interactivity.Core;
 
 using CALRIVEX.control.GUI.FMPanel.AreaRegist;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
-using A9EKM_CYVOVAN_XT02.com.cyvovan.service;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
 {

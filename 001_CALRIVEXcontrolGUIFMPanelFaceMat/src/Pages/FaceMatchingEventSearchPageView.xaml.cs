@@ -6,15 +6,12 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.DataMng;
+using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities;
-using Milestone.Plugins.FaceMatching.Common.DataMng;
+using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Workspace;
 using System.Threading;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties;
 using System.Web;
-using VideoOS.Platform.ConfigurationItems;
-using VideoOS.Platform;
-using VideoOS.Platform.UI.Controls.Types;
 
 
 
@@ -25,6 +22,157 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
     /// </summary>
     public partial class FaceMatchingEventSearchPageView : ucDateTimeContain, ISearchProcess, ISearchCancel
     {
+        #region field
+        /// <summary>SDKインタフェース (null until Initialize)</summary>
+        private IEngine Sdk { get; set; }
+
+        /// <summary>画面スレッドのカルチャ (the search thread takes the same)</summary>
+        private System.Globalization.CultureInfo _curCulture;
+        private System.Globalization.CultureInfo _curUICulture;
+
+        /// <summary>検索条件 (the request's dates) and the same with local dates for the HTML output</summary>
+        private SearchConditionRT searchCondition = null;
+        private SearchConditionRT _htmlsearchCondition = null;
+
+        /// <summary>true: search again with searchCondition (page or tab change), false: read the controls</summary>
+        private bool searchOfSaveCond = false;
+        /// <summary>A page or tab change of the alarm list / the timeline asks for searchPage.</summary>
+        private bool searchAlarmList = false;
+        private bool searchTimeline = false;
+        private string searchPage = null;
+        /// <summary>True while a page change searches, so that a tab switch does not search too.</summary>
+        private bool IsSearching = false;
+        /// <summary>The alarm list tab (first tab) is shown; false: the timeline tab.</summary>
+        private bool IsAlarmListSelected = true;
+
+        /// <summary>顔サーバのページ送り情報 (search_info_id / X-Mddb-Session-Id)</summary>
+        private string search_info_id = null;
+        private string x_Mddb_Session_id = null;
+
+        /// <summary>表示するカテゴリ (SetDispCategory)</summary>
+        public List<string> Category { get; set; }
+        #endregion
+
+        public FaceMatchingEventSearchPageView()
+        {
+            InitializeComponent();
+            _curCulture = Thread.CurrentThread.CurrentCulture;
+            _curUICulture = Thread.CurrentThread.CurrentUICulture;
+        }
+
+        /// <summary>
+        /// 初期化: the host's engine, the display formats and the controls of the page.
+        /// </summary>
+        /// <param name="workspace">ワークスペースインスタンス</param>
+        public void Initialize(Workspace workspace)
+        {
+            try
+            {
+                if (workspace == null)
+                {
+                    throw new ArgumentNullException("workspace");
+                }
+                Sdk = workspace.Sdk;
+
+                // 言語・日時表示形式
+                int langType = Sdk.LangType, dayType = Sdk.DayType, timeType = Sdk.TimeType;
+                SetCulture(langType);
+                SetDayFormat(dayType, timeType);
+                uCRtPersonSearchView1.SetCulture(langType);
+                uCRtPersonSearchView1.SetDayFormat(dayType, timeType);
+                uCRTAlarmPanel1.SetCulture(langType);
+                uCRTAlarmPanel1.uCHTMLCreate1.SetCulture(langType);
+                uCTimelinePanel1.SetCulture(langType);
+                uCTimelinePanel1.SetDayFormat(dayType, timeType);
+
+                uCCameraTreeView1.Initialize(Sdk, UCCameraTreeView.MODE_EVENT_SEARCH);
+                uCRTAlarmPanel1.Initialize(workspace, false);
+                uCRTAlarmPanel1.SetDayFormat(dayType, timeType);
+                uCTimelinePanel1.Initialize(true);
+                uCRtPersonSearchView1.uCRtSearchControl1.Initialize(Sdk);
+                uCRtSearchCategory1.InitFaceCategoryList();
+
+                // HTML出力は表示中のアラーム一覧を出力する
+                uCRTAlarmPanel1.uCHTMLCreate1.GetSearchResult = GetSearchResult;
+                SetButtonEnable(false);
+
+                // 検索カテゴリは登録あり・カテゴリありの時だけ指定できる
+                uCRtPersonSearchView1.uCRtSearchControl1.chkRegist.Checked += ChkRegist_CheckChanged;
+                uCRtPersonSearchView1.uCRtSearchControl1.chkRegist.Unchecked += ChkRegist_CheckChanged;
+                uCRtPersonSearchView1.uCRtSearchControl1.chkUnRegist.Checked += ChkRegist_CheckChanged;
+                uCRtPersonSearchView1.uCRtSearchControl1.chkUnRegist.Unchecked += ChkRegist_CheckChanged;
+                uCRtPersonSearchView1.uCRtSearchControl1.AlarmCondImageUpdateEvent += UCRtSearchControl1_AlarmCondImageUpdateEvent;
+                CommonUtil.CategoryListChanged += CommonUtil_CategoryListChanged;
+                SetCateEnableByCheckSts();
+                ShowSearchCategory();
+
+                InitCalendar();
+            }
+            catch (Exception ex)
+            {
+                throw new FaceMatchingException(ex);
+            }
+        }
+
+        /// <summary>
+        /// 検索ボタン: 画面の入力から検索する
+        /// </summary>
+        private void SearchButton_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                searchAlarmList = false;
+                searchTimeline = false;
+                searchOfSaveCond = false;
+                // A new search leaves the other tab to be searched when it is shown.
+                uCRTAlarmPanel1.searchedFlg = false;
+                uCTimelinePanel1.searchedFlg = false;
+                Search();
+            }
+            catch (Exception ex)
+            {
+                ExceptionAfterProc.AfterProc(ex);
+                e.Handled = true;
+            }
+        }
+
+        /// <summary>検索処理: runs ExecProcess under the search dialog.</summary>
+        private void Search()
+        {
+            try
+            {
+                // An input error only stops a search from the user's inputs; a page or tab change
+                // searches again with the saved condition.
+                if ((uCCameraTreeView1.SearchCndErrFlg || uCEventTimeStamp1.SearchCndErrFlg) && !searchOfSaveCond)
+                {
+                    return;
+                }
+
+                SearchDialogManager sdm = new SearchDialogManager();
+                sdm.SetCancel(this);
+                sdm.SetProcess(this);
+                sdm.ShowDialog();
+
+                // Errors raised on the worker thread are rethrown here once the dialog has closed.
+                BetweenThreadVariable.CheckException();
+
+                if (sdm.GetData() != null && sdm.GetData().GetType() == typeof(ErrResult))
+                {
+                    CommonUtil.ShowErrorDialog((ErrResult)sdm.GetData(), null);
+                }
+            }
+            catch (Exception ex)
+            {
+                throw new FaceMatchingException(ex);
+            }
+        }
+
+        /// <summary>Html出力ボタンのEnableを指定する</summary>
+        private void SetButtonEnable(bool enable)
+        {
+            uCRTAlarmPanel1.uCHTMLCreate1.btnHTMLOutput.IsEnabled = enable;
+        }
+
 
         /// <summary>
         /// 【実装】検索処理を行います。
@@ -192,15 +340,14 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                     searchPage = null;
                 }
 
-                JsonUtil jsonUtil = new JsonUtil();
                 InterfaceHeader returnHeader = new InterfaceHeader();
-                // search_info_id and x_Mddb_Session_id are null on a new search. On later pages
-                // they carry the values stored from the previous response.
-                string requestArgument = jsonUtil.CreateJsonForRTAlarm(page, startDate, endDate, userid, search_info_id, selCategoryID, bDelAlmContain, detectStatus,guidList);
 
                 //Get Url path of transmission destination
                 string url = CommonUtil.GetInterfaceUrl(ParameterInfo.KEY2_GET_HISTORY_CROSS_SEARCH, myFMUnit.IPAddr, myFMUnit.Port);
-                ret = jsonUtil.JsonToDynamicData(jsonUtil.PostJsonStandardWaitTime(url, requestArgument, returnHeader, x_Mddb_Session_id));
+                // search_info_id and x_Mddb_Session_id are null on a new search. On later pages
+                // they carry the values stored from the previous response. The answer comes back
+                // with the personal fields decrypted.
+                ret = searchCondition.SearchHistory(url, page, search_info_id, x_Mddb_Session_id, returnHeader);
 
                 // When the server answers busy or NG, the server name is still shown. The caller
                 // then gets an ErrResult instead of the JSON data.
@@ -219,37 +366,6 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                     // on the server.
                     x_Mddb_Session_id = returnHeader.XMddbSessionId[0];
                     search_info_id = ret.search_info_id;
-                    // The key is derived from the unit's encryption key. When the result is empty,
-                    // the personal fields are left as they were received.
-                    string encryptKey = jsonUtil.createEncryptKey(myFMUnit.EncryptionKey);
-                    foreach (dynamic srcRet in ret.sect_result)
-                    {
-                        if (!string.IsNullOrEmpty(encryptKey))
-                        {
-                            // Each field is decrypted in place, and only when it is present and
-                            // not null, because records may omit any of them.
-                            if (srcRet.IsDefined("last_name") && srcRet.last_name != null)
-                            {
-                                srcRet.last_name = CryptgraphyAES.Decrypt(srcRet.last_name, encryptKey); //dynamic
-                            }
-                            if (srcRet.IsDefined("first_name") && srcRet.first_name != null)
-                            {
-                                srcRet.first_name = CryptgraphyAES.Decrypt(srcRet.first_name, encryptKey); //dynamic
-                            }
-                            if (srcRet.IsDefined("age") && srcRet.age != null)
-                            {
-                                srcRet.age = CryptgraphyAES.Decrypt(srcRet.age, encryptKey); //dynamic
-                            }
-                            if (srcRet.IsDefined("sex") && srcRet.sex != null)
-                            {
-                                srcRet.sex = CryptgraphyAES.Decrypt(srcRet.sex, encryptKey); //dynamic
-                            }
-                            if (srcRet.IsDefined("remarks") && srcRet.remarks != null)
-                            {
-                                srcRet.remarks = CryptgraphyAES.Decrypt(srcRet.remarks, encryptKey); //dynamic
-                            }
-                        }
-                    }
 
                     // The page box is locked on the UI thread, either directly or through Invoke,
                     // depending on which thread is running this method.

@@ -195,7 +195,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 try
                 {
                     //当該Roleの特殊IF項目欄に保存されいてる仕様XMLファイルを逆シリアル化
-                    XmlSerializer s = new XmlSerializer(typeof(FaceMatchingConfigXml));
+                    XmlSerializer s = new XmlSerializer(typeof(FaceMatchingConfigV4Xml));
 
                     // This reader wraps the role's SpecificConfiguration string. Any exception
                     // raised inside the try block ends up as text in the output.

@@ -4,7 +4,6 @@ using CALRIVEX.control.GUI.FMPanel.FaceMatching.Server.DataBaseAccess;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Windows;
-using Microsoft.Expression.Interactions.Core;
 using Milestone.Plugins.FaceMatching.Common.FaceImage;
 using System;
 using System.Collections;

@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using CALRIVEX.fmp.check;
 using System.ServiceModel;
 using System.Windows.Resources;
-using DynamicJson;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities;

@@ -10,13 +10,11 @@ using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Forms;
-using System.Windows.Interactivity;
 using System.Windows.Markup;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using VideoOS.Platform;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls

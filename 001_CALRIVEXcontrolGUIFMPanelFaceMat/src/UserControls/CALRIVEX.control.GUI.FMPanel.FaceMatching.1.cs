@@ -80,6 +80,21 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         }
 
         /// <summary>
+        /// イベント引数コンストラクタ (a face set as search condition: image, URI and shot time)
+        /// </summary>
+        /// <param name="e">ルーティングイベント</param>
+        /// <param name="thumbnail">サムネイル画像</param>
+        /// <param name="thumbnailUri">サムネイルURI</param>
+        /// <param name="playDateTime">再生日時</param>
+        public TimelineIconContextMenuEventArgs(RoutedEvent e, BitmapImage thumbnail, string thumbnailUri, DateTime playDateTime) :
+            base(e)
+        {
+            this.ThumbnailImg = thumbnail;
+            this.ThumbnailUri = thumbnailUri;
+            this.PlayDateTime = playDateTime;
+        }
+
+        /// <summary>
         /// イベント引数コンストラクタ
         /// </summary>
         /// <param name="e">ルーティングイベント</param>

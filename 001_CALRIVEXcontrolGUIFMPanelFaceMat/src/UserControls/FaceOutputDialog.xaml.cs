@@ -20,7 +20,6 @@ using System.Windows.Media.Effects;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;
-using Milestone.Plugins.FaceMatching.Common;
 using System.Windows.Forms;
 using Bitmap = System.Drawing.Bitmap;
 using Image = System.Windows.Controls.Image;
@@ -629,7 +628,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     if (((cDriver.AvailableFreeSpace / 1024F) / 1024F) <= 50)
                     {
                         // 50MB以下の場合
-                        _errorMessage = Resources.STR_FILE_WRITE_ERROR;
+                        _errorMessage = Properties.Resources.STR_FILE_WRITE_ERROR;
                         _outputFailureFlag = true;
                         CallbackMethod();
                         return false;
@@ -702,7 +701,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 string code = GetErrorCode(ex.GetType().ToString());
                 // The code identifies where the failure happened (FACE001 during setup, FACE002
                 // during writing) and the exception type from GetErrorCode.
-                _errorMessage = Resources.STR_OTHER_ERROR + "(FACE001" + code + ")";
+                _errorMessage = Properties.Resources.STR_OTHER_ERROR + "(FACE001" + code + ")";
                 _outputFailureFlag = true;
                 CallbackMethod();
                 // キャンセルボタン
@@ -749,23 +748,23 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             // ロケールの取得
             string culture = GetCultureNameStr();
             // _lineの置換処理
-            WordChange("FACEREPORT_TITLE", Resources.STR_FACE_HTML_TITLE, ref _line);
-            WordChange("OUTPUTDATE_TITLE", Resources.STR_OUTPUTDATE_TITLE, ref _line);
-            WordChange("SEARCHCONDITION_TITLE", Resources.STR_SEARCHCONDITION_TITLE, ref _line);
-            WordChange("FACESERVERNAME_TITLE", Resources.STR_FACESERVERNAME_TITLE, ref _line);
-            WordChange("SEARCHSTARTDATE_TITLE", Resources.STR_SEARCHSTARTDATE_TITLE, ref _line);
-            WordChange("SEARCHENDDATE_TITLE", Resources.STR_SEARCHENDDATE_TITLE, ref _line);
-            WordChange("TARGETAREANAME_TITLE", Resources.STR_TARGETAREANAME_TITLE, ref _line);
-            WordChange("TARGETCAMERANAME_TITLE", Resources.STR_TARGETCAMERANAME_TITLE, ref _line);
-            WordChange("TARGETFACEIMAGE_TITLE", Resources.STR_FACE_TARGETFACEIMAGE_TITLE, ref _line);
-            WordChange("SEARCHSIMILARITY_TITLE", Resources.STR_FACE_SEARCHSIMILARITY_TITLE, ref _line);
-            WordChange("SEARCHRESULT_TITLE", Resources.STR_SEARCHRESULT_TITLE, ref _line);
-            WordChange("SEARCHRESULTTIME_TITLE", Resources.STR_SEARCHRESULTTIME_TITLE, ref _line);
-            WordChange("SEARCHRESULTAREANAME_TITLE", Resources.STR_SEARCHRESULTAREANAME_TITLE, ref _line);
-            WordChange("SEARCHRESULTCAMERANAME_TITLE", Resources.STR_SEARCHRESULTCAMERANAME_TITLE, ref _line);
-            WordChange("SEARCHFACEIMAGE_TITLE", Resources.STR_FACE_SEARCHFACEIMAGE_TITLE, ref _line);
-            WordChange("SEARCHRESULTSIMILARITY_TITLE", Resources.STR_01_016, ref _line);
-            WordChange("IMAGE_SIZE_TITLE", Resources.STR_IMAGE_SIZE, ref _line);
+            WordChange("FACEREPORT_TITLE", Properties.Resources.STR_FACE_HTML_TITLE, ref _line);
+            WordChange("OUTPUTDATE_TITLE", Properties.Resources.STR_OUTPUTDATE_TITLE, ref _line);
+            WordChange("SEARCHCONDITION_TITLE", Properties.Resources.STR_SEARCHCONDITION_TITLE, ref _line);
+            WordChange("FACESERVERNAME_TITLE", Properties.Resources.STR_FACESERVERNAME_TITLE, ref _line);
+            WordChange("SEARCHSTARTDATE_TITLE", Properties.Resources.STR_SEARCHSTARTDATE_TITLE, ref _line);
+            WordChange("SEARCHENDDATE_TITLE", Properties.Resources.STR_SEARCHENDDATE_TITLE, ref _line);
+            WordChange("TARGETAREANAME_TITLE", Properties.Resources.STR_TARGETAREANAME_TITLE, ref _line);
+            WordChange("TARGETCAMERANAME_TITLE", Properties.Resources.STR_TARGETCAMERANAME_TITLE, ref _line);
+            WordChange("TARGETFACEIMAGE_TITLE", Properties.Resources.STR_FACE_TARGETFACEIMAGE_TITLE, ref _line);
+            WordChange("SEARCHSIMILARITY_TITLE", Properties.Resources.STR_FACE_SEARCHSIMILARITY_TITLE, ref _line);
+            WordChange("SEARCHRESULT_TITLE", Properties.Resources.STR_SEARCHRESULT_TITLE, ref _line);
+            WordChange("SEARCHRESULTTIME_TITLE", Properties.Resources.STR_SEARCHRESULTTIME_TITLE, ref _line);
+            WordChange("SEARCHRESULTAREANAME_TITLE", Properties.Resources.STR_SEARCHRESULTAREANAME_TITLE, ref _line);
+            WordChange("SEARCHRESULTCAMERANAME_TITLE", Properties.Resources.STR_SEARCHRESULTCAMERANAME_TITLE, ref _line);
+            WordChange("SEARCHFACEIMAGE_TITLE", Properties.Resources.STR_FACE_SEARCHFACEIMAGE_TITLE, ref _line);
+            WordChange("SEARCHRESULTSIMILARITY_TITLE", Properties.Resources.STR_01_016, ref _line);
+            WordChange("IMAGE_SIZE_TITLE", Properties.Resources.STR_IMAGE_SIZE, ref _line);
 
             #region ホームに画像保存
 
@@ -778,7 +777,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             _smallPath = SaveBitmap(_smallIcon, _smallFileName);
             if (_smallPath == null)
             {
-                _errorMessage = Resources.STR_FILE_NOT_FOUND_ERROR;
+                _errorMessage = Properties.Resources.STR_FILE_NOT_FOUND_ERROR;
                 _outputFailureFlag = true;
                 return null;
             }
@@ -788,7 +787,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             _middlePath = SaveBitmap(_middleIcon, _middleFileName);
             if (_middlePath == null)
             {
-                _errorMessage = Resources.STR_FILE_NOT_FOUND_ERROR;
+                _errorMessage = Properties.Resources.STR_FILE_NOT_FOUND_ERROR;
                 _outputFailureFlag = true;
                 return null;
             }
@@ -798,7 +797,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             _largePath = SaveBitmap(_largeIcon, _largeFileName);
             if (_largePath == null)
             {
-                _errorMessage = Resources.STR_FILE_NOT_FOUND_ERROR;
+                _errorMessage = Properties.Resources.STR_FILE_NOT_FOUND_ERROR;
                 _outputFailureFlag = true;
                 return null;
             }
@@ -842,7 +841,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
             else
             {
-                _cameraName = Resources.STR_CAMERA_ALL_SELECT;
+                _cameraName = Properties.Resources.STR_CAMERA_ALL_SELECT;
             }
             WordChange("H_TARGETCAMERANAME", _cameraName, ref _line);
 
@@ -857,7 +856,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 // 画像がない場合
                 if (imagePath1 == null)
                 {
-                    _errorMessage = Resources.STR_FILE_NOT_FOUND_ERROR;
+                    _errorMessage = Properties.Resources.STR_FILE_NOT_FOUND_ERROR;
                     _outputFailureFlag = true;
                     return null;
                 }
@@ -868,7 +867,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 // 画像がない場合
                 if (imagePath2 == null)
                 {
-                    _errorMessage = Resources.STR_FILE_NOT_FOUND_ERROR;
+                    _errorMessage = Properties.Resources.STR_FILE_NOT_FOUND_ERROR;
                     _outputFailureFlag = true;
                     return null;
                 }
@@ -903,7 +902,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             string imagePath1 = ImageDownLoad(resultData.DCTFaceImagePath);
             if (imagePath1 == null)
             {
-                _errorMessage = Resources.STR_FILE_NOT_FOUND_ERROR;
+                _errorMessage = Properties.Resources.STR_FILE_NOT_FOUND_ERROR;
                 _outputFailureFlag = true;
                 return null;
             }
@@ -1505,7 +1504,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 if (!HTMLFormatCheck(_writeStr))
                 {
                     _outputFailureFlag = true;
-                    _errorMessage = Resources.STR_HTMLFILE_FORMAT_ERROR;
+                    _errorMessage = Properties.Resources.STR_HTMLFILE_FORMAT_ERROR;
                     return;
                 }
                 // 1行ずつ書き込む
@@ -1569,21 +1568,21 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             {
                 CommonUtil.Log("FaceOutputDialog", CommonUtil.Level.Debug,
                     "FaceMatchingException() : Message = " + ex.Message + ", StackTrace = " + ex.StackTrace);
-                _errorMessage = Resources.STR_FILE_WRITE_ERROR;
+                _errorMessage = Properties.Resources.STR_FILE_WRITE_ERROR;
                 _outputFailureFlag = true;
             }
             catch (SecurityException ex)
             {
                 CommonUtil.Log("FaceOutputDialog", CommonUtil.Level.Debug,
                     "FaceMatchingException() : Message = " + ex.Message + ", StackTrace = " + ex.StackTrace);
-                _errorMessage = Resources.STR_FILE_WRITE_ERROR;
+                _errorMessage = Properties.Resources.STR_FILE_WRITE_ERROR;
                 _outputFailureFlag = true;
             }
             catch (DirectoryNotFoundException ex)
             {
                 CommonUtil.Log("FaceOutputDialog", CommonUtil.Level.Debug,
                     "FaceMatchingException() : Message = " + ex.Message + ", StackTrace = " + ex.StackTrace);
-                _errorMessage = Resources.STR_FILE_NOT_FOUND_ERROR;
+                _errorMessage = Properties.Resources.STR_FILE_NOT_FOUND_ERROR;
                 _outputFailureFlag = true;
             }
             catch (Exception ex)
@@ -1592,7 +1591,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     "FaceMatchingException() : Message = " + ex.Message + ", StackTrace = " + ex.StackTrace);
                 // その他エラー
                 string code = GetErrorCode(ex.GetType().ToString());
-                _errorMessage = Resources.STR_OTHER_ERROR + "(FACE002" + code + ")";
+                _errorMessage = Properties.Resources.STR_OTHER_ERROR + "(FACE002" + code + ")";
                 _outputFailureFlag = true;
             }
             #endregion
@@ -1629,7 +1628,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             // output is removed first. A cancel just closes the dialog.
             if (!_outputFailureFlag && !_outputCancelFlag)
             {
-                AddMessage(Resources.STR_HTML_RESULT_TITLE, BTN_SET_SELECT,_outputFailureFlag);
+                AddMessage(Properties.Resources.STR_HTML_RESULT_TITLE, BTN_SET_SELECT,_outputFailureFlag);
                 CommonUtil.SetOpeLog(CommonUtil.OpeType.AlarmSrh, null);
                 CommonUtil.OpLog("OPE_LOG_FACEMATCHING_ALARM_REPORT",
                     "OPE_LOG_FORMNAME_FACEWINDOW");
@@ -1639,7 +1638,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 FileCloseAndDelete();
                 if (!_outputCancelFlag)
                 {
-                    AddMessage(Resources.STR_OUTPUT_ERROR_TITLE, BTN_SET_SELECT,_outputFailureFlag);
+                    AddMessage(Properties.Resources.STR_OUTPUT_ERROR_TITLE, BTN_SET_SELECT,_outputFailureFlag);
                     // When no worker thread was started, the failure happened during setup and the
                     // dialog is not yet visible, so it is shown modally here.
                     if (_outputThread == null)
@@ -1810,7 +1809,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 CommonUtil.Log("FaceOutputDialog", CommonUtil.Level.Debug,
                     "FaceMatchingException() : Message = " + ex.Message + ", StackTrace = " + ex.StackTrace);
                 // HTMLファイルを開く時にエラーが発生(エラーPOP起動)
-                AddMessage(Resources.STR_HTMLFILE_OPEN_ERROR,BTN_SET_CLOSE,false);
+                AddMessage(Properties.Resources.STR_HTMLFILE_OPEN_ERROR,BTN_SET_CLOSE,false);
             }
         }
 
@@ -2025,8 +2024,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 // 上書きの場合
                 if (
                     System.Windows.Forms.MessageBox.Show(
-                        string.Format(Resources.STR_OVERWRITE_SAVE_STRING, fileName),
-                        Resources.STR_OVERWRITE_SAVE_TITLE, MessageBoxButtons.OKCancel,
+                        string.Format(Properties.Resources.STR_OVERWRITE_SAVE_STRING, fileName),
+                        Properties.Resources.STR_OVERWRITE_SAVE_TITLE, MessageBoxButtons.OKCancel,
                         MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1, 0) ==
                     System.Windows.Forms.DialogResult.Cancel)
                 {

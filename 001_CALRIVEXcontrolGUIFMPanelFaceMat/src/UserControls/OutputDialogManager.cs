@@ -416,4 +416,31 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         }
 
     }
+
+    /// <summary>
+    /// 出力処理 (run by OutputDialogManager on its worker thread)
+    /// </summary>
+    public interface IOutputProcess
+    {
+        /// <summary>出力処理: null counts as an error; an ErrResult ends the output without ResultDisp.</summary>
+        object ExecProcess();
+
+        /// <summary>出力結果の表示 (called with ExecProcess's result)</summary>
+        void ResultDisp(object data);
+
+        /// <summary>出力完了時処理 (after the dialog has closed)</summary>
+        void CompleteProcess();
+    }
+
+    /// <summary>
+    /// 出力のキャンセル処理
+    /// </summary>
+    public interface IOutputCancel
+    {
+        /// <summary>キャンセル処理: true when the output was stopped cleanly.</summary>
+        bool ExecCancel();
+
+        /// <summary>キャンセル完了時処理 (after the dialog has closed)</summary>
+        void CompleteCancel();
+    }
 }

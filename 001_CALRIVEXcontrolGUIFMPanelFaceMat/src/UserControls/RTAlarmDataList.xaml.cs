@@ -469,6 +469,26 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
         }
         // END TKT 2441
+
+        /// <summary>
+        /// 自動メール用データ: this alarm as the mail thread sends it; the faces as JPEG data only
+        /// when withImage (read here, on the thread that owns the images).
+        /// </summary>
+        public AlarmMail ToAlarmMail(bool withImage)
+        {
+            JsonUtil u = new JsonUtil();
+            return new AlarmMail
+            {
+                Guid = guid,
+                Timestamp = timestamp,
+                Place = place,
+                Name = name,
+                Remarks = remarks,
+                MatchingFaceImage = withImage && matchingFace != null ? Convert.FromBase64String(u.ConvImageToBase64(matchingFace)) : null,
+                RegisteredFaceImage = withImage && registeredFace != null ? Convert.FromBase64String(u.ConvImageToBase64(registeredFace)) : null,
+            };
+        }
+
 		/// <summary>
 		/// 比較クラス.
 		/// </summary>

@@ -15,7 +15,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 
         /// <summary>人種(表示値)</summary>
         public static readonly DependencyProperty EthnicityComboProperty =
-            DependencyProperty.Register("EthnicityCombo", typeof(string), typeof(UCTimeLineIcon),
+            DependencyProperty.Register("EthnicityCombo", typeof(string), typeof(UCEthnicity),
             new UIPropertyMetadata("0"));
 
         /// <summary>

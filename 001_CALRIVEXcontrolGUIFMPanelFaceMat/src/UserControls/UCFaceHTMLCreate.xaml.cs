@@ -8,7 +8,6 @@ using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Queries;
 using CALRIVEX.control.GUI.FMPanel.AreaRegist;
-using CALRIVEX.control.GUI.FMPanel.AreaRegist.DB;
 using System.Windows.Forms.DataVisualization.Charting;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls

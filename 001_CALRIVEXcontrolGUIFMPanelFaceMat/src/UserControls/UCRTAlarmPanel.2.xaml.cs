@@ -1,8 +1,5 @@
 using A9EKM_SME_XT02;
-using ImageMatching.WebAPI.Common;
-using CALRIVEX.control.GUI.FMPanel.Base.DataGridPaging;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Windows;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;
 using Microsoft.Win32;
 using System.Collections;
@@ -10,8 +7,6 @@ using System;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using Condition;
-using CALRIVEX.control.GUI.FMPanel.AreaRegist.Utilitys;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 {

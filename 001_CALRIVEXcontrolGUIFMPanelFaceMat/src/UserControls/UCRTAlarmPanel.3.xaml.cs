@@ -5,16 +5,10 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 //連線功能
 using System.ServiceModel;
-using VideoOS.Platform;
-using VideoOS.Platform.Messaging;
-using DynamicJson;
-using Milestone.Plugins.FaceMatching.Common;
 using System.Net.NetworkInformation;
 using System.Runtime;
 using System.ServiceModel.Channels;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Models;
 using CALRIVEX.control.GUI.FMPanel.Genetec;
-using DorroDor;
 
 #endregion
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls

@@ -5,7 +5,7 @@ using System.Threading;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 {
-    public partial class UCRTAlarmPanel : ucDateTimeContain, System.Windows.Markup.IComponentConnector
+    public partial class UCRTAlarmPanel : ucDateTimeContain
     {
         /// <summary>
         /// 右パネルに内容を表示する。
@@ -253,7 +253,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                                 // logged and dropped.
                                 if (alarmQue.Count <= MAXALMQUENUM)
                                 {
-                                    alarmQue.Enqueue(alarmData);
+                                    alarmQue.Enqueue(alarmData.ToAlarmMail(Utilitys.CommonUtil.MailSettingInfo.WithImage));
                                 }
                                 else
                                 {

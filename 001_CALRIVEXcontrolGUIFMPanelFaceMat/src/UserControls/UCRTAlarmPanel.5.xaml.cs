@@ -1,8 +1,6 @@
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Commons.Domain;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
-using Milestone.Plugins.FaceMatching.Common;
 using System;
 using System.Collections;
 using System.Linq;

@@ -6,15 +6,7 @@ using System.Windows.Controls;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Workspace;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.MilestoneConnect;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;
-using VideoOS.Platform.Messaging;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.WorkRecord;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.RealTimeAlarmMessageController;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Log;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Windows;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.AreaModel;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.StateModel;
 
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
@@ -24,8 +16,6 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
     /// </summary>
     public partial class UCRTAlarmPanel : ucDateTimeContain
     {
-        public delegate void CautionFaceSearchDelegate();
-
         /// <summary>
         /// Switching tabs saves the pager state into the tab in SelectedContent, then loads the
         /// pager from the tab in SelectedItem. Each tab keeps its own page position, and the one
@@ -55,7 +45,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                         // The pipeline is page first, then the similarity filter, then the sort.
                         // Only the current page's rows are filtered and ordered, so a page can
                         // show fewer rows than its size.
-                        selectedTab.SetDataContext(selectedTab.Sort(selectedTab.SimilarityChange(selectedTab.PageChange(selectedTab.allDataList, pageValue), sliderValue)));
+                        selectedTab.SetDataContext(selectedTab.Sort(selectedTab.SimilarityChange(selectedTab.PageChange(selectedTab.allDataList, pageValue), sliderValue), null, null, false));
                     }
                 }
             }
@@ -80,7 +70,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     // This assumes ItemsSource already holds an array. SetAlarmParts puts an empty
                     // array there, so SequenceEqual never gets a null source after setup.
                     RTAlarmDataList[] oldDataList = (RTAlarmDataList[])parts.LV2nd.ItemsSource;
-                    RTAlarmDataList[] newDataList = parts.Sort(parts.SimilarityChange(parts.PageChange(parts.allDataList, pageValue), sliderValue));
+                    RTAlarmDataList[] newDataList = parts.Sort(parts.SimilarityChange(parts.PageChange(parts.allDataList, pageValue), sliderValue), null, null, false);
 
                     // 前回のデータと異なる場合のみ更新を行う
                     if (!oldDataList.SequenceEqual(newDataList))

@@ -1,6 +1,4 @@
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Workspace;
-using VideoOS.Platform;
-using VideoOS.Platform.Client;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
@@ -11,6 +9,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
     using System.Windows;
     using System.Windows.Controls;
     using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
+    using System.Linq;
     using System.Threading;
 
     /// <summary>
@@ -157,6 +156,40 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 Thread uThread = new Thread(new ThreadStart(autoSendMailThread));
                 uThread.Start();
             }
+        }
+
+        /// <summary>
+        /// 自動メール(被疑者出現)送信スレッド: sends each alarm that DispPanel queues, one mail per
+        /// alarm by SMTP (AlarmMailSender), until EndFlag is set.
+        /// </summary>
+        private void autoSendMailThread()
+        {
+            AlarmMailSender.SendQueuedAlarms(alarmQue, alarmLock, () => EndFlag);
+        }
+
+        /// <summary>
+        /// 顔照合アラーム削除: takes the alarm with this server id and matching id off the list.
+        /// ReleaseAlarm then holds it when no row left shows the same person.
+        /// </summary>
+        /// <returns>true when the alarm was on the list</returns>
+        public bool FaceAlarmDelete(string svid, string matching_id)
+        {
+            ReleaseAlarm = null;
+            foreach (UCRTAlarmParts parts in RTAlarmDock.Children)
+            {
+                RTAlarmDataList[] hit = (parts.allDataList ?? new RTAlarmDataList[0])
+                    .Where(d => d.server_id == svid && d.img_matching_id == matching_id).ToArray();
+                if (hit.Length == 0)
+                {
+                    continue;
+                }
+                RTAlarmDataList[] rest = parts.allDataList.Except(hit).ToArray();
+                ReleaseAlarm = hit.Where(d => !rest.Any(r => r.userId == d.userId)).ToArray();
+                parts.allDataList = rest;
+                parts.SetDataContext(rest);
+                return true;
+            }
+            return false;
         }
 
         /// <summary>子エレメントをクリアする</summary>

@@ -1,7 +1,6 @@
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Workspace;
-using Milestone.Plugins.FaceMatching.Common;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -767,7 +766,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                               e.RoutedEvent
                             , data.matchingFace
                             , data.matchingFaceUri
-                            , data.timestampDatetime));
+                            , data.timestampDatetime
+                            , data.guid, data.matching_face_x, data.matching_face_y, data.matching_face_w, data.matching_face_h, 0));
                 }
             }
             catch (Exception ex)
@@ -823,7 +823,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                             e.RoutedEvent
                             , data.matchingFace
                             , data.matchingFaceUri
-                            , data.timestampDatetime));
+                            , data.timestampDatetime
+                            , data.guid, data.matching_face_x, data.matching_face_y, data.matching_face_w, data.matching_face_h, 0));
                 }
             }
             catch (Exception ex)

@@ -1,7 +1,6 @@
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities;
-using DynamicJson;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -4,9 +4,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Common;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
-using  Milestone.Plugins.FaceMatching.Common;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls

@@ -6,9 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.WindowFormPanels.ucTimeLine;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.WindowFormPanels.ucWatching;
-using VideoOS.Platform.Client.UI;
 using System.Windows;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls

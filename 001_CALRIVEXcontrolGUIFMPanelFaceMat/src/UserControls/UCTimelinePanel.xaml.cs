@@ -105,6 +105,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             this.InitializeComponent();
 
             this.uCPageControler1.CurrentPageValueChanged += uCPageControler1_CurrentPageValueChanged;
+            this.uCPageControlerV61.btnPageNext.Click += (s, e) => { if (BtnPageNextClick != null) BtnPageNextClick(s, e); };
+            this.uCPageControlerV61.btnPagePrev.Click += (s, e) => { if (BtnPagePrevClick != null) BtnPagePrevClick(s, e); };
             this.searchedFlg = false;
 
             CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys.CommonUtil.SettingNotifyItem.PropertyChanged
@@ -892,6 +894,12 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         /// UCTimelinePanel ページ変更イベント
         /// </summary>
         public event PageChangeClick PageChangeClickEvent;
+
+        /// <summary>
+        /// V6.1 ページ送り・戻り (the buttons of uCPageControlerV61)
+        /// </summary>
+        public event RoutedEventHandler BtnPageNextClick;
+        public event RoutedEventHandler BtnPagePrevClick;
 
         /// <summary>
         /// UCのPageコントローラーValue変更イベント

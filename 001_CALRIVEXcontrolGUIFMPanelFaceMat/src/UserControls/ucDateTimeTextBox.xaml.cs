@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Globalization;
 
+using CALRIVEX.control.GUI.FMPanel.AreaRegist;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls

@@ -8,7 +8,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
     /// face-recognition server; the out values keep their defaults (empty, 0, "") for any part the
     /// server does not return.
     /// </summary>
-    public static class CameraInfo
+    public static partial class CameraInfo
     {
         /// <summary>
         /// ノード情報取得

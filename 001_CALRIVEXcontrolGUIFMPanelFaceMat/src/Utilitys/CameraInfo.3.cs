@@ -8,7 +8,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
     /// <summary>
     /// カメラ情報取得クラス
     /// </summary>
-    public static class CameraInfo
+    public static partial class CameraInfo
     {
         /// <summary>
         /// 施設情報を取得する

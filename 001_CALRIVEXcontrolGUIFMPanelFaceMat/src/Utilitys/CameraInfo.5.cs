@@ -1,8 +1,4 @@
 using CALRIVEX.control.GUI.FMPanel.Genetec.Service;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Events;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Logic;
-using VideoOS.Platform;
-using VideoOS.Platform.PTZ;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
 {

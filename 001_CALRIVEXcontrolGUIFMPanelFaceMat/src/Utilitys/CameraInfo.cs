@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching;
-using Milestone.Plugins.FaceMatching.Common;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
 {

@@ -7,18 +7,12 @@ using System.Runtime.Serialization.Json;
 using System.Windows.Threading;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;
-using CALRIVEX.control.GUI.FMPanel.AreaRegist.XProtect.Util;
 using Codeplex.Data;
 using System.Dynamic;
 using System.ServiceModel.Configuration;
-using CALRIVEX.control.GUI.FMPanel.AreaRegist.Generic.Util;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Dialogs;
 using System.Runtime.CompilerServices;
 using System.Net.Sockets;
-using System.Windows.Extensions;
-using System.Windows.Controls.Extension;
-using CALRIVEX.control.GUI.FMPanel.AreaRegist.Extension;
 using System.Timers;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys

@@ -1,7 +1,6 @@
 using Codeplex.Data;
 using System;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties;
-using VideoOS.Platform;
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
 {
     public static partial class CommonUtil

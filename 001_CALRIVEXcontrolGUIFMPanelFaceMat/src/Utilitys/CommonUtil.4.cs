@@ -1,6 +1,4 @@
-using Milestone.Plugins.FaceMatching.Forms.ASF;
 using System;
-using Milestone.Plugins.FaceMatching.Common;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys

@@ -3,10 +3,12 @@ using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
+using System.Xml.Linq;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
@@ -14,7 +16,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
     public static partial class CommonUtil
     {
         private static SortedList<int, string> _CategoryList = new SortedList<int, string>();
-        private static Dictionary<int, Brush> _CategoryColorList = new Dictionary<int, Brush>();
+        // Values are Brushes, held as object so that CommonUtil loads where WPF is absent.
+        private static Dictionary<int, object> _CategoryColorList = new Dictionary<int, object>();
         private static String _MaxRegist = "1000";
         private static string _strLogParm = string.Empty;
         
@@ -291,7 +294,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
         /// <summary>
         /// Mail自動送信のOn/Off
         /// </summary>
-        public static bool IsAutoSendMail { get { return _isAutoSendMail; } set { _isAutoSendMail = value; } }
+        public static bool IsAutoSendMail { get { return AlarmMailSender.IsAutoSend; } set { AlarmMailSender.IsAutoSend = value; } }
 
         /// <summary>
         /// メール設定登録
@@ -329,9 +332,46 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
 
         private static ConcurrentDictionary<string, int> _dicIFVerByIPAddr = new ConcurrentDictionary<string, int>();
 
-        private static List<AlarmSendMail> _alarmMailList = new List<AlarmSendMail>();
-        private static bool _isAutoSendMail = false;
-        private static MailSetting _mailSetting = new MailSetting();
+        // The mail settings live in AlarmMailSender, which sends the automatic alarm mails.
+        private static List<AlarmSendMail> _alarmMailList = AlarmMailSender.MailList;
+        private static MailSetting _mailSetting = AlarmMailSender.Setting;
+        private static readonly bool _mailSettingRead = ReadMailSetting();
+
+        /// <summary>
+        /// メール設定読込: fills the mail settings from the &lt;Mail&gt; element of the settings file
+        /// (XmlConfig.SettingFilePath): AutoSend, Addr, Port, FromUser, FromAddr, SmtpAuth, AuthUser,
+        /// AuthPass, StartTls, WithImage ("1": on), and per &lt;AlarmMail&gt; its Camera guids, To
+        /// addresses, Subject and Body. Without the element automatic sending stays off.
+        /// </summary>
+        private static bool ReadMailSetting()
+        {
+            try
+            {
+                XElement mail = XDocument.Load(XmlConfig.SettingFilePath).Root.Element("Mail");
+                if (mail == null)
+                {
+                    return false;
+                }
+                Func<string, string> text = name => (string)mail.Element(name) ?? string.Empty;
+                int port;
+                int.TryParse(text("Port"), out port);
+                setMailSetting(text("Addr"), port, text("FromUser"), text("FromAddr"), text("SmtpAuth") == "1",
+                    text("AuthUser"), text("AuthPass"), text("StartTls") == "1", text("WithImage") == "1");
+                foreach (XElement alarmMail in mail.Elements("AlarmMail"))
+                {
+                    addAlarmMailList(alarmMail.Elements("Camera").Select(e => e.Value.Trim()).ToList(),
+                        alarmMail.Elements("To").Select(e => e.Value.Trim()).ToList(),
+                        (string)alarmMail.Element("Subject"), (string)alarmMail.Element("Body"));
+                }
+                IsAutoSendMail = text("AutoSend") == "1";
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine("CommonUtil.ReadMailSetting(): " + ex.Message);
+                return false;
+            }
+        }
 
         public static int _versionStringToInt(string ver)
         {

@@ -2,7 +2,6 @@ using System;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties;
 using System.Reflection;
-using VideoOS.Platform;
 using System.Windows;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 

@@ -3,15 +3,11 @@ using System.Collections;
 using System.Linq;
 using System.Web.Script.Serialization;
 
-using Milestone.Plugins.FaceMatching.Common;
 
 
 using System.Windows.Media.Imaging;
 
-using VideoOS.Platform;
 using System.Windows;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.AreaRegistration;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.WpfUtilities.Behaviors;
 using Codeplex.Data;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys {

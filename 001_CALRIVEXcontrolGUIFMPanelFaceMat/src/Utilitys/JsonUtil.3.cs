@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Codeplex.Data;
-using Milestone.Common;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
 {

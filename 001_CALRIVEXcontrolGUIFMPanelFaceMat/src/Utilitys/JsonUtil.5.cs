@@ -1,4 +1,3 @@
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Common;
 using Codeplex.Data;
 using System;
 using System.Collections;

@@ -10,7 +10,6 @@ using System.Windows.Media.Imaging;
 using Codeplex.Data;
 using System.ComponentModel;
 using System.Net.NetworkInformation;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Common;
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
 {
     public partial class JsonUtil
@@ -21,8 +20,6 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
         /// instance.
         /// </summary>
         private static Random rnd = new Random();
-        private HttpWebRequest _objGetImageAsyncReq = null;
-        private CertValidation cv;
         private static int faceServerRspTime = 0;
         private static int faceServerLongRspTime = 0;
 
@@ -195,15 +192,15 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
                 // error code here. Any other failure gives status NG with XErrorCode left null.
                 switch ( cv.customSslPolicyError )
                 {
-                    case SecurityErrorLevel.CERTIFICATION_ERROS:
+                    case (int)CertValidation.SslPolicyErrorsJsonCustom.CertificateErrors:
                         header.XErrorCode = new string[] { FaceMatchingConst.REG_FACE_CERTIFICATION_ERROS };
                         Trace.WriteLine("Exception :JsonUtil GetIamgeByJson CERTIFICATION_ERROS");
                         break;
-                    case SecurityErrorLevel.EXPIRED_DATE:
+                    case (int)CertValidation.SslPolicyErrorsJsonCustom.ExpiredDate:
                         header.XErrorCode = new string[] { FaceMatchingConst.REG_FACE_EXPIRED_DATE };
                         Trace.WriteLine("Exception :JsonUtil GetIamgeByJson EXPIRED_DATE");
                         break;
-                    case SecurityErrorLevel.NAME_MISMATCH:
+                    case (int)CertValidation.SslPolicyErrorsJsonCustom.NameMismatch:
                         header.XErrorCode = new string[] { FaceMatchingConst.REG_FACE_NAME_MISMATCH };
                         Trace.WriteLine("Exception :JsonUtil GetIamgeByJson NAME_MISMATCH");
                         break;
@@ -394,15 +391,15 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
 
                 switch ( cv.customSslPolicyError )
                 {
-                    case SecurityErrorLevel.CERTIFICATION_ERROS:
+                    case (int)CertValidation.SslPolicyErrorsJsonCustom.CertificateErrors:
                         header.XErrorCode = new string[] { FaceMatchingConst.REG_FACE_CERTIFICATION_ERROS };
                         Trace.WriteLine("Exception :JsonUtil GetIamgeByJson CERTIFICATION_ERROS");
                         break;
-                    case SecurityErrorLevel.EXPIRED_DATE:
+                    case (int)CertValidation.SslPolicyErrorsJsonCustom.ExpiredDate:
                         header.XErrorCode = new string[] { FaceMatchingConst.REG_FACE_EXPIRED_DATE };
                         Trace.WriteLine("Exception :JsonUtil GetIamgeByJson EXPIRED_DATE");
                         break;
-                    case SecurityErrorLevel.NAME_MISMATCH:
+                    case (int)CertValidation.SslPolicyErrorsJsonCustom.NameMismatch:
                         header.XErrorCode = new string[] { FaceMatchingConst.REG_FACE_NAME_MISMATCH };
                         Trace.WriteLine("Exception :JsonUtil GetIamgeByJson NAME_MISMATCH");
                         break;
@@ -580,15 +577,15 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
 
                     switch ( cv.customSslPolicyError )
                     {
-                        case SecurityErrorLevel.CERTIFICATION_ERROS:
+                        case (int)CertValidation.SslPolicyErrorsJsonCustom.CertificateErrors:
                             header.XErrorCode = new string[] { FaceMatchingConst.REG_FACE_CERTIFICATION_ERROS };
                             Trace.WriteLine("Exception :JsonUtil GetIamgeByJson CERTIFICATION_ERROS");
                             break;
-                        case SecurityErrorLevel.EXPIRED_DATE:
+                        case (int)CertValidation.SslPolicyErrorsJsonCustom.ExpiredDate:
                             header.XErrorCode = new string[] { FaceMatchingConst.REG_FACE_EXPIRED_DATE };
                             Trace.WriteLine("Exception :JsonUtil GetIamgeByJson EXPIRED_DATE");
                             break;
-                        case SecurityErrorLevel.NAME_MISMATCH:
+                        case (int)CertValidation.SslPolicyErrorsJsonCustom.NameMismatch:
                             header.XErrorCode = new string[] { FaceMatchingConst.REG_FACE_NAME_MISMATCH };
                             Trace.WriteLine("Exception :JsonUtil GetIamgeByJson NAME_MISMATCH");
                             break;

@@ -6,9 +6,6 @@ using System.Security.Cryptography;
 using System.Web;
 using CALRIVEX.control.GUI.FMPanel.AreaRegist;
 using CALRIVEX.control.GUI.FMPanel.Genetec;
-using Milestone.Plugins.FaceMatching.Common;
-using VideoOS.Platform;
-using VideoOS.Platform.Messaging;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
 {

@@ -15,5 +15,9 @@ namespace CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities
         FmUnit,
         /// <summary>Area</summary>
         Area,
+        /// <summary>FMUnit (same as FmUnit)</summary>
+        FMUnit = FmUnit,
+        /// <summary>Folder (same as Area)</summary>
+        Folder = Area,
     }
 }

@@ -7,5 +7,7 @@ namespace CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities
     {
         /// <summary>Running</summary>
         Running,
+        /// <summary>Online (same as Running)</summary>
+        Online = Running,
     }
 }

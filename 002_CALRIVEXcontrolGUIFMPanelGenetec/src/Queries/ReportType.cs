@@ -6,5 +6,7 @@ namespace CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Queries
         /// Only one report type exists, so it is also the default value of zero.
         /// </summary>
         EntityConfiguration,
+        /// <summary>Same as EntityConfiguration.</summary>
+        Configuration = EntityConfiguration,
     }
 }

@@ -1,3 +1,4 @@
+using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using System.Windows;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls.UCKnowWhoSearch

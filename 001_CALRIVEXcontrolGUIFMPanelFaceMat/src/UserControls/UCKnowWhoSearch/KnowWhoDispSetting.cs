@@ -1,7 +1,6 @@
 using System.Windows;
 using System;
 using System.Collections.ObjectModel;
-using System.Windows.Interactivity;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;

@@ -1,3 +1,4 @@
+using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls.UCKnowWhoSearch
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Biz.UseCase;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
-using DynamicJson;
 using System.Windows.Threading;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls.UCKnowWhoSearch

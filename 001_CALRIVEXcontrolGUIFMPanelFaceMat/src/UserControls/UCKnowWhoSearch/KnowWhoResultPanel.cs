@@ -1,5 +1,4 @@
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
-using DynamicJson;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,3 +1,4 @@
+using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using System.Collections.Generic;
 using System.Windows.Media.Imaging;
 

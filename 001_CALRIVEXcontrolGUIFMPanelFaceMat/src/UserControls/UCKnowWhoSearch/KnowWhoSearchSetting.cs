@@ -1,3 +1,4 @@
+using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using System;
 using System.Collections.ObjectModel;
 

@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Windows;
+using CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties;
+using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
+
+namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
+{
+    /// <summary>
+    /// 類似度検索の結果一覧: the found faces as icons, filtered by the similarity slider and the
+    /// ethnicity, with the page controls and the HTML output of what is shown.
+    /// </summary>
+    public partial class UCSimilarityPanel : ucDateTimeContain
+    {
+        /// <summary>HTEXT高さ (as UCTimelinePanel)</summary>
+        private const int HTEXT_ROWS_HEIGHT = 27;
+
+        /// <summary>アイコンごとの検索結果</summary>
+        private Dictionary<UCTimeLineIcon, ThumbnailObjectClass> iconData = new Dictionary<UCTimeLineIcon, ThumbnailObjectClass>();
+
+        /// <summary>類似度順に並べる (a search with a reference face); else newest first</summary>
+        private bool sortBySimilarity;
+
+        /// <summary>検索実行フラグ</summary>
+        public bool searchedFlg { get; set; }
+
+        /// <summary>表示中の検索結果 (display order; null when none is shown), used by the HTML output</summary>
+        public ThumbnailObjectClass[] toData { get; private set; }
+
+        /// <summary>V6.1 ページ送り・戻り (the buttons of uCPageControlerV61)</summary>
+        public event RoutedEventHandler BtnPageNextClick;
+        public event RoutedEventHandler BtnPagePrevClick;
+
+        /// <summary>アイコンのコンテキストメニュー</summary>
+        public delegate void ContextMenuSelection(object sender, TimelineIconContextMenuEventArgs e);
+        public event ContextMenuSelection ThisFaceClickEvent;
+        public event ContextMenuSelection ThisFaceTo1ClickEvent;
+        public event ContextMenuSelection ThisFaceTo2ClickEvent;
+        public event ContextMenuSelection ThisTimePlayClickEvent;
+
+        public UCSimilarityPanel()
+        {
+            InitializeComponent();
+            this.searchedFlg = false;
+            this.uCPageControlerV61.btnPageNext.Click += (s, e) => { if (BtnPageNextClick != null) BtnPageNextClick(s, e); };
+            this.uCPageControlerV61.btnPagePrev.Click += (s, e) => { if (BtnPagePrevClick != null) BtnPagePrevClick(s, e); };
+        }
+
+        /// <summary>
+        /// 日付・時間表示形式設定 (also the HTML output's)
+        /// </summary>
+        public override void SetDayFormat(int dayType, int timeType)
+        {
+            base.SetDayFormat(dayType, timeType);
+            this.uCFaceHTMLCreate1.SetDayFormat(dayType, timeType);
+        }
+
+        /// <summary>
+        /// パネルの表示
+        /// </summary>
+        /// <param name="ItemDataList">検索結果 (null: none)</param>
+        /// <param name="CameraList">検索したカメラ</param>
+        /// <param name="sortBySimilarity">類似度順に並べる</param>
+        public void DispPanel(ThumbnailObjectClass[] ItemDataList, SimilarityCameraListObj[] CameraList, bool sortBySimilarity)
+        {
+            try
+            {
+                this.sortBySimilarity = sortBySimilarity;
+                this.uCSimilarityParts1.ThumbnailList.ItemsSource = null;
+                this.iconData.Clear();
+
+                List<UCTimeLineIcon> icons = new List<UCTimeLineIcon>();
+                if (ItemDataList != null)
+                {
+                    foreach (ThumbnailObjectClass o in ItemDataList)
+                    {
+                        UCTimeLineIcon icon = CreateIcon(o);
+                        iconData.Add(icon, o);
+                        icons.Add(icon);
+                    }
+                }
+                this.uCSimilarityParts1.DisplayItems = icons.ToArray();
+                ShowItems();
+
+                // Page周り (as UCTimelinePanel: 256 items a page)
+                string setDataCount = "0";
+                string setPageNum = "0";
+                if (ItemDataList != null && ItemDataList.Length > 0)
+                {
+                    setDataCount = ItemDataList[0].s_data_count;
+                    setPageNum = ItemDataList[0].PageNum;
+                }
+                this.uCPageControler1.textDataCount.Content = setDataCount;
+                this.uCPageControler1.MaxPageValue = Math.Ceiling(decimal.Parse(setDataCount) / 256);
+                this.uCPageControler1.IsEvent = false;
+                this.uCPageControler1.CurrentPageValue = decimal.Parse(setPageNum);
+
+                this.searchedFlg = true;
+            }
+            catch (Exception ex)
+            {
+                // Stored for BetweenThreadVariable.CheckException, which the callers run after
+                // this call.
+                BetweenThreadVariable.IsException = true;
+                BetweenThreadVariable.Exception = new FaceMatchingException(ex);
+            }
+        }
+
+        /// <summary>
+        /// スライダー・人種の変更: shows the icons that pass the new filter.
+        /// </summary>
+        public void uCSliderbar1_SimilarityChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            try
+            {
+                if (this.uCSimilarityParts1.DisplayItems != null)
+                {
+                    ShowItems();
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionAfterProc.AfterProc(ex);
+                if (e != null)
+                {
+                    e.Handled = true;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 類似度・人種で絞り込んだアイコンを表示し、toDataを更新する
+        /// </summary>
+        private void ShowItems()
+        {
+            UCTimeLineIcon[] shown = this.uCSimilarityParts1.SimilarityChange(this.uCSimilarityParts1.DisplayItems,
+                this.uCSliderbar1.SliderSimilarity, this.uCEthnicity.EthnicityCombo);
+            if (!this.sortBySimilarity)
+            {
+                shown = shown.OrderByDescending(data => data.shotDate).ToArray();
+            }
+            this.uCSimilarityParts1.ThumbnailList.ItemsSource = shown;
+            this.toData = (shown.Length > 0) ? shown.Select(icon => iconData[icon]).ToArray() : null;
+        }
+
+        /// <summary>
+        /// 検索結果1件のアイコンを作る (the same fields as UCTimelinePanel.CreateThumbnail)
+        /// </summary>
+        private UCTimeLineIcon CreateIcon(ThumbnailObjectClass o)
+        {
+            UCTimeLineIcon icon = new UCTimeLineIcon();
+            icon.Width = CommonUtil.GetCurPicWidth();
+            icon.Height = CommonUtil.GetCurPicHeight(HTEXT_ROWS_HEIGHT);
+
+            icon.thumbnailUri = o.s_thumbnail_img_binary;
+            icon.GetThumbnail();
+            if (o.s_drop_img_binary == null)
+            {
+                icon.DropThumbnail = icon.Thumbnail;
+                icon.dropUri = o.s_thumbnail_img_binary;
+            }
+            else
+            {
+                icon.dropUri = o.s_drop_img_binary;
+                icon.GetDropThumbnail();
+            }
+
+            icon.Gender = (o.s_sex == "0") ? Resources.STR_01_046 : ((o.s_sex == "1") ? Resources.STR_01_047 : Resources.STR_01_048);
+            icon.Age = string.Format(Resources.STR_01_049, o.s_age);
+            icon.Ethnicity = (o.s_ethnicity == "0") ? Resources.STR_05_067 : ((o.s_ethnicity == "1") ? Resources.STR_05_068 : ((o.s_ethnicity == "2") ? Resources.STR_05_069 : Resources.STR_05_066));
+            icon.EthnicityCode = o.s_ethnicity;
+            icon.Similarity = o.s_degree_of_similarity;
+            icon.GetDate = o.d_shot_date.ToString(this.GetDateFormat(), CultureInfo.InvariantCulture);
+            icon.GetTime = (o.summertime ? "*" : "") + o.d_shot_date.ToString(this.GetTimeFormat(), CultureInfo.InvariantCulture);
+            icon.d_shotDate = o.d_shot_date;
+            icon.guid = o.s_guid;
+            icon.shotDate = o.s_shot_date;
+            icon.userID = o.s_user_id;
+            icon.Category = o.Category;
+            icon.right_x = o.right_x;
+            icon.right_y = o.right_y;
+            icon.left_x = o.left_x;
+            icon.left_y = o.left_y;
+            icon.upper_lip_x = o.upper_lip_x;
+            icon.upper_lip_y = o.upper_lip_y;
+            icon.face_x = o.face_x;
+            icon.face_y = o.face_y;
+            icon.face_w = o.face_w;
+            icon.face_h = o.face_h;
+            icon.SimilarityLabel.Visibility = Visibility.Visible;
+            icon.lbl_SimDummy.Visibility = Visibility.Collapsed;
+            icon.SetFaceToAlamEnable(false);
+
+            icon.MouseDown += this.uCSimilarityParts1.Thumbnail_MouseDown;
+            icon.ThisFaceClickEvent += (s, e) => { if (ThisFaceClickEvent != null) ThisFaceClickEvent(s, e); };
+            icon.ThisFaceTo1ClickEvent += (s, e) => { if (ThisFaceTo1ClickEvent != null) ThisFaceTo1ClickEvent(s, e); };
+            icon.ThisFaceTo2ClickEvent += (s, e) => { if (ThisFaceTo2ClickEvent != null) ThisFaceTo2ClickEvent(s, e); };
+            icon.ThisTimePlayClickEvent += (s, e) => { if (ThisTimePlayClickEvent != null) ThisTimePlayClickEvent(s, e); };
+            return icon;
+        }
+    }
+}
