@@ -31,6 +31,15 @@ namespace CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Workspace
 
         /// <summary>The root of the page extensions.</summary>
         public RootExtension RootExtension { get; private set; }
+
+        /// <summary>
+        /// Hands a camera to the host's video tiles, live (no time) or played back from the time.
+        /// The stand-in plays nothing: it only traces the request.
+        /// </summary>
+        public void ShowCamera(Guid camera, DateTime? playbackTime)
+        {
+            System.Diagnostics.Trace.WriteLine(string.Format("ShowCamera {0} {1}", camera, playbackTime.HasValue ? playbackTime.Value.ToString("s") : "live"));
+        }
     }
 }
 

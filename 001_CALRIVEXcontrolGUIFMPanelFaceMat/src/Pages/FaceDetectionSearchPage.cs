@@ -36,8 +36,9 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
         /// </summary>
         private void MainView_VideoControl(object sender, clsVideoControlEventArgs e)
         {
-            // The host's video tiles are not part of this plug-in: the request is handed to the
-            // host as is.
+            // The host shows the video in its own tiles.
+            Workspace.ShowCamera(new Guid(e.CameraGuid),
+                e.ControlType == clsVideoControlEventArgs.ControlTypes.Play ? e.PlayDateTime : null);
         }
 
         protected override void Deserialize(byte[] data)

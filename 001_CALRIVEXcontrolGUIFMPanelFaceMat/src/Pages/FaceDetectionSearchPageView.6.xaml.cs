@@ -23,52 +23,52 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
     /// </summary>
     public partial class FaceDetectionSearchPageView : UserControls.ucDateTimeContain, ISearchProcess, ISearchCancel
     {
-        #region 状態
+        #region State
 
-        /// <summary>SDKインタフェース</summary>
+        /// <summary>The engine</summary>
         private IEngine Sdk { get; set; }
 
-        /// <summary>ワークスペース</summary>
+        /// <summary>The workspace</summary>
         private Genetec.Sdk.Workspace.Workspace Workspace { get; set; }
 
-        /// <summary>ライブ・再生の要求 (handed to the host by the page)</summary>
+        /// <summary>Live or playback asked for (handed to the host by the page)</summary>
         public event VideoControlEventHandler VideoControl;
 
-        /// <summary>タイムラインタブ選択中</summary>
+        /// <summary>The timeline tab is selected</summary>
         private bool IsTimelineSelected = false;
-        /// <summary>ページ送り・タブ切替の検索中 (the tab handler then starts no second search)</summary>
+        /// <summary>A page turn is searching (the tab handler then starts no second search)</summary>
         private bool IsSearching = false;
 
-        /// <summary>最後の検索条件 (re-used when searchOfSaveCond)</summary>
+        /// <summary>The last search condition (re-used when searchOfSaveCond)</summary>
         private SearchCondition searchCondition = null;
-        /// <summary>V6.1: 類似度タブ・タイムラインタブそれぞれの最終検索条件</summary>
+        /// <summary>V6.1: the last search condition of the similarity tab and of the timeline tab</summary>
         private SearchCondition searchConditionList = null;
         private SearchCondition searchConditionTL = null;
-        /// <summary>HTML出力用の検索条件 (local start/end time)</summary>
+        /// <summary>The search condition of the HTML output (local start/end time)</summary>
         private SearchCondition _htmlsearchCondition = null;
 
-        /// <summary>V6.1: ページ管理 (類似度タブ/タイムラインタブ)</summary>
+        /// <summary>V6.1: the pagers of the similarity tab and of the timeline tab</summary>
         private PageControlManage _pageContMgrList = null;
         private PageControlManage _pageContMgrTL = null;
-        /// <summary>V6.1: タブごとの検索条件日時</summary>
+        /// <summary>V6.1: the date range of each tab</summary>
         private SearchCondDatetimeSave _saveCondDttmList = null;
         private SearchCondDatetimeSave _saveCondDttmTL = null;
 
-        /// <summary>true: 保存した検索条件で検索する (paging, tab switch); false: 画面の入力から</summary>
+        /// <summary>true: search with the saved condition (paging, tab switch); false: with the inputs</summary>
         private bool searchOfSaveCond = false;
-        /// <summary>類似度・タイムライン検索で一度だけ使うページ番号</summary>
+        /// <summary>The page number a similarity or timeline search uses once</summary>
         private string searchPage = null;
         private bool searchSimilarity = false;
         private bool searchTimeline = false;
 
-        /// <summary>顔サーバのページ送り情報 (search_info_id / X-Mddb-Session-Id)</summary>
+        /// <summary>The face server's paging keys (search_info_id / X-Mddb-Session-Id)</summary>
         private string search_info_id = null;
         private string x_Mddb_Session_id = null;
 
-        /// <summary>検索ダイアログ</summary>
+        /// <summary>The search progress dialog</summary>
         private SearchDialogManager sdm = null;
 
-        /// <summary>画面スレッドのカルチャ (the search thread takes the same)</summary>
+        /// <summary>The UI thread's cultures (the search thread takes the same)</summary>
         private System.Globalization.CultureInfo _curCulture;
         private System.Globalization.CultureInfo _curUICulture;
 
@@ -82,9 +82,9 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
         }
 
         /// <summary>
-        /// 初期化
+        /// Binds the view to the workspace
         /// </summary>
-        /// <param name="workspace">ワークスペースインスタンス</param>
+        /// <param name="workspace">the workspace</param>
         public void Initialize(Genetec.Sdk.Workspace.Workspace workspace)
         {
             try
@@ -96,7 +96,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 Workspace = workspace;
                 Sdk = workspace.Sdk;
 
-                // 言語・日時表示形式
+                // Language and date/time formats
                 int langType = Sdk.LangType, dayType = Sdk.DayType, timeType = Sdk.TimeType;
                 SetCulture(langType);
                 SetDayFormat(dayType, timeType);
@@ -108,11 +108,11 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 uCSimilarityPanel1.SetDayFormat(dayType, timeType);
                 uCSimilarityPanel1.uCFaceHTMLCreate1.LangType = langType;
 
-                // ツリービュー初期化
+                // Camera tree
                 uCCameraTreeView1.Initialize(Sdk, UCCameraTreeView.MODE_FACE_SEARCH);
                 uCTimelinePanel1.Initialize(false);
 
-                // HTML出力は表示中の検索結果を出力する
+                // The HTML output writes the results shown
                 uCSimilarityPanel1.uCFaceHTMLCreate1.GetFaceSearchResult = GetFaceSearchResult;
                 SetButtonEnable(false);
 
@@ -126,8 +126,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
         }
 
         /// <summary>
-        /// 【共通】タブコントロールで選択変更された際の処理: V6.1以上のサーバは条件の保存・復帰、
-        /// それ以前は他方のタブの検索を再実行する
+        /// Tab switch: with a V6.1 server each tab keeps its own condition; with an older one the
+        /// search of the other tab is run again
         /// </summary>
         private void ModeTab_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -156,7 +156,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
         }
 
         /// <summary>
-        /// 検索ボタン: 画面の入力から検索する
+        /// Search button: searches with the inputs
         /// </summary>
         private void SearchButton_Click(object sender, RoutedEventArgs e)
         {
@@ -328,7 +328,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
     #region FaceDetectWindow
 
     /// <summary>
-    /// FaceDetectWindowを閉じた時に呼出し元画面の有効/無効を設定する
+    /// Sets the calling screen enabled or not when FaceDetectWindow closes
     /// </summary>
     public delegate void MainFormEnableSetDelegate(bool enable);
 

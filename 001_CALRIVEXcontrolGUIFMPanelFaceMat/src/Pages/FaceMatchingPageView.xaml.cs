@@ -201,11 +201,17 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                     // raised inside the try block ends up as text in the output.
                     using (TextReader r = new StringReader(role.SpecificConfiguration))
                     {
-                    }
+                        FaceMatchingConfigV4Xml config = (FaceMatchingConfigV4Xml)s.Deserialize(r);
+                        foreach (FaceMatchingConfigDetailV4 server in config.FaceMatchingConfigXmls)
+                        {
+                            ServerIPAddress = server.ServerIPAddress;
+                            ServerPort = Utilitys.CommonUtil.GetInt(server.ServerPort);
 
-                    //UIに取得した値を設定
-                    this.m_textBox.Text += String.Format("ServerIPAddress \t: {0}\r\n", ServerIPAddress);
-                    this.m_textBox.Text += String.Format("ServerPort \t: {0}\r\n", ServerPort);
+                            //UIに取得した値を設定
+                            this.m_textBox.Text += String.Format("ServerIPAddress \t: {0}\r\n", ServerIPAddress);
+                            this.m_textBox.Text += String.Format("ServerPort \t: {0}\r\n", ServerPort);
+                        }
+                    }
                 }
                 catch (Exception ex)
                 {

@@ -1,10 +1,6 @@
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.DisplayControl;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Server;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Server.DataBaseAccess;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Windows;
-using Milestone.Plugins.FaceMatching.Common.FaceImage;
 using System;
 using System.Collections;
 using System.Collections.Generic;

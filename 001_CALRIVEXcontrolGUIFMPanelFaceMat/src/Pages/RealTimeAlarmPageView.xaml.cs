@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
@@ -8,14 +10,13 @@ using System.Runtime.InteropServices;
 using System.Windows.Markup;
 using System.Windows.Threading;
 
+using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Behaviors;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.ViewModels;
+using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Workspace;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Server;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using System.Xml.Serialization;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
-using Milestone.Plugins.FaceMatching;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
 {
@@ -24,6 +25,175 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
     /// </summary>
     public partial class RealTimeAlarmPageView : ucDateTimeContain
     {
+        #region field
+        /// <summary>Seconds between two retries of an alarm whose face image was not there yet</summary>
+        private const int GET_ALARM_RETRY_INTERVAL = 5;
+
+        /// <summary>Work item of m_lstAalarm that asks for the whole alarm list again</summary>
+        private static readonly object RELOAD_ALARM_LIST = new object();
+
+        /// <summary>SDKインタフェース (null until Initialize)</summary>
+        private IEngine Sdk { get; set; }
+
+        /// <summary>
+        /// Work waiting for the alarm thread, oldest first: received RTAlarm and RTAlarmDel
+        /// messages and RELOAD_ALARM_LIST. Guarded by m_objSync.
+        /// </summary>
+        private List<object> m_lstAalarm = new List<object>();
+        private readonly object m_objSync = new object();
+        private Thread _thdAlarm = null;
+
+        /// <summary>Received alarms whose matching face has not been seen in the list yet</summary>
+        private List<ClsRTAlarmListner.RTAlarm> _lstRetryAlarms = new List<ClsRTAlarmListner.RTAlarm>();
+        /// <summary>Retries of the head of _lstRetryAlarms</summary>
+        private int _intGetAlarmRetryCount = 0;
+        private DispatcherTimer _tmrGetAlarm = null;
+
+        /// <summary>
+        /// While true, the next list reload reports failed units in one dialog instead of one
+        /// message per unit.
+        /// </summary>
+        private bool ReserveShowErrDisp = false;
+
+        /// <summary>顔サーバのページ送り情報 (search_info_id / X-Mddb-Session-Id)</summary>
+        private string search_info_id = null;
+        private string x_Mddb_Session_id = null;
+
+        /// <summary>登録人物一覧 (the caution faces of the alarms are marked in it)</summary>
+        public clsRTACategoryPanelItem FaceImageList { get; private set; }
+
+        /// <summary>受信したアラームの詳細 (raised on the UI thread, once per alarm row)</summary>
+        public event EventHandler<UCFaceMatchingBase.AlarmNoticeEventArgs> NotifyAlarmDetailsEvent;
+        #endregion
+
+        public RealTimeAlarmPageView()
+        {
+            InitializeComponent();
+            FaceImageList = new clsRTACategoryPanelItem();
+            FaceImageList.UIDispatcher = this.Dispatcher;
+            _tmrGetAlarm = new DispatcherTimer();
+            _tmrGetAlarm.Interval = TimeSpan.FromSeconds(GET_ALARM_RETRY_INTERVAL);
+            _tmrGetAlarm.Tick += _tmrGetAlarm_Tick;
+        }
+
+        /// <summary>
+        /// 初期化: the host's engine, the display formats, the alarm list in real-time mode, and
+        /// the alarms of the listener from now on. The current alarm list is loaded first.
+        /// </summary>
+        /// <param name="workspace">ワークスペースインスタンス</param>
+        /// <param name="listener">リアルタイムアラーム受信</param>
+        public void Initialize(Workspace workspace, ClsRTAlarmListner listener)
+        {
+            try
+            {
+                if (workspace == null)
+                {
+                    throw new ArgumentNullException("workspace");
+                }
+                Sdk = workspace.Sdk;
+
+                // 言語・日時表示形式
+                int langType = Sdk.LangType, dayType = Sdk.DayType, timeType = Sdk.TimeType;
+                SetCulture(langType);
+                SetDayFormat(dayType, timeType);
+                uCRTAlarmPanel1.SetCulture(langType);
+                uCRTAlarmPanel1.Initialize(workspace, true);
+                uCRTAlarmPanel1.SetDayFormat(dayType, timeType);
+                // A face registered from the list reloads the registered faces.
+                uCRTAlarmPanel1.CautionFaceSearch = FaceImageList.CautionFaceSearch;
+
+                // The first load reports a failed unit in one dialog.
+                ReserveShowErrDisp = true;
+                ReloadAlarmList();
+
+                listener.RTAlarmReceived += Listener_RTAlarmReceived;
+                _thdAlarm = new Thread(AlarmThread);
+                _thdAlarm.IsBackground = true;
+                _thdAlarm.Start();
+            }
+            catch (Exception ex)
+            {
+                throw new FaceMatchingException(ex);
+            }
+        }
+
+        /// <summary>
+        /// アラーム受信 (listener thread): queued for the alarm thread. An alarm with the path of its
+        /// face image also waits in the retry queue until that face shows in the list.
+        /// </summary>
+        private void Listener_RTAlarmReceived(object sender, RTAlarmEventArgs e)
+        {
+            lock (m_objSync)
+            {
+                if (e.Alarm is ClsRTAlarmListner.RTAlarm)
+                {
+                    ClsRTAlarmListner.RTAlarm alarm = (ClsRTAlarmListner.RTAlarm)e.Alarm;
+                    if (!string.IsNullOrEmpty(alarm.fmPath))
+                    {
+                        AddRetryAlarm(alarm);
+                    }
+                }
+                m_lstAalarm.Add(e.Alarm);
+            }
+        }
+
+        /// <summary>
+        /// リアルタイム警告表示用の一覧を再取得する (queued behind the work already waiting)
+        /// </summary>
+        private void ReloadAlarmList()
+        {
+            lock (m_objSync)
+            {
+                m_lstAalarm.Add(RELOAD_ALARM_LIST);
+            }
+        }
+
+        /// <summary>
+        /// アラーム処理スレッド: takes the work out of m_lstAalarm one item at a time, so that
+        /// StartRetryAlarm sees only the work still waiting.
+        /// </summary>
+        private void AlarmThread()
+        {
+            while (true)
+            {
+                object work = null;
+                lock (m_objSync)
+                {
+                    if (m_lstAalarm.Count > 0)
+                    {
+                        work = m_lstAalarm[0];
+                        m_lstAalarm.RemoveAt(0);
+                    }
+                }
+                if (work == null)
+                {
+                    Thread.Sleep(100);
+                    continue;
+                }
+                try
+                {
+                    BetweenThreadVariable.Initialize();
+                    if (work is ClsRTAlarmListner.RTAlarm)
+                    {
+                        ExecProcess_RTAlarmAdd((ClsRTAlarmListner.RTAlarm)work);
+                    }
+                    else if (work is ClsRTAlarmListner.RTAlarmDel)
+                    {
+                        ExecProcess_RTAlarmDelete((ClsRTAlarmListner.RTAlarmDel)work);
+                    }
+                    else
+                    {
+                        ExecProcess_RTAlarmListReload();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    // Reported on the UI thread, where its dialog can open.
+                    Dispatcher.Invoke((Action)(() => ExceptionAfterProc.AfterProc(ex)));
+                }
+            }
+        }
+
         /// <summary>
         /// リアルタイムアラーム通知処理
         /// </summary>

@@ -1,4 +1,3 @@
-using CALRIVEX.fmp.check;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using System;
 using System.Collections.ObjectModel;
@@ -20,6 +19,15 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
     /// 
 
     public delegate void SelectedIndexChangedDelegate(int myIndex);
+    /// <summary>
+    /// The chosen face (image and face box) goes to registration; mode 0 new, 1 additional.
+    /// </summary>
+    public delegate void UCRegistFaceImageCallDelegate(BitmapImage faceImage, int faceX, int faceY, int faceW, int faceH, int mode);
+    /// <summary>
+    /// The chosen face (image and face box) becomes a search image; mode 2/3 filter 1/2, 5/6
+    /// search 1/2, 7 quick search.
+    /// </summary>
+    public delegate void UCSetFaceImageCallDelegate(BitmapImage faceImage, int faceX, int faceY, int faceW, int faceH, int mode);
     /// <summary>
     /// One thumbnail row in the list: its position, the decoded image and whether its radio button
     /// is marked.

@@ -1,11 +1,8 @@
 using System;
-using VideoOS.Platform;
-using VideoOS.Platform.Client;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Workspace.Pages;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Workspace;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;
 using System.Windows.Controls;
-using CALRIVEX.fmp.check;
 using System.ServiceModel;
 using System.Windows.Resources;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;

@@ -1,13 +1,10 @@
 using System;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using VideoOS.Platform;
-using VideoOS.Platform.Client;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Workspace.Pages;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Workspace;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;
 using System.Windows.Controls;
-using CALRIVEX.fmp.check;
 using System.ServiceModel;
 using System.Windows.Resources;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;

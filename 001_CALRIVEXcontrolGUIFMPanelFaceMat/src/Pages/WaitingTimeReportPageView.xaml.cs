@@ -5,7 +5,6 @@ using System.Collections;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using System.ServiceModel;
 using System.Windows.Threading;
-using VideoOS.Platform;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Workspace;
@@ -13,11 +12,13 @@ using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
 {
-    public partial class WaitingTimeReportPageView : UserControl, ISearchProcess
+    public partial class WaitingTimeReportPageView : ReportPageViewBase, ISearchProcess
     {
         public WaitingTimeReportPageView()
         {
             InitializeComponent();
+            SetReportCalendar(calendar, todayButton);
+            uCStatisticalReportPanel.parentControl = this;
         }
 
         /// <summary>

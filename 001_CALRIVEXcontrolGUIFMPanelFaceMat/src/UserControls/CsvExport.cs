@@ -60,7 +60,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
         }
 
-        private void StreamWrite(StreamWriter streamWriter, object[] graphData)
+        internal void StreamWrite(StreamWriter streamWriter, object[] graphData)
         {
             try
             {

@@ -10,7 +10,6 @@ using System.Diagnostics;
 using System.Windows.Threading;
 
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages;
-using CALRIVEX.Lib.RegistryAccess;
 
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls

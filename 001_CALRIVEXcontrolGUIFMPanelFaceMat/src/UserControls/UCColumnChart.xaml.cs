@@ -4,13 +4,17 @@ using System.Windows;
 using System.Windows.Controls;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using System.Windows.Forms.DataVisualization.Charting;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Common;
 using System.Collections;
 using System.Drawing;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 {
+    /// <summary>
+    /// A column of the chart was clicked (the selected X point is in ChartParam.SelectedXValueIndex).
+    /// </summary>
+    public delegate void ColumnChartChangedHandler(object sender, System.Windows.Forms.MouseEventArgs e);
+
     /// <summary>
     /// UCColumnChart.xaml の相互作用ロジック
     /// </summary>

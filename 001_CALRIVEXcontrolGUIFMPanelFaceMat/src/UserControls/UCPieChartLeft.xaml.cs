@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms.DataVisualization.Charting;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Common;
 using System.Diagnostics;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties;
 

@@ -53,7 +53,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             {
                 // Handler errors are passed to ExceptionAfterProc and the event is marked handled,
                 // so they do not propagate further up the UI.
-                var logInfo = ExceptionAfterProc.AfterProc(ex);
+                ExceptionAfterProc.AfterProc(ex);
                 e.Handled = true;
             }
         }
@@ -81,7 +81,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
             catch (Exception ex)
             {
-                var logInfo = ExceptionAfterProc.AfterProc(ex);
+                ExceptionAfterProc.AfterProc(ex);
                 e.Handled = true;
             }
         }
@@ -102,7 +102,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
             catch (Exception ex)
             {
-                var logInfo = ExceptionAfterProc.AfterProc(ex);
+                ExceptionAfterProc.AfterProc(ex);
             }
         }
 
@@ -134,7 +134,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
             catch (Exception ex)
             {
-                var logInfo = ExceptionAfterProc.AfterProc(ex);
+                ExceptionAfterProc.AfterProc(ex);
                 e.Handled = true;
             }
         }
@@ -216,7 +216,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
             catch (Exception ex)
             {
-                var logInfo = ExceptionAfterProc.AfterProc(ex);
+                ExceptionAfterProc.AfterProc(ex);
                 e.Handled = true;
             }
         }
@@ -245,7 +245,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
             catch (Exception ex)
             {
-                var logInfo = ExceptionAfterProc.AfterProc(ex);
+                ExceptionAfterProc.AfterProc(ex);
                 e.Handled = true;
             }
         }
@@ -261,7 +261,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
             catch (Exception ex)
             {
-                var logInfo = ExceptionAfterProc.AfterProc(ex);
+                ExceptionAfterProc.AfterProc(ex);
                 e.Handled = true;
             }
         }
@@ -277,7 +277,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
             catch (Exception ex)
             {
-                var logInfo = ExceptionAfterProc.AfterProc(ex);
+                ExceptionAfterProc.AfterProc(ex);
                 e.Handled = true;
             }
         }
@@ -293,7 +293,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
             catch (Exception ex)
             {
-                var logInfo = ExceptionAfterProc.AfterProc(ex);
+                ExceptionAfterProc.AfterProc(ex);
                 e.Handled = true;
             }
         }
@@ -309,7 +309,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
             catch (Exception ex)
             {
-                var logInfo = ExceptionAfterProc.AfterProc(ex);
+                ExceptionAfterProc.AfterProc(ex);
                 e.Handled = true;
             }
         }
@@ -415,7 +415,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
             catch (Exception ex)
             {
-                var logInfo = ExceptionAfterProc.AfterProc(ex);
+                ExceptionAfterProc.AfterProc(ex);
             }
 
             return ret;
@@ -453,7 +453,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
             catch (Exception ex)
             {
-                var logInfo = ExceptionAfterProc.AfterProc(ex);
+                ExceptionAfterProc.AfterProc(ex);
             }
 
             return ret;

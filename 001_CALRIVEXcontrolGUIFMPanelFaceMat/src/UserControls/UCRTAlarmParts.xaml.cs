@@ -1070,7 +1070,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                                 // 顔情報
                                 PersonDropInfo p_info = new PersonDropInfo();
                                 p_info.faceImage = data.registeredFace;
-                                p_info.imagePath = data.registeredFaceUri;
+                                p_info.faceImageUri = data.registeredFaceUri;
                                 p_info.name = data.name;
                                 p_info.age = data.age;
                                 p_info.sex = data.genderCode;

@@ -1,6 +1,4 @@
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.ViewModel;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Windows;
 using Codeplex.Data;
 using CALRIVEX.control.GUI.FMPanel.AreaRegist;
 using System;
@@ -35,18 +33,16 @@ using Point = System.Windows.Point;
 using RadioButton = System.Windows.Controls.RadioButton;
 using RectangleF = System.Drawing.RectangleF;
 using Resources = CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties.Resources;
-using Settings = CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties.Settings;
 using SizeF = System.Drawing.SizeF;
 using UserControl = System.Windows.Controls.UserControl;
 using Window = System.Windows.Window;
 
-using System.Windows.Markup;
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 {
     /// <summary>
     /// UCRegistFaceImage.xaml の相互作用ロジック
     /// </summary>
-    public partial class UCRegistFaceImage : ucDateTimeContainWindow, IComponentConnector
+    public partial class UCRegistFaceImage : ucDateTimeContainWindow
     {
         /// <summary>
         ///  OKボタン押下時イベント
@@ -410,12 +406,12 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                         UCDialog ucDlg = new UCDialog();
                         if (status == SERVER_STATUS.REGIST_MAX)
                         {
-                            ucDlg.AddMessage(string.Format(Resources.STR_04_014, CommonUtil.MaxRegist()), false);//取り込み可能な画像は最大數です
-                            ucDlg.AddMessage(Resources.STR_04_015, false);//人物は登録できません
+                            ucDlg.AddMessage(string.Format(Properties.Resources.STR_04_014, CommonUtil.MaxRegist()), false);//取り込み可能な画像は最大數です
+                            ucDlg.AddMessage(Properties.Resources.STR_04_015, false);//人物は登録できません
                         }
                         else if (status == SERVER_STATUS.DISPLAY_MAX)
                         {
-                            ucDlg.AddMessage(string.Format(Resources.DISPLAY_NUM_OVER_MSG, CommonUtil.GetAsInt("DisplayFaceMaxNum")), false);//表示対象人物登録数の上限オーバーです
+                            ucDlg.AddMessage(string.Format(Properties.Resources.DISPLAY_NUM_OVER_MSG, CommonUtil.GetAsInt("DisplayFaceMaxNum")), false);//表示対象人物登録数の上限オーバーです
                         }
                         else
                         {

@@ -1,8 +1,3 @@
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Control.DBControl.DBControl_FaceMatchingSetting.DBControl_RegistFaceImage;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Control.DBControl.DBControl_FaceMatchingSetting.DBControl_RegistFaceImage.ASTERISKClasss;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Control.UserControl_Sequence_Cls;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Data;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Dto;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using Microsoft.Win32;
 using System;

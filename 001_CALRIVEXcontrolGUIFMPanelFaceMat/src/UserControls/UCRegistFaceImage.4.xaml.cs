@@ -1,6 +1,6 @@
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys.XmlConfig;
+using static CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys.XmlConfig;
 using Microsoft.Win32;
 using System;
 using System.Collections;
@@ -106,15 +106,15 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     // matches neither MAN nor WOMAN, including null, maps to STR_03_015.
                     if (sex == FaceMatchingConst.MAN)
                     {
-                        personData.sex = Resources.STR_03_013;
+                        personData.sex = Properties.Resources.STR_03_013;
                     }
                     else if (sex == FaceMatchingConst.WOMAN)
                     {
-                        personData.sex = Resources.STR_03_014;
+                        personData.sex = Properties.Resources.STR_03_014;
                     }
                     else
                     {
-                        personData.sex = Resources.STR_03_015;
+                        personData.sex = Properties.Resources.STR_03_015;
                     }
                     
                     string key = receiveData.category;

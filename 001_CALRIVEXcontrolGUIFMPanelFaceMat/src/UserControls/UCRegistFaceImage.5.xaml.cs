@@ -13,7 +13,6 @@ using System.Windows.Forms.Integration;
 
 using CALRIVEX.control.GUI.FMPanel.FaceMatching;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Parts;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
 
 
@@ -196,7 +195,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         {
             JsonUtil json = new JsonUtil();
 
-            SERVER_STATUS serverStatus = SERVER_STATUS.SERVER_OK;
+            SERVER_STATUS serverStatus = SERVER_STATUS.CONNECT_OK;
 
             foreach (XmlConfig.ServerInfo serverInfo in XmlConfig.GetAllServer())
             {

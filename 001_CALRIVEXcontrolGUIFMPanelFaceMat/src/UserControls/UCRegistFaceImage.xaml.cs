@@ -145,8 +145,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 
                 UCDialog dialog = new UCDialog();
 
-                String message = Resources.STR_PERSON_REGISTRATION_ERR_EXECUTED;
-                String buttonName = Resources.STR_01_045;
+                String message = Properties.Resources.STR_PERSON_REGISTRATION_ERR_EXECUTED;
+                String buttonName = Properties.Resources.STR_01_045;
 
                 dialog.AddMessage(message, false);
                 dialog.SetBtnName(buttonName);
@@ -468,8 +468,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 
                 UCDialog dialog = new UCDialog();
 
-                String message = Resources.STR_PERSON_REGISTRATION_ERR_EXECUTED;
-                String buttonName = Resources.STR_01_045;
+                String message = Properties.Resources.STR_PERSON_REGISTRATION_ERR_EXECUTED;
+                String buttonName = Properties.Resources.STR_01_045;
 
                 dialog.AddMessage(message, false);
                 dialog.SetBtnName(buttonName);

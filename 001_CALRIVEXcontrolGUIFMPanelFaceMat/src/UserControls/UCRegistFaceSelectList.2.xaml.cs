@@ -8,7 +8,6 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using VideoOS.Platform;
 
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
@@ -208,15 +207,15 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                                 //性別の設定
                                 if (FaceMatchingConst.MAN == result.sex)
                                 {
-                                    gender = Resources.STR_03_013; //"男";
+                                    gender = Properties.Resources.STR_03_013; //"男";
                                 }
                                 else if (FaceMatchingConst.WOMAN == result.sex)
                                 {
-                                    gender = Resources.STR_03_014;//"女";
+                                    gender = Properties.Resources.STR_03_014;//"女";
                                 }
                                 else if (FaceMatchingConst.UNKNOWN == result.sex)
                                 {
-                                    gender = Resources.STR_03_015; //"不明";
+                                    gender = Properties.Resources.STR_03_015; //"不明";
                                 }
                                 else
                                 {
@@ -292,7 +291,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                                     GetFormatedDate(DateTimeUtil.ConvUTCToLocalDateTime(result.registration_date), 0),
                                     DateTimeUtil.ConvUTCToLocalDateTime(result.registration_date),
                                     result.first_name + " " + result.last_name,
-                                    String.Format(Resources.STR_05_012, (string.IsNullOrEmpty(result.age)) ? "-" : result.age),
+                                    String.Format(Properties.Resources.STR_05_012, (string.IsNullOrEmpty(result.age)) ? "-" : result.age),
                                     result.age,
                                     gender,
                                     result.sex,
@@ -337,9 +336,9 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 if (true == isError)
                 {
                     var lastdialog = new UCDialog();
-                    lastdialog.AddMessage(Resources.STR_01_056, false);
-                    lastdialog.AddMessage(Resources.STR_01_057, false);
-                    lastdialog.SetBtnName(Resources.STR_01_045);
+                    lastdialog.AddMessage(Properties.Resources.STR_01_056, false);
+                    lastdialog.AddMessage(Properties.Resources.STR_01_057, false);
+                    lastdialog.SetBtnName(Properties.Resources.STR_01_045);
                     lastdialog.ShowDialog();
                 }
 

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Markup;
 using System.Windows.Documents;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Common;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;
@@ -15,7 +13,7 @@ using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Query;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 {
-    public partial class UCRegistFaceSelectList : ucDateTimeContain,IComponentConnector
+    public partial class UCRegistFaceSelectList : ucDateTimeContain
     {
         /// <summary>
         /// 获取总count数

@@ -527,4 +527,17 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         }
         #endregion
     }
+
+    /// <summary>
+    /// 画面のデータコンテキスト: the category combo's items (Items).
+    /// </summary>
+    public class myContextData<T>
+    {
+        public T Items { get; set; }
+
+        public myContextData(T items)
+        {
+            Items = items;
+        }
+    }
 }

@@ -7,38 +7,38 @@ using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 {
     /// <summary>
-    /// 人物検索条件 (two reference faces, gender, age range, similarity) of the face search page.
+    /// The person condition (two reference faces, gender, age range, similarity) of the face search page.
     /// UCPersonSerchView reads the fields and turns the combo texts into codes.
     /// </summary>
     public partial class UCSearchControl : ucDateTimeContain
     {
-        /// <summary>顔画像なしの表示</summary>
+        /// <summary>Shown when no face is set</summary>
         private const string NO_FACE_IMAGE = "/CALRIVEX.control.GUI.FMPanel.FaceMatching;Component/Resources/gender_unknown_2.png";
-        /// <summary>条件なしのコンボ表示</summary>
+        /// <summary>Combo text for no condition</summary>
         private const string NO_CONDITION = "-";
 
-        #region 検索条件
+        #region Condition
 
-        /// <summary>1枚目・2枚目の顔画像が設定されている</summary>
+        /// <summary>The first / second face is set</summary>
         public bool f1_flg = false;
         public bool f2_flg = false;
 
-        /// <summary>顔画像のURI</summary>
+        /// <summary>URI of each face</summary>
         public string f1Uri;
         public string f2Uri;
 
-        /// <summary>1枚目の顔画像の顔領域</summary>
+        /// <summary>Face box of the first face</summary>
         public string face1_x;
         public string face1_y;
         public string face1_w;
         public string face1_h;
-        /// <summary>2枚目の顔画像の顔領域</summary>
+        /// <summary>Face box of the second face</summary>
         public string face2_x;
         public string face2_y;
         public string face2_w;
         public string face2_h;
 
-        /// <summary>年齢の下限が上限を超えている</summary>
+        /// <summary>The lower age is above the upper one</summary>
         public bool err_flag = false;
 
         public bool IsFaceReg { get; set; }
@@ -46,12 +46,12 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 
         #endregion
 
-        /// <summary>顔画像の削除メニュー</summary>
+        /// <summary>Menus that clear a face</summary>
         public MenuItem menuDelete1 = new MenuItem();
         public MenuItem menuDelete2 = new MenuItem();
 
         /// <summary>
-        /// 年齢の指定を確認した後 (err_flag is set by then)
+        /// Raised after an age change (err_flag is set by then)
         /// </summary>
         public event SelectionChangedEventHandler SearchControlAgeCheckEvent;
 
@@ -93,7 +93,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         }
 
         /// <summary>
-        /// 検索条件をクリアする (both faces, gender, age range)
+        /// Clears the condition (both faces, gender, age range)
         /// </summary>
         public void ClearSearchCondition()
         {
@@ -156,7 +156,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         }
 
         /// <summary>
-        /// 年齢の下限・上限: the range is wrong when both are set and the lower one comes after the
+        /// Age range: wrong when both are set and the lower one comes after the
         /// upper one in the list.
         /// </summary>
         private void Age_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -9,7 +9,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
-using Milestone.Plugins.FaceMatching.Common;
 using Rectangle = System.Drawing.Rectangle;
 using Point = System.Drawing.Point;
 using Brushes = System.Windows.Media.Brushes;

@@ -3,37 +3,36 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Properties;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 {
     /// <summary>
-    /// 類似度検索の結果一覧: the found faces as icons, filtered by the similarity slider and the
+    /// Result list of the similarity search: the found faces as icons, filtered by the similarity slider and the
     /// ethnicity, with the page controls and the HTML output of what is shown.
     /// </summary>
     public partial class UCSimilarityPanel : ucDateTimeContain
     {
-        /// <summary>HTEXT高さ (as UCTimelinePanel)</summary>
+        /// <summary>Text rows height (as UCTimelinePanel)</summary>
         private const int HTEXT_ROWS_HEIGHT = 27;
 
-        /// <summary>アイコンごとの検索結果</summary>
+        /// <summary>The search result of each icon</summary>
         private Dictionary<UCTimeLineIcon, ThumbnailObjectClass> iconData = new Dictionary<UCTimeLineIcon, ThumbnailObjectClass>();
 
-        /// <summary>類似度順に並べる (a search with a reference face); else newest first</summary>
+        /// <summary>Order by similarity (a search with a reference face); else newest first</summary>
         private bool sortBySimilarity;
 
-        /// <summary>検索実行フラグ</summary>
+        /// <summary>A search has been shown</summary>
         public bool searchedFlg { get; set; }
 
-        /// <summary>表示中の検索結果 (display order; null when none is shown), used by the HTML output</summary>
+        /// <summary>The results shown (display order; null when none), used by the HTML output</summary>
         public ThumbnailObjectClass[] toData { get; private set; }
 
-        /// <summary>V6.1 ページ送り・戻り (the buttons of uCPageControlerV61)</summary>
+        /// <summary>V6.1 next / previous page (the buttons of uCPageControlerV61)</summary>
         public event RoutedEventHandler BtnPageNextClick;
         public event RoutedEventHandler BtnPagePrevClick;
 
-        /// <summary>アイコンのコンテキストメニュー</summary>
+        /// <summary>The icons' context menu</summary>
         public delegate void ContextMenuSelection(object sender, TimelineIconContextMenuEventArgs e);
         public event ContextMenuSelection ThisFaceClickEvent;
         public event ContextMenuSelection ThisFaceTo1ClickEvent;
@@ -49,7 +48,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         }
 
         /// <summary>
-        /// 日付・時間表示形式設定 (also the HTML output's)
+        /// Date and time format (also the HTML output's)
         /// </summary>
         public override void SetDayFormat(int dayType, int timeType)
         {
@@ -58,11 +57,11 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         }
 
         /// <summary>
-        /// パネルの表示
+        /// Shows a search result
         /// </summary>
-        /// <param name="ItemDataList">検索結果 (null: none)</param>
-        /// <param name="CameraList">検索したカメラ</param>
-        /// <param name="sortBySimilarity">類似度順に並べる</param>
+        /// <param name="ItemDataList">the found faces (null: none)</param>
+        /// <param name="CameraList">the cameras searched</param>
+        /// <param name="sortBySimilarity">order by similarity</param>
         public void DispPanel(ThumbnailObjectClass[] ItemDataList, SimilarityCameraListObj[] CameraList, bool sortBySimilarity)
         {
             try
@@ -84,7 +83,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 this.uCSimilarityParts1.DisplayItems = icons.ToArray();
                 ShowItems();
 
-                // Page周り (as UCTimelinePanel: 256 items a page)
+                // Page controls (as UCTimelinePanel: 256 items a page)
                 string setDataCount = "0";
                 string setPageNum = "0";
                 if (ItemDataList != null && ItemDataList.Length > 0)
@@ -109,7 +108,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         }
 
         /// <summary>
-        /// スライダー・人種の変更: shows the icons that pass the new filter.
+        /// Slider or ethnicity changed: shows the icons that pass the new filter.
         /// </summary>
         public void uCSliderbar1_SimilarityChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
@@ -131,7 +130,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         }
 
         /// <summary>
-        /// 類似度・人種で絞り込んだアイコンを表示し、toDataを更新する
+        /// Shows the icons that pass the similarity and ethnicity filter, and updates toData
         /// </summary>
         private void ShowItems()
         {
@@ -146,7 +145,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         }
 
         /// <summary>
-        /// 検索結果1件のアイコンを作る (the same fields as UCTimelinePanel.CreateThumbnail)
+        /// Makes the icon of one found face (the same fields as UCTimelinePanel.CreateThumbnail)
         /// </summary>
         private UCTimeLineIcon CreateIcon(ThumbnailObjectClass o)
         {
@@ -167,9 +166,9 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 icon.GetDropThumbnail();
             }
 
-            icon.Gender = (o.s_sex == "0") ? Resources.STR_01_046 : ((o.s_sex == "1") ? Resources.STR_01_047 : Resources.STR_01_048);
-            icon.Age = string.Format(Resources.STR_01_049, o.s_age);
-            icon.Ethnicity = (o.s_ethnicity == "0") ? Resources.STR_05_067 : ((o.s_ethnicity == "1") ? Resources.STR_05_068 : ((o.s_ethnicity == "2") ? Resources.STR_05_069 : Resources.STR_05_066));
+            icon.Gender = (o.s_sex == "0") ? Properties.Resources.STR_01_046 : ((o.s_sex == "1") ? Properties.Resources.STR_01_047 : Properties.Resources.STR_01_048);
+            icon.Age = string.Format(Properties.Resources.STR_01_049, o.s_age);
+            icon.Ethnicity = (o.s_ethnicity == "0") ? Properties.Resources.STR_05_067 : ((o.s_ethnicity == "1") ? Properties.Resources.STR_05_068 : ((o.s_ethnicity == "2") ? Properties.Resources.STR_05_069 : Properties.Resources.STR_05_066));
             icon.EthnicityCode = o.s_ethnicity;
             icon.Similarity = o.s_degree_of_similarity;
             icon.GetDate = o.d_shot_date.ToString(this.GetDateFormat(), CultureInfo.InvariantCulture);

@@ -12,7 +12,6 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using Microsoft.Win32;
-using VideoOS.Platform;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 {
@@ -32,7 +31,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 
         /// <summary>コンストラクタ</summary>
         public UCStatisticalReportMain(object[] graphData, ChartParameter chartParam, string cameraName, string reportKind,
-                                       ChartParts chartParts, string selectedDate, string selectedMonth, AgeReportPageView parent)
+                                       ChartParts chartParts, string selectedDate, string selectedMonth, ReportPageViewBase parent)
         {
             try
             {
@@ -143,7 +142,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 
         public bool ColumnChangeFlag { get; set; }
 
-        public AgeReportPageView parentControl { get; set; }
+        public ReportPageViewBase parentControl { get; set; }
         #endregion
 
         #region メソッド
@@ -950,6 +949,9 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 CheckBox[] waitingCheckBox = new CheckBox[columnChart.Count];
 
                 int temp = 0;
+
+                // Each search calls this again: the boxes of the previous one go first.
+                this.waitingChBoxPanel.Children.Clear();
 
                 // Series are added in reverse order, so the last series in ColumnChartSet appears
                 // at the top of the vertical panel. The keys added here run 0..n-1 in panel order,

@@ -26,7 +26,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         public string SelectDate { get; set; }
         public string SelectMonth { get; set; }
         public ChartParameter ChartParam { get; set; }
-        public AgeReportPageView parentControl { get; set; }
+        public ReportPageViewBase parentControl { get; set; }
 
         /// <summary>
         /// 005-001-001 言語(文化圏情報)設定
@@ -341,6 +341,9 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 
                 bool isFind = false;
                 DateTime? findDate = null;
+                // The blackouts of an earlier search go, and a selected day may not be blacked out.
+                parentControl.reportCalendar.SelectedDate = null;
+                parentControl.reportCalendar.BlackoutDates.Clear();
                 if (parentControl.CalendarDate != null)
                 {
                     for (var dt = month_first; dt <= month_last; dt = dt.AddDays(1))

@@ -392,13 +392,13 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     }
 
                     //性別表示文言切替
-                    UCtmpControl.Gender = (o.s_sex == "0") ? Resources.STR_01_046 : ((o.s_sex == "1") ? Resources.STR_01_047 : Resources.STR_01_048);
+                    UCtmpControl.Gender = (o.s_sex == "0") ? Properties.Resources.STR_01_046 : ((o.s_sex == "1") ? Properties.Resources.STR_01_047 : Properties.Resources.STR_01_048);
 
                     //年齢表示文言切替
-                    UCtmpControl.Age = string.Format(Resources.STR_01_049, o.s_age);
+                    UCtmpControl.Age = string.Format(Properties.Resources.STR_01_049, o.s_age);
 
                     //人種表示文言切替
-                    UCtmpControl.Ethnicity = (o.s_ethnicity == "0") ? Resources.STR_05_067 : ((o.s_ethnicity == "1") ? Resources.STR_05_068 : ((o.s_ethnicity == "2") ? Resources.STR_05_069 : Resources.STR_05_066));
+                    UCtmpControl.Ethnicity = (o.s_ethnicity == "0") ? Properties.Resources.STR_05_067 : ((o.s_ethnicity == "1") ? Properties.Resources.STR_05_068 : ((o.s_ethnicity == "2") ? Properties.Resources.STR_05_069 : Properties.Resources.STR_05_066));
                     UCtmpControl.EthnicityCode = o.s_ethnicity;
                     
                     UCtmpControl.Similarity = o.s_degree_of_similarity;
@@ -896,7 +896,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         public event PageChangeClick PageChangeClickEvent;
 
         /// <summary>
-        /// V6.1 ページ送り・戻り (the buttons of uCPageControlerV61)
+        /// V6.1 next / previous page (the buttons of uCPageControlerV61)
         /// </summary>
         public event RoutedEventHandler BtnPageNextClick;
         public event RoutedEventHandler BtnPagePrevClick;

@@ -1,4 +1,3 @@
-using Milestone.Plugins.FaceMatching.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,9 +15,9 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
         /// 認証の検索結果座標値を判定座標値のdataとしてセット
         /// </summary>
         /// <param name="results">認証の検索結果</param>
-        public FaceDataList(List<Milestone.Plugins.FaceMatching.Common.FaceData> results)
+        public FaceDataList(List<FaceData> results)
         {
-            foreach (Milestone.Plugins.FaceMatching.Common.FaceData data in results)
+            foreach (FaceData data in results)
             {
                 Add(new FaceData(data.X, data.Y, data.W, data.H));
             }

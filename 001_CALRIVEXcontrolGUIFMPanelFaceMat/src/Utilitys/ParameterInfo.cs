@@ -44,6 +44,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
         public const string KEY2_REGISTER_IMG2 = "register_img2";
         public const string KEY2_GET_FACE_IMAGE = "get_face_image";
         public const string KEY2_GET_THUMBNAIL_PERSON_SEARCH = "get_thumbnail_person_search";
+        public const string KEY2_GET_PERSON_SEARCH = "get_person_search";
+        public const string KEY2_DELETE_ALARM = "delete_alarm";
         #endregion
 
         #region KEY2 (parameters)
@@ -87,7 +89,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
                     KEY2_GET_FACIAL_CROSS_SEARCH, KEY2_GET_FACIAL_PARAM_CHECK_6_1, KEY2_CANCEL_CROSS_SEARCH,
                     KEY2_GET_HISTORY_CROSS_SEARCH, KEY2_GET_ALARM_CROSS_SEARCH, KEY2_CANCEL, KEY2_GET_TIME_STATISTICS,
                     KEY2_GET_REGISTERED_IMG2, KEY2_GET_REGISTERED_DETAIL, KEY2_REGISTER_IMG2, KEY2_GET_FACE_IMAGE,
-                    KEY2_GET_THUMBNAIL_PERSON_SEARCH })
+                    KEY2_GET_THUMBNAIL_PERSON_SEARCH, KEY2_GET_PERSON_SEARCH, KEY2_DELETE_ALARM })
                 {
                     ifTable.Add(key, IF_PATH_ROOT + key);
                 }

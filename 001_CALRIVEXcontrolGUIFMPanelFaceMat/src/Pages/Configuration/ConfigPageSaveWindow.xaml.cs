@@ -186,8 +186,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages.Configuration
         /// <param name="e">引数</param>
         private void EncryptionKeyTextBox_PWTextChanged(object sender, EventArgs e)
         {
-            // This handler follows the same rule for the key box. It is not attached in the window
-            // markup, so it only runs if it is wired up somewhere else.
+            // This handler follows the same rule for the key box.
             if (!changeByCode)
             {
                 exportButton.IsEnabled = false;
@@ -496,7 +495,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages.Configuration
                     FaceMatchingConfigDetailV4 savedServerItem = keyValuePairItem.Value;
                     // Only the entry being edited is re-queried when it has no stored model. The
                     // queried values are written back into that shared entry.
-                    if (string.IsNullOrEmpty(savedServerItem.ServerModel) && (!isAdd) && keyValuePairItem.Key == this.selectedIndex)
+                    if (string.IsNullOrEmpty(savedServerItem.ServerModel) && (!isAdd) && keyValuePairItem.Key == this.m_sortList.Keys[this.selectedIndex])
                     {
                         // V4.06,4.62 到達不可EDIT後メモリに保存されていない状態を考慮すべく、ここで再取得
                         string dispVersion = string.Empty;

@@ -138,6 +138,23 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls.UCKnowWhoSearch
             }
             catch { }
         }
+
+        /// <summary>
+        /// コンストラクタ（オブジェクト指定）: "type" gives the data type (e.g. "date"); without it
+        /// the type stays "string".
+        /// </summary>
+        public KnowWhoDispSetting_PlusType(dynamic item) : base((object)item)
+        {
+            this._strDispType = "string";
+            try
+            {
+                if (item.IsDefined("type"))
+                {
+                    this._strDispType = (String)item.type;
+                }
+            }
+            catch { }
+        }
     }
 
     /// <summary>
@@ -172,6 +189,26 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls.UCKnowWhoSearch
                 // Created here so bindings and lookups never meet a null list unless the setter
                 // assigns one.
                 this._colDispValue = new ObservableCollection<KnowWhoDispValue>();
+            }
+            catch { }
+        }
+
+        /// <summary>
+        /// コンストラクタ（オブジェクト指定）: "value" lists the choices, each a one-member object
+        /// such as {"1":"Male"} (send value : display text).
+        /// </summary>
+        public KnowWhoDispSetting_PlusValue(dynamic item) : base((object)item)
+        {
+            this._colDispValue = new ObservableCollection<KnowWhoDispValue>();
+            try
+            {
+                if (item.IsDefined("value"))
+                {
+                    foreach (var value in item.value)
+                    {
+                        this._colDispValue.Add(new KnowWhoDispValue(value.ToString()));
+                    }
+                }
             }
             catch { }
         }

@@ -1,6 +1,4 @@
-using CALRIVEX.control.GUI.FMPanel.FaceMatching.Biz.UseCase;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
-using System.Windows.Threading;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls.UCKnowWhoSearch
 {

@@ -6,7 +6,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls.UCKnowWhoSearch
     /// <summary>
     /// 人物リストデータ一覧・詳細画面共通ViewModelクラス
     /// </summary>
-    public class KnowWhoResultBase : NotifyPropertyChangedBase
+    public partial class KnowWhoResultBase : NotifyPropertyChangedBase
     {
         /// <summary>
         /// 選択結果情報
