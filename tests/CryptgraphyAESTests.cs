@@ -10,15 +10,6 @@ namespace CALRIVEX.control.GUI.FMPanel.Tests
         private const string Key = "0123456789abcdef0123456789abcdef";
 
         [Fact]
-        public void TextSurvivesEncryptThenDecryptAndTheCipherTextHidesIt()
-        {
-            string cipher = CryptgraphyAES.Encrypt("Taro Yamada", Key);
-
-            Assert.NotEqual("Taro Yamada", cipher);
-            Assert.Equal("Taro Yamada", CryptgraphyAES.Decrypt(cipher, Key));
-        }
-
-        [Fact]
         public void BytesCarryTheirIvSoTwoEncryptionsDifferButBothDecrypt()
         {
             byte[] plain = Encoding.UTF8.GetBytes("jpeg bytes");

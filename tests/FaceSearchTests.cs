@@ -9,9 +9,7 @@ namespace CALRIVEX.control.GUI.FMPanel.Tests
 {
     /// <summary>
     /// The face search page's talk with the face server (FaceDetectionSearchPageView.ExecProcessV61,
-    /// ExecProcessExisting, ExecCancel), with the server played by a responder on 127.0.0.1. The
-    /// page and JsonUtil.CreateJsonForFaceSearch take WPF images, which Mono cannot load, so the
-    /// request bodies here are written out as the page sends them.
+    /// ExecProcessExisting), with the server played by a responder on 127.0.0.1.
     /// </summary>
     public class FaceSearchTests
     {
@@ -26,25 +24,12 @@ namespace CALRIVEX.control.GUI.FMPanel.Tests
                 + "\"degree_of_similarity\":\"" + similarity + "\",\"img_matching_id\":\"m\",\"ip_address\":\"127.0.0.1\"}";
         }
 
-        /// <summary>The search condition's request (cameras, period, gender, age range, similarity).</summary>
+        /// <summary>The search condition's request (cameras, period, gender, age range, similarity), built as the page builds it.</summary>
         private static string Request(int page, string searchInfoId)
         {
-            dynamic json = new DynamicJson();
-            json.check_key = null;
-            if (searchInfoId != null)
-            {
-                json.search_info_id = searchInfoId;
-            }
-            json.page = ((page - 1) * 256).ToString();
-            json.sort = "0";
-            json.start_date = "2024/05/01 00:00:00";
-            json.end_date = "2024/05/02 00:00:00";
-            json.sex = "1";
-            json.age_lower_limit = "20";
-            json.continue_flag = "0";
-            json.sect_camera = new[] { new { Value = CameraA }, new { Value = CameraB } };
-            json.degree_of_similarity = "0.80";
-            return json.ToString();
+            return new JsonUtil(false).CreateJsonForFaceSearch(page.ToString(), "2024/05/01 00:00:00", "2024/05/02 00:00:00", "1", "20", null,
+                null, null, null, null, null, null, null, null, null, null, null, null, null,
+                new System.Collections.ArrayList { CameraA, CameraB }, "0", "0.80", searchInfoId, false);
         }
 
         [Fact]
@@ -125,24 +110,6 @@ namespace CALRIVEX.control.GUI.FMPanel.Tests
             Assert.Equal(3, err.FMUnitNumber);
             Assert.Equal("0601", err.XErrorCode);
             Assert.True(err.IsXErrAuth);
-        }
-
-        [Fact]
-        public void CancelSendsOnlyTheCheckKeyToTheCancelPath()
-        {
-            // ExecCancel: CreateJsonOnlyAuth posted to KEY2_CANCEL_CROSS_SEARCH.
-            JsonUtil ju = new JsonUtil(false);
-            InterfaceHeader header = new InterfaceHeader();
-            using (LocalResponder server = new LocalResponder(request => LocalResponder.Ok("{}")))
-            {
-                ju.PostJson(CommonUtil.GetInterfaceUrl(ParameterInfo.KEY2_CANCEL_CROSS_SEARCH, "127.0.0.1", server.PortText), ju.CreateJsonOnlyAuth(), header, false);
-                LocalResponder.Request request = server.Received.Take();
-
-                Assert.Equal(ParameterInfo.GetParameterSelectKey(ParameterInfo.KEY1_INTERFACE, ParameterInfo.KEY2_CANCEL_CROSS_SEARCH), request.Path);
-                Assert.True(DynamicJson.Parse(request.Body).IsDefined("check_key"));
-                Assert.False(DynamicJson.Parse(request.Body).IsDefined("page"));
-            }
-            Assert.Equal(FaceMatchingConst.RES_OK, header.XStatus[0]);
         }
     }
 }

@@ -89,17 +89,11 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
         {
             try
             {
-                if (workspace == null)
-                {
-                    throw new ArgumentNullException("workspace");
-                }
+                Sdk = SetHostFormat(workspace);
                 Workspace = workspace;
-                Sdk = workspace.Sdk;
 
                 // Language and date/time formats
                 int langType = Sdk.LangType, dayType = Sdk.DayType, timeType = Sdk.TimeType;
-                SetCulture(langType);
-                SetDayFormat(dayType, timeType);
                 uCPersonSearchView1.SetCulture(langType);
                 uCPersonSearchView1.SetDayFormat(dayType, timeType);
                 uCTimelinePanel1.SetCulture(langType);

@@ -86,16 +86,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
         {
             try
             {
-                if (workspace == null)
-                {
-                    throw new ArgumentNullException("workspace");
-                }
-                Sdk = workspace.Sdk;
+                Sdk = SetHostFormat(workspace);
 
                 // 言語・日時表示形式
                 int langType = Sdk.LangType, dayType = Sdk.DayType, timeType = Sdk.TimeType;
-                SetCulture(langType);
-                SetDayFormat(dayType, timeType);
                 uCRTAlarmPanel1.SetCulture(langType);
                 uCRTAlarmPanel1.Initialize(workspace, true);
                 uCRTAlarmPanel1.SetDayFormat(dayType, timeType);

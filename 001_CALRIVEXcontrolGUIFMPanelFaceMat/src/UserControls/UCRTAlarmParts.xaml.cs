@@ -872,24 +872,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     RTAlarmDataList data = (RTAlarmDataList)GetCurrentSelectedItem();
 
                     // 顔登録ダイアログ画面を起動
-                    UCRegistFaceImage ucimage = new UCRegistFaceImage()
-                    {
-                        screenClass = 0,
-                        imgSrc = data.matchingFace
-                    };
-                    // initializeWindow runs before the eye and lip coordinates are copied, so
-                    // those assignments are what the dialog uses for the face position.
-                    ucimage.initializeWindow();
-                    ucimage.evaluation = true;
-                    ucimage.uri = data.matchingFaceUri;
-                    ucimage.Owner = this.Owner;
-                    ucimage.right_x = data.right_x;
-                    ucimage.right_y = data.right_y;
-                    ucimage.left_x = data.left_x;
-                    ucimage.left_y = data.left_y;
-                    ucimage.upper_lip_x = data.upper_lip_x;
-                    ucimage.upper_lip_y = data.upper_lip_y;
-                    ucimage.ShowDialog();
+                    UCRegistFaceImage.ShowEvaluation(this.Owner, data.matchingFace, data.matchingFaceUri, data.right_x, data.right_y,
+                                                     data.left_x, data.left_y, data.upper_lip_x, data.upper_lip_y);
                 }
             }
             catch (Exception ex)

@@ -380,6 +380,33 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             File.Delete(imageFileName);
         }
 
+        /// <summary>
+        /// 本人特定画面 (modal) for one face: registration with evaluation of the eye and lip
+        /// points the face search found (UCRTAlarmParts, UCTimeLineIcon).
+        /// </summary>
+        public static void ShowEvaluation(Window owner, ImageSource face, string uri, string right_x, string right_y,
+                                          string left_x, string left_y, string upper_lip_x, string upper_lip_y)
+        {
+            UCRegistFaceImage ucimage = new UCRegistFaceImage()
+            {
+                screenClass = 0,
+                imgSrc = face
+            };
+            // initializeWindow runs before the eye and lip coordinates are copied, so
+            // those assignments are what the dialog uses for the face position.
+            ucimage.initializeWindow();
+            ucimage.evaluation = true;
+            ucimage.uri = uri;
+            ucimage.Owner = owner;
+            ucimage.right_x = right_x;
+            ucimage.right_y = right_y;
+            ucimage.left_x = left_x;
+            ucimage.left_y = left_y;
+            ucimage.upper_lip_x = upper_lip_x;
+            ucimage.upper_lip_y = upper_lip_y;
+            ucimage.ShowDialog();
+        }
+
         public static void setRegistProcessDetailOption()
         {
             // Positional list read by the registration program. It always holds 22 comma-separated

@@ -20,25 +20,14 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             iBtnVal = 1;
         }
 
-        private void okButton_Click(object sender, RoutedEventArgs e)
+        /// <summary>
+        /// OK and cancel (Esc) both close the dialog; iBtnVal tells which.
+        /// </summary>
+        private void button_Click(object sender, RoutedEventArgs e)
         {
             try
             {
-                iBtnVal = 0;
-                this.Close();
-            }
-            catch (Exception ex)
-            {
-                ExceptionAfterProc.AfterProc(ex);
-                e.Handled = true;
-            }
-        }
-
-        private void cancelButton_Click(object sender, RoutedEventArgs e)
-        {
-            try
-            {
-                iBtnVal = 1;
+                iBtnVal = sender == okButton ? 0 : 1;
                 this.Close();
             }
             catch (Exception ex)

@@ -145,7 +145,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         }
 
         /// <summary>
-        /// Makes the icon of one found face (the same fields as UCTimelinePanel.CreateThumbnail)
+        /// Makes the icon of one found face (its data set as UCTimelinePanel.CreateThumbnail does)
         /// </summary>
         private UCTimeLineIcon CreateIcon(ThumbnailObjectClass o)
         {
@@ -153,41 +153,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             icon.Width = CommonUtil.GetCurPicWidth();
             icon.Height = CommonUtil.GetCurPicHeight(HTEXT_ROWS_HEIGHT);
 
-            icon.thumbnailUri = o.s_thumbnail_img_binary;
-            icon.GetThumbnail();
-            if (o.s_drop_img_binary == null)
-            {
-                icon.DropThumbnail = icon.Thumbnail;
-                icon.dropUri = o.s_thumbnail_img_binary;
-            }
-            else
-            {
-                icon.dropUri = o.s_drop_img_binary;
-                icon.GetDropThumbnail();
-            }
-
-            icon.Gender = (o.s_sex == "0") ? Properties.Resources.STR_01_046 : ((o.s_sex == "1") ? Properties.Resources.STR_01_047 : Properties.Resources.STR_01_048);
-            icon.Age = string.Format(Properties.Resources.STR_01_049, o.s_age);
-            icon.Ethnicity = (o.s_ethnicity == "0") ? Properties.Resources.STR_05_067 : ((o.s_ethnicity == "1") ? Properties.Resources.STR_05_068 : ((o.s_ethnicity == "2") ? Properties.Resources.STR_05_069 : Properties.Resources.STR_05_066));
-            icon.EthnicityCode = o.s_ethnicity;
-            icon.Similarity = o.s_degree_of_similarity;
-            icon.GetDate = o.d_shot_date.ToString(this.GetDateFormat(), CultureInfo.InvariantCulture);
-            icon.GetTime = (o.summertime ? "*" : "") + o.d_shot_date.ToString(this.GetTimeFormat(), CultureInfo.InvariantCulture);
-            icon.d_shotDate = o.d_shot_date;
-            icon.guid = o.s_guid;
-            icon.shotDate = o.s_shot_date;
-            icon.userID = o.s_user_id;
-            icon.Category = o.Category;
-            icon.right_x = o.right_x;
-            icon.right_y = o.right_y;
-            icon.left_x = o.left_x;
-            icon.left_y = o.left_y;
-            icon.upper_lip_x = o.upper_lip_x;
-            icon.upper_lip_y = o.upper_lip_y;
-            icon.face_x = o.face_x;
-            icon.face_y = o.face_y;
-            icon.face_w = o.face_w;
-            icon.face_h = o.face_h;
+            icon.SetThumbnailData(o, false, this.GetDateFormat(), this.GetTimeFormat());
             icon.SimilarityLabel.Visibility = Visibility.Visible;
             icon.lbl_SimDummy.Visibility = Visibility.Collapsed;
             icon.SetFaceToAlamEnable(false);

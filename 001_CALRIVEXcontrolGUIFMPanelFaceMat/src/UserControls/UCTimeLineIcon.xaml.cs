@@ -230,6 +230,97 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             DropThumbnail = ju.ConvUriToImage(ju.GetSmallImageUri(dropUri));
         }
 
+        /// <summary>
+        /// Shows one found face (UCTimelinePanel, UCSimilarityPanel): the thumbnail (reduced for an
+        /// alarm search), the drop image, the texts and the face points of o; dateFormat and
+        /// timeFormat are the panel's display formats.
+        /// </summary>
+        public void SetThumbnailData(ThumbnailObjectClass o, bool useAlarmSearch, string dateFormat, string timeFormat)
+        {
+            // The thumbnail source must be set before GetThumbnail or GetThumbnailAlarm,
+            // which use it. It is assigned again below with the same value.
+            this.thumbnailUri = o.s_thumbnail_img_binary;
+
+            if (!useAlarmSearch)
+            {
+                this.GetThumbnail();
+            }
+            else
+            {
+                this.GetThumbnailAlarm();
+            }
+
+            // When there is no separate drop image, the already loaded thumbnail is reused
+            // as the drop image and dropUri falls back to the thumbnail source.
+            if (o.s_drop_img_binary == null)
+            {
+                this.DropThumbnail = this.Thumbnail;
+            }
+            else
+            {
+                this.dropUri = o.s_drop_img_binary;
+                this.GetDropThumbnail();
+            }
+
+            //性別表示文言切替
+            this.Gender = (o.s_sex == "0") ? Properties.Resources.STR_01_046 : ((o.s_sex == "1") ? Properties.Resources.STR_01_047 : Properties.Resources.STR_01_048);
+
+            //年齢表示文言切替
+            this.Age = string.Format(Properties.Resources.STR_01_049, o.s_age);
+
+            //人種表示文言切替
+            this.Ethnicity = (o.s_ethnicity == "0") ? Properties.Resources.STR_05_067 : ((o.s_ethnicity == "1") ? Properties.Resources.STR_05_068 : ((o.s_ethnicity == "2") ? Properties.Resources.STR_05_069 : Properties.Resources.STR_05_066));
+            this.EthnicityCode = o.s_ethnicity;
+            
+            this.Similarity = o.s_degree_of_similarity;
+            this.GetDate = o.d_shot_date.ToString(dateFormat, CultureInfo.InvariantCulture);
+
+            this.GetTime = o.d_shot_date.ToString(timeFormat, CultureInfo.InvariantCulture);
+            this.d_shotDate = o.d_shot_date;
+
+            // サマータイムのフラグ対応
+            if (o.summertime)
+            {
+                this.GetTime = "*" + this.GetTime;
+            }
+
+            this.guid = o.s_guid;
+            this.shotDate = o.s_shot_date;
+            this.thumbnailUri = o.s_thumbnail_img_binary;
+
+            if (o.s_drop_img_binary == null)
+            {
+                this.dropUri = o.s_thumbnail_img_binary;
+            }
+            else
+            {
+                this.dropUri = o.s_drop_img_binary;
+            }
+
+            this.userID = o.s_user_id;
+            this.Category = o.Category;
+            // 右目X座標
+            this.right_x = o.right_x;
+            // 右目Y座標
+            this.right_y = o.right_y;
+            // 左目X座標
+            this.left_x = o.left_x;
+            // 左目Y座標
+            this.left_y = o.left_y;
+            // 唇の上部のX座標
+            this.upper_lip_x = o.upper_lip_x;
+            // 唇の上部のY座標
+            this.upper_lip_y = o.upper_lip_y;
+            // 顔位置X座標
+            this.face_x = o.face_x;
+            // 顔位置Y座標
+            this.face_y = o.face_y;
+            // 顔位置　横幅
+            this.face_w = o.face_w;
+            // 顔位置　縦幅
+            this.face_h = o.face_h;
+        }
+
         private void SetTimeLabel()
         {
             TimeLabel.Text = (m_getDate + " " + m_getTime).Trim();
@@ -334,22 +425,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     return;
                 }
 
-                UCRegistFaceImage window = new UCRegistFaceImage()
-                {
-                    screenClass = 0,
-                    imgSrc = Thumbnail
-                };
-                window.initializeWindow();
-                window.evaluation = true;
-                window.uri = thumbnailUri;
-                window.Owner = Owner;
-                window.right_x = right_x;
-                window.right_y = right_y;
-                window.left_x = left_x;
-                window.left_y = left_y;
-                window.upper_lip_x = upper_lip_x;
-                window.upper_lip_y = upper_lip_y;
-                window.ShowDialog();
+                UCRegistFaceImage.ShowEvaluation(Owner, Thumbnail, thumbnailUri, right_x, right_y, left_x, left_y, upper_lip_x, upper_lip_y);
 
                 if (OnFaceRegistWindowClosed != null)
                 {

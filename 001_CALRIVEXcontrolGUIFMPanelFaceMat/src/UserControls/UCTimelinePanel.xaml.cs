@@ -366,67 +366,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     UCtmpControl.Width = nowPicWidth;
                     UCtmpControl.Height = nowPicHeight;
 
-                    // The thumbnail source must be set before GetThumbnail or GetThumbnailAlarm,
-                    // which use it. It is assigned again below with the same value.
-                    UCtmpControl.thumbnailUri = o.s_thumbnail_img_binary;
-
-                    if (!m_useAlarmSearch)
-                    {
-                        UCtmpControl.GetThumbnail();
-                    }
-                    else
-                    {
-                        UCtmpControl.GetThumbnailAlarm();
-                    }
-
-                    // When there is no separate drop image, the already loaded thumbnail is reused
-                    // as the drop image and dropUri falls back to the thumbnail source.
-                    if (o.s_drop_img_binary == null)
-                    {
-                        UCtmpControl.DropThumbnail = UCtmpControl.Thumbnail;
-                    }
-                    else
-                    {
-                        UCtmpControl.dropUri = o.s_drop_img_binary;
-                        UCtmpControl.GetDropThumbnail();
-                    }
-
-                    //性別表示文言切替
-                    UCtmpControl.Gender = (o.s_sex == "0") ? Properties.Resources.STR_01_046 : ((o.s_sex == "1") ? Properties.Resources.STR_01_047 : Properties.Resources.STR_01_048);
-
-                    //年齢表示文言切替
-                    UCtmpControl.Age = string.Format(Properties.Resources.STR_01_049, o.s_age);
-
-                    //人種表示文言切替
-                    UCtmpControl.Ethnicity = (o.s_ethnicity == "0") ? Properties.Resources.STR_05_067 : ((o.s_ethnicity == "1") ? Properties.Resources.STR_05_068 : ((o.s_ethnicity == "2") ? Properties.Resources.STR_05_069 : Properties.Resources.STR_05_066));
-                    UCtmpControl.EthnicityCode = o.s_ethnicity;
-                    
-                    UCtmpControl.Similarity = o.s_degree_of_similarity;
-                    UCtmpControl.GetDate = o.d_shot_date.ToString(this.GetDateFormat(), CultureInfo.InvariantCulture);
-
-                    UCtmpControl.GetTime = o.d_shot_date.ToString(this.GetTimeFormat(), CultureInfo.InvariantCulture);
-                    UCtmpControl.d_shotDate = o.d_shot_date;
-
-                    // サマータイムのフラグ対応
-                    if (o.summertime)
-                    {
-                        UCtmpControl.GetTime = "*" + UCtmpControl.GetTime;
-                    }
-
-                    UCtmpControl.guid = o.s_guid;
-                    UCtmpControl.shotDate = o.s_shot_date;
-                    UCtmpControl.thumbnailUri = o.s_thumbnail_img_binary;
-
-                    if (o.s_drop_img_binary == null)
-                    {
-                        UCtmpControl.dropUri = o.s_thumbnail_img_binary;
-                    }
-                    else
-                    {
-                        UCtmpControl.dropUri = o.s_drop_img_binary;
-                    }
-
-                    UCtmpControl.userID = o.s_user_id;
+                    UCtmpControl.SetThumbnailData(o, m_useAlarmSearch, this.GetDateFormat(), this.GetTimeFormat());
                     // Each new icon is wired to this panel's handlers. Context-menu actions are
                     // re-raised through this panel's own events.
                     UCtmpControl.MouseDown += Thumbnail_MouseDown;
@@ -473,28 +413,6 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                         UCtmpControl.lbl_SimDummy.Visibility = System.Windows.Visibility.Collapsed;
                     }
                     
-                    UCtmpControl.Category = o.Category;
-                    // 右目X座標
-                    UCtmpControl.right_x = o.right_x;
-                    // 右目Y座標
-                    UCtmpControl.right_y = o.right_y;
-                    // 左目X座標
-                    UCtmpControl.left_x = o.left_x;
-                    // 左目Y座標
-                    UCtmpControl.left_y = o.left_y;
-                    // 唇の上部のX座標
-                    UCtmpControl.upper_lip_x = o.upper_lip_x;
-                    // 唇の上部のY座標
-                    UCtmpControl.upper_lip_y = o.upper_lip_y;
-                    // 顔位置X座標
-                    UCtmpControl.face_x = o.face_x;
-                    // 顔位置Y座標
-                    UCtmpControl.face_y = o.face_y;
-                    // 顔位置　横幅
-                    UCtmpControl.face_w = o.face_w;
-                    // 顔位置　縦幅
-                    UCtmpControl.face_h = o.face_h;
-
                     UCtmpControl.SetDeletedAlarmVisibility(o.notification_status);
 
                     // 未登録人物検知対応　未登録人物のサムネイルに未登録ラベルを設定する

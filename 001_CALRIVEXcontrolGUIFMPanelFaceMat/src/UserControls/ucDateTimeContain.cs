@@ -3,6 +3,8 @@ using System.Globalization;
 using System.Windows.Controls;
 using CALRIVEX.control.GUI.FMPanel.AreaRegist;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
+using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;
+using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Workspace;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 {
@@ -62,6 +64,22 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         #endregion
 
         #region protected method
+
+        /// <summary>
+        /// A page's start: the workspace's engine (a null workspace throws ArgumentNullException),
+        /// whose language and date/time formats this control takes.
+        /// </summary>
+        protected IEngine SetHostFormat(Workspace workspace)
+        {
+            if (workspace == null)
+            {
+                throw new ArgumentNullException("workspace");
+            }
+            IEngine sdk = workspace.Sdk;
+            SetCulture(sdk.LangType);
+            SetDayFormat(sdk.DayType, sdk.TimeType);
+            return sdk;
+        }
 
         /// <summary>
         /// 表示形式(日付け)の取得

@@ -75,13 +75,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
                 // empty array.
                 if (guidList != null && guidList.Count != 0)
                 {
-                    var sectCamera = new ArrayList();
-
-                    // Each entry is cast to string, so a non-string entry in the list throws here.
-                    foreach (string guid in guidList)
-                        sectCamera.Add(new {Guid = guid});
-
-                    dynObj.sect_camera = sectCamera.ToArray();
+                    dynObj.sect_camera = CreateSectCamera(guidList);
                 }
 
                 // The flag maps to "2" when set and "0" otherwise, so notification_status is
@@ -97,6 +91,20 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
             {
                 throw new FaceMatchingException(ex);
             }
+        }
+
+        /// <summary>
+        /// sect_camera: the cameras' GUIDs as {Guid} (alarm and statistics requests).
+        /// </summary>
+        private static object[] CreateSectCamera(ArrayList guidList)
+        {
+            var sectCamera = new ArrayList();
+
+            // Each entry is cast to string, so a non-string entry in the list throws here.
+            foreach (string guid in guidList)
+                sectCamera.Add(new {Guid = guid});
+
+            return sectCamera.ToArray();
         }
     }
 }

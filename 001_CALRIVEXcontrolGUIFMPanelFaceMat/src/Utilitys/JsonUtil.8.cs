@@ -415,12 +415,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
                 // Like CreateJsonForRTAlarm, an empty camera list leaves sect_camera out.
                 if (guidList != null && guidList.Count != 0)
                 {
-                    ArrayList sectCamera = new ArrayList();
-                    foreach (string guid in guidList)
-                    {
-                        sectCamera.Add(new { Guid = guid });
-                    }
-                    json.sect_camera = sectCamera.ToArray();
+                    json.sect_camera = CreateSectCamera(guidList);
                 }
                 return json.ToString();
             }
