@@ -3,8 +3,9 @@
 // waits, reads the exit code and the result file. The real program is a window in which the user
 // checks the face and types the person's details; this one has no window: it registers the face it
 // is given, as a person without name, to every server it is given (REGISTER_IMG2, as the plug-in's
-// own registration builds it), or adds it to the registered person given with -i, and hands back the
-// person's id.
+// own registration builds it), and hands back the person's id. Adding a face to a registered person
+// (-t without -i) is chosen by the user in the real program's window: without one, this registers
+// nothing, as when the user registers nothing.
 //
 // Arguments (as UCRegistFaceImage builds them):
 //   -a ip,ip,...  -p port,port,...  -k key,key,...   the face servers; each key is AES-encrypted
@@ -15,10 +16,10 @@
 //      [9] AlarmSensitivity (%), [14] VaridityPeriodHours (0: no expiry)
 //   -u uri | -f name   the face image (a -f name is looked up in the temp folder)
 //   -r x,y,w,h         face box in the image (w or h 0: the whole image)
-//   -e rx,ry,lx,ly,mx,my   right eye, left eye, upper lip in the image
-//   -i id              add the face to this registered person
+//   -e rx,ry,lx,ly,mx,my   right eye, left eye, upper lip in the image; an empty value is unknown
+//   -t                 choose the registered person to add the face to (see above)
 //   -o file            result file, written in the current folder: one line, the person's id
-//   -m, -t, -v, -h, -x     date format, list choice, display mode, operation log, user: taken, not used
+//   -m, -i, -v, -h, -x     date format, person, display mode, operation log, user: taken, not used
 // Exit code: 1 when at least one server registered the face, else 0.
 using System;
 using System.Collections.Generic;
@@ -45,6 +46,11 @@ namespace PersonRegist
                 string[] ports = Split(opt, "p");
                 string[] keys = Split(opt, "k");
                 string[] settings = Split(opt, "d");
+                if (opt.ContainsKey("t") && !opt.ContainsKey("i"))
+                {
+                    Console.Error.WriteLine("PersonRegist: no registered person chosen (-t)");
+                    return 0;
+                }
                 if (ips.Length == 0)
                 {
                     Console.Error.WriteLine("PersonRegist: no face server (-a)");
@@ -63,20 +69,12 @@ namespace PersonRegist
                     Console.Error.WriteLine("PersonRegist: no face image (-u or -f)");
                     return 0;
                 }
-                int[] points = Ints(opt, "e");
+                int?[] points = Points(opt);
                 string faceJpeg = CutFace(image, Ints(opt, "r"), Setting(settings, 2), Setting(settings, 7), points);
 
-                JObject person = opt.ContainsKey("i")
-                    ? RegisteredPerson(json, opt["i"], ips[0], Port(ports, 0), encKeys[0])
-                    : NewPerson(settings);
-                if (person == null)
-                {
-                    Console.Error.WriteLine("PersonRegist: person " + opt["i"] + " not found");
-                    return 0;
-                }
+                JObject person = NewPerson(settings);
                 JArray faces = (JArray)person["sect_face"];
-                int imgId = faces.Count == 0 ? 0 : faces.Max(f => int.Parse((string)f["img_id"])) + 1;
-                faces.Add(Face(imgId.ToString(), null, points, faceJpeg));
+                faces.Add(Face(points, faceJpeg));
 
                 JObject request = new JObject();
                 request["check_key"] = JsonUtil.GetCheckKey();
@@ -150,6 +148,14 @@ namespace PersonRegist
             return Split(opt, name).Select(v => int.Parse(v, CultureInfo.InvariantCulture)).ToArray();
         }
 
+        /// <summary>
+        /// The -e values; an empty one (the lips, where the face search gives none) stays unset.
+        /// </summary>
+        private static int?[] Points(Dictionary<string, string> opt)
+        {
+            return Split(opt, "e").Select(v => v.Length == 0 ? (int?)null : int.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+        }
+
         private static int Setting(string[] settings, int index)
         {
             double value;
@@ -194,7 +200,7 @@ namespace PersonRegist
         /// The face box widened by excess % on each side (kept inside the image) as JPEG Base64;
         /// the points are moved into the cut.
         /// </summary>
-        private static string CutFace(byte[] image, int[] box, int excess, int quality, int[] points)
+        private static string CutFace(byte[] image, int[] box, int excess, int quality, int?[] points)
         {
             using (MemoryStream input = new MemoryStream(image))
             using (Bitmap src = new Bitmap(input))
@@ -256,69 +262,20 @@ namespace PersonRegist
         }
 
         /// <summary>
-        /// The registered person as the server holds it (GET_REGISTERED_DETAIL), with its faces
-        /// kept by id; null when the server does not know the person.
+        /// The new person's face of sect_face, as JsonUtil.CreateJsonForRegistImg2 writes it (eyes as
+        /// text, empty when unknown).
         /// </summary>
-        private static JObject RegisteredPerson(JsonUtil json, string id, string ip, string port, string encKey)
-        {
-            InterfaceHeader header = new InterfaceHeader();
-            string answer = json.PostJson(CommonUtil.GetInterfaceUrl(ParameterInfo.KEY2_GET_REGISTERED_DETAIL, ip, port),
-                json.CreateJsonForRegistDetail(id), header, false);
-            if (header.XStatus == null || header.XStatus[0] == FaceMatchingConst.RES_NG || string.IsNullOrEmpty(answer))
-            {
-                return null;
-            }
-            JObject detail = JObject.Parse(answer);
-            Func<string, string> plain = name =>
-            {
-                string value = (string)detail[name];
-                return value != null && !string.IsNullOrEmpty(encKey) ? CryptgraphyAES.Decrypt(value, encKey) : value;
-            };
-            JObject person = new JObject();
-            person["rt_alarm_matching_info_id"] = id;
-            person["matching_list_id"] = (string)detail["matching_list_id"];
-            person["last_name"] = plain("last_name");
-            person["first_name"] = plain("first_name");
-            person["age"] = plain("age");
-            person["sex"] = plain("sex");
-            person["remarks"] = plain("remarks");
-            person["category"] = (string)detail["category"];
-            person["display_status"] = (string)detail["display_status"];
-            person["registration_status"] = "0";
-            person["matching_status"] = (string)detail["matching_status"];
-            person["sensitivity"] = (string)detail["threshold"];
-            person["expire_date"] = (string)detail["expire_date"];
-            person["delete_type_flg"] = (string)detail["delete_type_flg"] ?? "3";
-            JArray faces = new JArray();
-            foreach (JToken item in detail["sect_result"] ?? new JArray())
-            {
-                int[] eyes = new[] { "right_x", "right_y", "left_x", "left_y" }
-                    .Select(k => string.IsNullOrEmpty((string)item[k]) ? int.MinValue : int.Parse((string)item[k])).ToArray();
-                faces.Add(Face((string)item["img_id"], (string)item["rt_alarm_matching_info_id"],
-                    eyes.Contains(int.MinValue) ? new int[0] : eyes, null));
-            }
-            person["sect_face"] = faces;
-            return person;
-        }
-
-        /// <summary>
-        /// One face of sect_face, as JsonUtil.CreateJsonForRegistImg2 writes it (eyes as text,
-        /// empty when unknown; a face already registered carries no image).
-        /// </summary>
-        private static JObject Face(string imgId, string faceId, int[] points, string jpegBase64)
+        private static JObject Face(int?[] points, string jpegBase64)
         {
             JObject face = new JObject();
-            face["img_id"] = imgId;
-            face["rt_alarm_matching_info_id"] = faceId;
+            face["img_id"] = "0";
+            face["rt_alarm_matching_info_id"] = null;
             string[] names = { "right_x", "right_y", "left_x", "left_y" };
             for (int i = 0; i < names.Length; i++)
             {
                 face[names[i]] = points.Length >= 4 ? points[i].ToString() : "";
             }
-            if (jpegBase64 != null)
-            {
-                face["registered_img_binary"] = jpegBase64;
-            }
+            face["registered_img_binary"] = jpegBase64;
             return face;
         }
 
