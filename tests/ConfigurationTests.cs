@@ -24,16 +24,21 @@ namespace CALRIVEX.control.GUI.FMPanel.Tests
     public class ConfigurationTests
     {
         [Fact]
-        public void V4ConfigurationCommittedToTheRoleIsReadBackFromTheDataFile()
+        public void V4ConfigurationCommittedToTheRoleIsReadBackAndReachesTheClientsServersAndCategories()
         {
             string dataFile = Path.GetTempFileName();
             try
             {
                 File.Copy(FindEntitiesXml(), dataFile, true);
                 var config = new FaceMatchingConfigV4Xml();
-                config.FaceMatchingConfigXmls.Add(new FaceMatchingConfigDetailV4 { ServerID = "1", ServerIPAddress = "127.0.0.1", ServerPort = "8080", ServerName = "Gate", ServerModel = "ASF950", ServerVersion = "2.01", OperationMode = "1" });
+                // The key as the server window stores it: encrypted with the key library's key.
+                string privateKeyAes = string.Empty;
+                A9EKM_SME_XT02.AE9K.selpc(1, ref privateKeyAes);
+                string storedKey = CryptgraphyAES.Encrypt("gate-key", privateKeyAes);
+                config.FaceMatchingConfigXmls.Add(new FaceMatchingConfigDetailV4 { ServerID = "1", ServerIPAddress = "127.0.0.1", ServerPort = "8080", ServerName = "Gate", ServerModel = "ASF950", ServerVersion = "2.01", OperationMode = "1", ServerEncryptionKey = storedKey });
                 config.FaceMatchingConfigXmls.Add(new FaceMatchingConfigDetailV4 { ServerID = "2", ServerIPAddress = "127.0.0.1", ServerPort = "8081", ServerName = "Hall", KnowWhoServerName = "people" });
-                config.FaceCategoryXmls.Add(new FaceCategoryDetail { CateID = "1", CateName = "VIP", CateColor = "-16776961" });
+                // No colour: Mono's WindowsBase cannot freeze the brush that a category's colour becomes.
+                config.FaceCategoryXmls.Add(new FaceCategoryDetail { CateID = "1", CateName = "VIP" });
                 config.FaceCategoryXmls.Add(new FaceCategoryDetail { CateID = "2", CateName = "Staff" });
 
                 // As the server and category windows save: the whole configuration in one transaction.
@@ -48,11 +53,17 @@ namespace CALRIVEX.control.GUI.FMPanel.Tests
                 var read = (FaceMatchingConfigV4Xml)new XmlSerializer(typeof(FaceMatchingConfigV4Xml))
                     .Deserialize(new StringReader(FindRole(new Engine(dataFile)).SpecificConfiguration));
 
-                Assert.Equal(new[] { "1:127.0.0.1:8080:Gate:ASF950:2.01:1::", "2:127.0.0.1:8081:Hall:::::people" },
+                Assert.Equal(new[] { "1:127.0.0.1:8080:Gate:ASF950:2.01:1:" + storedKey + ":", "2:127.0.0.1:8081:Hall:::::people" },
                     read.FaceMatchingConfigXmls.Select(s => string.Join(":", s.ServerID, s.ServerIPAddress, s.ServerPort, s.ServerName,
                         s.ServerModel, s.ServerVersion, s.OperationMode, s.ServerEncryptionKey, s.KnowWhoServerName)));
-                Assert.Equal(new[] { "1:VIP:-16776961", "2:Staff:" },
+                Assert.Equal(new[] { "1:VIP:", "2:Staff:" },
                     read.FaceCategoryXmls.Select(c => c.CateID + ":" + c.CateName + ":" + c.CateColor));
+
+                // As ClientModule.Load hands them to the pages.
+                XmlConfig.LoadRoleConfiguration(new Engine(dataFile));
+                Assert.Equal(new[] { "1:Gate:127.0.0.1:8080:gate-key:0", "2:Hall:127.0.0.1:8081::0" },
+                    XmlConfig.GetAllServer().Select(s => string.Join(":", s.ServerId, s.Name, s.IpAddr, s.Port, s.EncryptionKey, s.FMNodeList.Count)));
+                Assert.Equal(new[] { "1:VIP", "2:Staff" }, CommonUtil.CategoryList.Select(c => c.Key + ":" + c.Value));
             }
             finally
             {

@@ -6,6 +6,7 @@ using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Workspace.Modules;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages.Configuration;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching;
 using CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages;
+using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching
 {
@@ -30,6 +31,9 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching
         /// </summary>
         public override void Load()
         {
+            // The pages share the face servers and categories of the face-matching role.
+            XmlConfig.LoadRoleConfiguration(Workspace.Sdk);
+
             // The group goes first so it is initialized and registered before the pages in this
             // category; 1500 sets its place among groups.
             PageGroupExtension group = new PageGroupExtension(CustomCategoryId, Guid.Empty,

@@ -10,6 +10,21 @@ namespace System.Windows.Media
     public abstract class Brush
     {
     }
+
+    public struct Color
+    {
+        public static Color FromArgb(byte a, byte r, byte g, byte b)
+        {
+            return new Color();
+        }
+    }
+
+    public sealed class SolidColorBrush : Brush
+    {
+        public SolidColorBrush(Color color)
+        {
+        }
+    }
 }
 
 namespace System.Windows.Media.Imaging

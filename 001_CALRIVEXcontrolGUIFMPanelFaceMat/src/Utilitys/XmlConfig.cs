@@ -1,14 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
-using System.Linq;
 using System.Xml.Linq;
+using System.Xml.Serialization;
+using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;
+using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities;
+using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Queries;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
 {
     /// <summary>
     /// The plug-in's local settings file (Setting.xml beside the assembly): one element per
-    /// setting under the root, and the face servers under &lt;Servers&gt;. The file is read once.
+    /// setting under the root. The file is read once. The face servers are those of the
+    /// face-matching role's configuration, taken by LoadRoleConfiguration.
     /// </summary>
     public static class XmlConfig
     {
@@ -25,7 +30,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
         public const string SETTING_FILE_NAME = "Setting.xml";
 
         /// <summary>
-        /// A face server of the settings file.
+        /// A face server of the role's configuration.
         /// </summary>
         public struct ServerInfo
         {
@@ -39,6 +44,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
         }
 
         private static readonly Lazy<XElement> _root = new Lazy<XElement>(Load);
+
+        private static List<ServerInfo> _servers = new List<ServerInfo>();
 
         /// <summary>
         /// Full path of the settings file: beside the plug-in's assembly.
@@ -72,24 +79,74 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
         }
 
         /// <summary>
-        /// Returns every face server of the file, in file order.
+        /// 顔照合ロールの設定読込: reads the configuration of the face-matching role (the online role
+        /// whose SubType is the plug-in's, as the Face Matching page's "Get Config" finds it) and
+        /// takes its face servers and categories. Without such a role nothing changes.
+        /// </summary>
+        public static void LoadRoleConfiguration(IEngine sdk)
+        {
+            EntityConfigurationQuery eQuery = sdk.ReportManager.CreateReportQuery(ReportType.Configuration) as EntityConfigurationQuery;
+            eQuery.EntityTypes.Add(EntityType.Role);
+
+            QueryCompletedEventArgs eArgs = eQuery.Query();
+            if (eArgs.Success)
+            {
+                foreach (DataRow r in eArgs.Data.Rows)
+                {
+                    Role role = sdk.GetEntity((Guid)r[0]) as Role;
+                    if (role != null && role.SubType == FaceMatchingPluginDescriptor.PluginIdentifier
+                        && role.RunningState == State.Online)
+                    {
+                        ReadRoleConfiguration(role.SpecificConfiguration);
+                        return;
+                    }
+                }
+            }
+            CommonUtil.Log("XmlConfig", CommonUtil.Level.Error, "LoadRoleConfiguration() no face-matching role");
+        }
+
+        private static void ReadRoleConfiguration(string specificConfiguration)
+        {
+            try
+            {
+                XmlSerializer s = new XmlSerializer(typeof(FaceMatchingConfigV4Xml));
+                using (TextReader r = new StringReader(specificConfiguration))
+                {
+                    FaceMatchingConfigV4Xml config = (FaceMatchingConfigV4Xml)s.Deserialize(r);
+
+                    // The key is stored as the configuration page stores it: encrypted with the
+                    // key library's key.
+                    string privateKeyAes = string.Empty;
+                    A9EKM_SME_XT02.AE9K.selpc(1, ref privateKeyAes);
+                    List<ServerInfo> servers = new List<ServerInfo>();
+                    foreach (FaceMatchingConfigDetailV4 server in config.FaceMatchingConfigXmls)
+                    {
+                        ServerInfo info = new ServerInfo();
+                        info.ServerId = server.ServerID;
+                        info.Name = server.ServerName;
+                        info.IpAddr = server.ServerIPAddress;
+                        info.Port = server.ServerPort;
+                        info.EncryptionKey = string.IsNullOrEmpty(server.ServerEncryptionKey)
+                            ? string.Empty : CryptgraphyAES.Decrypt(server.ServerEncryptionKey, privateKeyAes);
+                        info.FMNodeList = new List<string>();
+                        servers.Add(info);
+                    }
+                    _servers = servers;
+                    CommonUtil.SetCategoryList(config.FaceCategoryXmls);
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonUtil.Log("XmlConfig", CommonUtil.Level.Error, "LoadRoleConfiguration() " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Returns every face server of the role's configuration, in its order.
         /// </summary>
         public static List<ServerInfo> GetAllServer()
         {
-            XElement servers = _root.Value.Element("Servers");
-            if (servers == null)
-            {
-                return new List<ServerInfo>();
-            }
-            return servers.Elements("Server").Select(s => new ServerInfo
-            {
-                ServerId = (string)s.Attribute("id"),
-                Name = (string)s.Attribute("name"),
-                IpAddr = (string)s.Attribute("ipaddr"),
-                Port = (string)s.Attribute("port") ?? FaceMatchingConst.INITIAL_PORT,
-                EncryptionKey = (string)s.Attribute("encryptionKey") ?? string.Empty,
-                FMNodeList = s.Elements("Node").Select(n => n.Value.Trim()).ToList(),
-            }).ToList();
+            return new List<ServerInfo>(_servers);
         }
 
         /// <summary>
@@ -108,19 +165,13 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
         }
 
         /// <summary>
-        /// Returns the broker server (the one marked broker="true", else the first one), or an
-        /// empty ServerInfo when no server is configured.
+        /// Returns the broker server (the first one), or an empty ServerInfo when no server is
+        /// configured.
         /// </summary>
         public static ServerInfo GetBrokerNode()
         {
-            XElement servers = _root.Value.Element("Servers");
             List<ServerInfo> all = GetAllServer();
-            if (all.Count == 0)
-            {
-                return new ServerInfo();
-            }
-            int index = servers.Elements("Server").ToList().FindIndex(s => (string)s.Attribute("broker") == "true");
-            return all[index < 0 ? 0 : index];
+            return all.Count == 0 ? new ServerInfo() : all[0];
         }
     }
 }
