@@ -79,6 +79,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
             InitializeComponent();
             _curCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
             _curUICulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
+            uCSimilarityPanel1.uCPageControler1.CurrentPageValueChanged += new EventHandler<EventArgs>(uCSimilarityPanel1_CurrentPageValueChanged);
         }
 
         /// <summary>
@@ -133,7 +134,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 {
                     return;
                 }
-                if (CommonUtil.IsOverFMVer6_01())
+                if (uCCameraTreeView1.GetSelectedFMUnit().InterfaceVersion >= 601)
                 {
                     ModeTab_SelectionChangedV61(sender, e);
                 }

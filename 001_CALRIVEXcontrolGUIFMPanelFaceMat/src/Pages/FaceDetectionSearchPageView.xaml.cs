@@ -608,6 +608,32 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
 		}
 		#endregion
 
+		/// <summary>【タイムライン】 ページ変更イベント (V6.1未満)</summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void uCTimelinePanel1_PageChangeClickEvent(object sender, EventArgs e)
+		{
+			IsSearching = true;
+			searchTimeline = true;
+			searchOfSaveCond = true;
+			searchPage = uCTimelinePanel1.uCPageControler1.CurrentPageValue.ToString();
+			Search();
+			IsSearching = false;
+		}
+
+		/// <summary>【類似度】 ページ変更イベント (V6.1未満)</summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void uCSimilarityPanel1_CurrentPageValueChanged(object sender, EventArgs e)
+		{
+			IsSearching = true;
+			searchSimilarity = true;
+			searchOfSaveCond = true;
+			searchPage = uCSimilarityPanel1.uCPageControler1.CurrentPageValue.ToString();
+			Search();
+			IsSearching = false;
+		}
+
 		/// <summary>[共通]外部プラグインからの呼び出し用のSetImage01</summary>
 		/// <param name="image"></param>
 		/// <param name="imgUri"></param>
