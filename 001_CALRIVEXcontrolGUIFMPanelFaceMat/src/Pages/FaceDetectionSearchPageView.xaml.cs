@@ -369,29 +369,9 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
 		{
 			try
 			{
-				// The GUID string is left-padded with '0' to 32 characters so a shorter id still
-				// parses as a bare 32-digit Guid; a string longer than 32 or with non-hex
-				// characters throws and is reported by the catch below.
-				Guid uuid = new Guid(e.PlayGuid.PadLeft(32, '0'));
-				Camera camera = (Camera)Sdk.GetEntity(uuid);
                 if (VideoControl != null)
 				{
-					string cameraLogicalID = ((Entity)camera).LogicalId.ToString();
-					// A non-zero VIServerID means playback goes through a VI server, so the
-					// logical id is swapped for the matching VI camera's id; if no camera on that
-					// server matches, the entity's own logical id is kept.
-					if (e.VIServerID != 0)
-					{
-						foreach (VIInfo.VICamera viCamera in VIInfo.GetCamerasFromCameraAddr(VIInfo.GetFaceCameraIPAddrFromGuid(uuid)))
-						{
-							if (viCamera.ServerID == e.VIServerID)
-							{
-								cameraLogicalID = viCamera.ID.ToString();
-								break;
-							}
-						}
-					}
-					VideoControl(this, new clsVideoControlEventArgs(cameraLogicalID, e.PlayDateTime, clsVideoControlEventArgs.ControlTypes.Play, camera.ServerEquipmentId, uuid.ToString(), camera.Item));
+					VideoControl(this, clsVideoControlEventArgs.ForThisTime(Sdk, e));
 				}
 			}
 			catch (Exception ex)

@@ -32,12 +32,24 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 // initialization fails. Any exception is handed to the shared handler, not to the
                 // client.
                 this.View = mainView;
+                mainView.VideoControl += new VideoControlEventHandler(MainView_VideoControl);
                 mainView.Initialize(Workspace);
             }
             catch (Exception ex)
             {
                 Utilitys.ExceptionAfterProc.AfterProc(ex);
             }
+        }
+
+        /// <summary>
+        /// Playback of a camera asked for by the view ("play this time" on an alarm row or a
+        /// timeline icon).
+        /// </summary>
+        private void MainView_VideoControl(object sender, clsVideoControlEventArgs e)
+        {
+            // The host shows the video in its own tiles.
+            Workspace.ShowCamera(new Guid(e.CameraGuid),
+                e.ControlType == clsVideoControlEventArgs.ControlTypes.Play ? e.PlayDateTime : null);
         }
 
 		protected override byte[] Serialize()

@@ -51,6 +51,9 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
 
         /// <summary>表示するカテゴリ (SetDispCategory)</summary>
         public List<string> Category { get; set; }
+
+        /// <summary>映像再生の依頼 (handed to the host by the page)</summary>
+        public event VideoControlEventHandler VideoControl;
         #endregion
 
         public FaceMatchingEventSearchPageView()
@@ -78,6 +81,14 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 uCRTAlarmPanel1.uCHTMLCreate1.SetCulture(langType);
                 uCTimelinePanel1.SetCulture(langType);
                 uCTimelinePanel1.SetDayFormat(dayType, timeType);
+
+                // 顔登録・顔照合の項目を表示する (set before the rows are built)
+                uCRtPersonSearchView1.IsFaceReg = true;
+                uCRtPersonSearchView1.IsFaceSearch = true;
+                uCRTAlarmPanel1.IsFaceReg = true;
+                uCRTAlarmPanel1.IsFaceSearch = true;
+                uCTimelinePanel1.IsFaceReg = true;
+                uCTimelinePanel1.IsFaceSearch = true;
 
                 uCCameraTreeView1.Initialize(Sdk, UCCameraTreeView.MODE_EVENT_SEARCH);
                 uCRTAlarmPanel1.Initialize(workspace, false);
@@ -122,6 +133,46 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 uCRTAlarmPanel1.searchedFlg = false;
                 uCTimelinePanel1.searchedFlg = false;
                 Search();
+            }
+            catch (Exception ex)
+            {
+                ExceptionAfterProc.AfterProc(ex);
+                e.Handled = true;
+            }
+        }
+
+        /// <summary>
+        /// 人物画像受取／Drop時: the dropped face becomes the search condition's image.
+        /// </summary>
+        private void uCRtPersonSearchView1_ImageDropEvent(object sender, DragEventArgs e)
+        {
+            try
+            {
+                DropInfo dinfo = (DropInfo)e.Data.GetData(typeof(DropInfo));
+                if (dinfo != null && dinfo.p_info != null)
+                {
+                    uCRtPersonSearchView1.SetImg(dinfo.p_info.faceImage, dinfo.p_info.faceImageUri
+                                                , dinfo.p_info.userId, dinfo.p_info.Category, dinfo.p_info.faceImageUri);
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionAfterProc.AfterProc(ex);
+                e.Handled = true;
+            }
+        }
+
+        /// <summary>
+        /// アラーム一覧・タイムラインの「この時刻を再生」: raises VideoControl for the host.
+        /// </summary>
+        private void ThisTimePlayClick(object sender, TimelineIconContextMenuEventArgs e)
+        {
+            try
+            {
+                if (VideoControl != null)
+                {
+                    VideoControl(this, clsVideoControlEventArgs.ForThisTime(Sdk, e));
+                }
             }
             catch (Exception ex)
             {

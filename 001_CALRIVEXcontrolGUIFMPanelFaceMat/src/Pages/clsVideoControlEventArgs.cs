@@ -1,4 +1,8 @@
 using System;
+using CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls;
+using CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys;
+using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk;
+using CALRIVEX.control.GUI.FMPanel.Genetec.Sdk.Entities;
 
 namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
 {
@@ -40,6 +44,34 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
             this.ServerEquipmentId = serverEquipmentId;
             this.CameraGuid = cameraGuid;
             this.Item = item;
+        }
+
+        /// <summary>
+        /// 「この時刻を再生」: playback of the clicked face's camera from its time
+        /// </summary>
+        public static clsVideoControlEventArgs ForThisTime(IEngine sdk, TimelineIconContextMenuEventArgs e)
+        {
+            // The GUID string is left-padded with '0' to 32 characters so a shorter id still
+            // parses as a bare 32-digit Guid; a string longer than 32 or with non-hex
+            // characters throws and is reported by the caller.
+            Guid uuid = new Guid(e.PlayGuid.PadLeft(32, '0'));
+            Camera camera = (Camera)sdk.GetEntity(uuid);
+            string cameraLogicalID = ((Entity)camera).LogicalId.ToString();
+            // A non-zero VIServerID means playback goes through a VI server, so the
+            // logical id is swapped for the matching VI camera's id; if no camera on that
+            // server matches, the entity's own logical id is kept.
+            if (e.VIServerID != 0)
+            {
+                foreach (VIInfo.VICamera viCamera in VIInfo.GetCamerasFromCameraAddr(VIInfo.GetFaceCameraIPAddrFromGuid(uuid)))
+                {
+                    if (viCamera.ServerID == e.VIServerID)
+                    {
+                        cameraLogicalID = viCamera.ID.ToString();
+                        break;
+                    }
+                }
+            }
+            return new clsVideoControlEventArgs(cameraLogicalID, e.PlayDateTime, ControlTypes.Play, camera.ServerEquipmentId, uuid.ToString(), camera.Item);
         }
     }
 }
