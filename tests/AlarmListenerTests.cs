@@ -66,6 +66,26 @@ namespace CALRIVEX.control.GUI.FMPanel.Tests
             }
         }
 
+        [Fact]
+        public void UnloadedPluginFreesItsPortSoTheRoleLoadsAgain()
+        {
+            var first = new FaceMatchingPlugin();
+            first.Load();
+            first.Unload();
+
+            var second = new FaceMatchingPlugin();
+            second.Load();
+            try
+            {
+                Assert.DoesNotContain(second.Logger.Entries, e => e.Message == "CustomEvents");
+                new WebClient().UploadString("http://127.0.0.1:9090/", "{\"svid\":\"1\",\"matching_id\":\"9\"}");
+            }
+            finally
+            {
+                second.Unload();
+            }
+        }
+
         /// <summary>Runs a listener on a free port of 127.0.0.1 and hands the test a poster and the received messages.</summary>
         private static void Run(Action<Action<string>, BlockingCollection<object>> test)
         {

@@ -45,8 +45,12 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching
         #region Overrides
         protected override void Dispose(bool disposing)
         {
-            // The parameterless base Dispose is called whatever the value of disposing, and the
-            // listener is not stopped here.
+            // The parameterless base Dispose is called whatever the value of disposing; the
+            // listener is stopped so the port is free when the role is loaded again.
+            if (_Listener != null)
+            {
+                _Listener.Stop();
+            }
             base.Dispose();
         }
 
