@@ -174,6 +174,11 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     }
                 }
 
+                // The blackouts and selection of an earlier search go before the tabs are filled,
+                // because a tab selects the search's start day, which may be one of them.
+                parentControl.reportCalendar.SelectedDate = null;
+                parentControl.reportCalendar.BlackoutDates.Clear();
+
                 int i2 = 0;
                 bool isFirst = true;
                 // Children[0] is assumed to be the single TabControl added above; an empty dock
@@ -199,20 +204,18 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                                     parentControl.ParentChartParam.UnknownButtonMode = (bool)page.unknownCheck.IsChecked;
                                     parentControl.ParentChartParam.StackButtonMode = (bool)page.stackButton.IsChecked;
                                     parentControl.ParentChartParam.GenderButtonMode = (bool)page.genderButton.IsChecked;
-                                    // Mapping here is title to 1, counting to 2 and ratio to 0,
-                                    // while SetReportMain reads 0 as title, 1 as counting and 2 as
-                                    // ratio.
+                                    // Stored as SetReportMain reads it: 0 title, 1 counting, 2 ratio.
                                     if (page.titleRadioButton.IsChecked == true)
                                     {
-                                        parentControl.ParentChartParam.RatioChartKind = 1;
+                                        parentControl.ParentChartParam.RatioChartKind = 0;
                                     }
                                     else if (page.countingRadioButton.IsChecked == true)
                                     {
-                                        parentControl.ParentChartParam.RatioChartKind = 2;
+                                        parentControl.ParentChartParam.RatioChartKind = 1;
                                     }
                                     else if (page.ratioRadioButton.IsChecked == true)
                                     {
-                                        parentControl.ParentChartParam.RatioChartKind = 0;
+                                        parentControl.ParentChartParam.RatioChartKind = 2;
                                     }
                                     SetChartParamFromParent(ChartParam);
                                 }
@@ -341,9 +344,6 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 
                 bool isFind = false;
                 DateTime? findDate = null;
-                // The blackouts of an earlier search go, and a selected day may not be blacked out.
-                parentControl.reportCalendar.SelectedDate = null;
-                parentControl.reportCalendar.BlackoutDates.Clear();
                 if (parentControl.CalendarDate != null)
                 {
                     for (var dt = month_first; dt <= month_last; dt = dt.AddDays(1))
