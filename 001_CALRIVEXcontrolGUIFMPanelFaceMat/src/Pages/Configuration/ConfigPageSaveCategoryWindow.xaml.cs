@@ -185,9 +185,9 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages.Configuration
 						
 						
                         // The indexer adds or replaces the entry. The caller passed this list in
-                        // by reference, so the caller sees the change even if the commit below
-                        // fails.
-                        this.m_sortList[id] = detail;
+                        // by reference, so it is only changed once the commit below succeeds.
+                        SortedList<int, FaceCategoryDetail> newSortList = new SortedList<int, FaceCategoryDetail>(this.m_sortList);
+                        newSortList[id] = detail;
                         FaceMatchingConfigV4Xml v4list = new FaceMatchingConfigV4Xml();
 						
                         // The stored configuration is rewritten as a whole. Servers must be
@@ -197,7 +197,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages.Configuration
                             v4list.FaceMatchingConfigXmls.Add(server);
                         }
 						
-                        foreach (FaceCategoryDetail category in this.m_sortList.Values)
+                        foreach (FaceCategoryDetail category in newSortList.Values)
                         {
 
                             v4list.FaceCategoryXmls.Add(category);
@@ -210,10 +210,13 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages.Configuration
                         this.m_workspace.Sdk.TransactionManager.CreateTransaction();
                         this.m_roleEntity.SpecificConfiguration = writer.ToString();
                         this.m_workspace.Sdk.TransactionManager.CommitTransaction();
+                        this.m_sortList[id] = detail;
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
+                    return;
                 }
             }
             Close();

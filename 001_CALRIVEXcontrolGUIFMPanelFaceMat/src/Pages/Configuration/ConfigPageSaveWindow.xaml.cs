@@ -805,14 +805,16 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages.Configuration
                             OperationMode = dispOpeMode,
                         };
 
-                        // The indexer replaces the entry at that key, or adds a new one, in the
-                        // caller's list.
-                        this.m_sortList[serverID] = tmpServer;
+                        // The indexer replaces the entry at that key, or adds a new one, in a copy
+                        // of the caller's list; the caller's list is only changed once the commit
+                        // below succeeds.
+                        SortedList<int, FaceMatchingConfigDetailV4> newSortList = new SortedList<int, FaceMatchingConfigDetailV4>(this.m_sortList);
+                        newSortList[serverID] = tmpServer;
 
                         FaceMatchingConfigV4Xml serializeDataForV4 = new FaceMatchingConfigV4Xml();
 
                         // ソートしたリストは一覧に表示される
-                        foreach (FaceMatchingConfigDetailV4 server in this.m_sortList.Values)
+                        foreach (FaceMatchingConfigDetailV4 server in newSortList.Values)
                         {
                             serializeDataForV4.FaceMatchingConfigXmls.Add(server);
                         }
@@ -828,15 +830,18 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages.Configuration
                         xmlSerForV4.Serialize(stringWriterForV4, serializeDataForV4);
 
                         // The configuration is assigned inside a transaction that is created
-                        // before and committed after. Any exception is swallowed and the window
-                        // closes anyway.
+                        // before and committed after. An exception is shown and the window stays
+                        // open.
                         this.m_workspace.Sdk.TransactionManager.CreateTransaction();
                         this.m_roleEntity.SpecificConfiguration = stringWriterForV4.ToString();
                         this.m_workspace.Sdk.TransactionManager.CommitTransaction();
+                        this.m_sortList[serverID] = tmpServer;
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message);
+                    return;
                 }
             }
 
