@@ -194,7 +194,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages {
 
 		/// <summary>
 		/// Fields are read at fixed offsets and everything after position 20 is taken as
-		/// milliseconds, so ".5" gives 5 ms rather than 500; a result of 0 still rounds up. Any
+		/// milliseconds, capped at 999, so ".5" gives 5 ms rather than 500; a result of 0 still rounds up. Any
 		/// parse failure returns DateTime.MinValue instead of throwing.
 		/// </summary>
 		private DateTime GetDateTimeWithMSec(string srcDttm) {
@@ -206,7 +206,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages {
 				int Hour = CommonUtil.GetInt(srcDttm.Substring(11, 2), 0);
 				int Min = CommonUtil.GetInt(srcDttm.Substring(14, 2), 0);
 				int Sec = CommonUtil.GetInt(srcDttm.Substring(17, 2), 0);
-				int MSec = CommonUtil.GetInt(srcDttm.Substring(20), 0);
+				int MSec = Math.Min(CommonUtil.GetInt(srcDttm.Substring(20), 0), 999);
 
 				dttm = new DateTime(Year, Month, Day, Hour, Min, Sec, MSec);
 			} catch {
