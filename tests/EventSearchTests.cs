@@ -75,6 +75,25 @@ namespace CALRIVEX.control.GUI.FMPanel.Tests
         }
 
         [Fact]
+        public void AlarmHistorySearchThatFindsNothingGivesAnEmptyAnswer()
+        {
+            // With no hits the server sends the count as a blank string.
+            var unit = new FMUnit { Name = "unit 1", IPAddr = "127.0.0.1", EncryptionKey = "unit secret" };
+            var condition = new SearchConditionRT(unit, new ArrayList(), "2024/05/01 00:00:00", "2024/05/02 00:00:00", null,
+                new List<string>(), "", null, null, null);
+
+            using (var server = new LocalResponder(r => LocalResponder.Ok("{\"data_count\":\"\",\"sect_result\":[]}")))
+            {
+                unit.Port = server.PortText;
+                string url = CommonUtil.GetInterfaceUrl(ParameterInfo.KEY2_GET_HISTORY_CROSS_SEARCH, unit.IPAddr, unit.Port);
+
+                dynamic result = condition.SearchHistory(url, "1", null, null, new InterfaceHeader());
+
+                Assert.Equal("", (string)result.data_count);
+            }
+        }
+
+        [Fact]
         public void AutomaticMailSendsOneMailPerQueuedAlarmWithTheFaceAttachedWhenThereIsOne()
         {
             using (var smtp = new SmtpListener())

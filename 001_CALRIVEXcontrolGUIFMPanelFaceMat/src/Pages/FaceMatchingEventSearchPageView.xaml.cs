@@ -404,7 +404,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 }
 
                 //検索結果なしだと hitCountが「文字列/空白」
-                dynamic hitCount = ret.data_count is string ? int.Parse(ret.data_count) : ret.data_count;
+                dynamic hitCount = ret.data_count is string ? (string.IsNullOrWhiteSpace(ret.data_count) ? 0 : int.Parse(ret.data_count)) : ret.data_count;
                 if (ret != null && hitCount != 0)
                 {
                     // These values are stored so that later page requests continue the same search

@@ -121,7 +121,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 return ret;
             }
             //検索結果なしだと hitCountが「文字列/空白」
-            dynamic hitCount = ret.data_count is string ? int.Parse(ret.data_count) : ret.data_count;
+            dynamic hitCount = ret.data_count is string ? (string.IsNullOrWhiteSpace(ret.data_count) ? 0 : int.Parse(ret.data_count)) : ret.data_count;
             string encryptKey = jsonUtil.createEncryptKey(FMUnit.EncryptionKey);
             if (hitCount != 0 && !string.IsNullOrEmpty(encryptKey))
             {
