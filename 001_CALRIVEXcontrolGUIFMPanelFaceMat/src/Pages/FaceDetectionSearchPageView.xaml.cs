@@ -829,16 +829,22 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
 				// Servers reporting 601 or higher take the V6.1 path, anything lower takes the
 				// existing path. When the server version can't be read (zero or negative), the
 				// previously saved notify version decides instead.
-				if (serverversion >= 601)
+				try
 				{
-					rt = ExecProcessV61(serverversion);
+					if (serverversion >= 601)
+					{
+						rt = ExecProcessV61(serverversion);
+					}
+					else
+					{
+						rt = ExecProcessExisting();
+					}
 				}
-				else
+				finally
 				{
-					rt = ExecProcessExisting();
+					//NotifyItemのバージョンを戻す
+					CommonUtil.SettingNotifyItem.FMUnitVersion = SaveNotifyFMUnitVersion;
 				}
-				//NotifyItemのバージョンを戻す
-				CommonUtil.SettingNotifyItem.FMUnitVersion = SaveNotifyFMUnitVersion;
 			}
 			catch (Exception ex)
 			{

@@ -229,6 +229,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
         public object ExecProcess()
         {
             dynamic ret = null;
+            int myVersion = CommonUtil.SettingNotifyItem.FMUnitVersion;
 
             try
             {
@@ -256,8 +257,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 BetweenThreadVariable.CheckException();
 
                 // The server version is set globally from the queried server for this search, and
-                // the previous value is kept in myVersion so it can be put back later.
-                int myVersion = CommonUtil.SettingNotifyItem.FMUnitVersion;
+                // the previous value, kept in myVersion, is put back in the finally below.
                 CommonUtil.SettingNotifyItem.FMUnitVersion = CommonUtil.GetServerVersion(myFMUnit.IPAddr, myFMUnit.Port);
 
                 string startDate = "";
@@ -464,8 +464,6 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                             uCRTAlarmPanel1.AdjustWidth(AlarmListGrid.ActualWidth);
                         }));
                     }
-                    // Puts back the server version that was saved before this search.
-                    CommonUtil.SettingNotifyItem.FMUnitVersion = myVersion;
                 }
             }
             catch (Exception e)
@@ -473,6 +471,11 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 // Every failure, including an exception rethrown by CheckException, reaches the
                 // caller as a FaceMatchingException.
                 throw new FaceMatchingException(e);
+            }
+            finally
+            {
+                // Puts back the server version that was saved before this search.
+                CommonUtil.SettingNotifyItem.FMUnitVersion = myVersion;
             }
 
             return ret;

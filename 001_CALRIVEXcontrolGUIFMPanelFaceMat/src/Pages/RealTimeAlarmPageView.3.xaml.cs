@@ -36,79 +36,86 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 string strLogContent = json.CreateJsonForRTAlarm("1", null, null, null, search_info_id, null, null);
                 string result = FaceMatchingConst.RES_OK;
                 // The shared unit version is overwritten per unit inside the loop so each request
-                // is built for that unit's server version; it is restored after the loop.
+                // is built for that unit's server version; it is restored after the loop, even if the
+                // loop throws.
                 int backup = CommonUtil.SettingNotifyItem.FMUnitVersion;
                 List<Entity> fmunits = Sdk.GetEntity(EntityType.FMUnit);
                 List<object> dataMain = new List<object>();
-                foreach (FMUnit u in fmunits)
+                try
                 {
-                    CommonUtil.SettingNotifyItem.FMUnitVersion = CommonUtil.GetServerVersion(u.IPAddr, u.Port);
-                    string url = CommonUtil.GetInterfaceUrl(ParameterInfo.KEY2_GET_ALARM_CROSS_SEARCH, u.IPAddr, u.Port);
-                    InterfaceHeader header = new InterfaceHeader();
-                    dataMain.Add(json.JsonToDynamicData(
-                                    json.PostJsonStandardWaitTime(
-                                        url, strLogContent, header, x_Mddb_Session_id, false)));
-                    // Each unit's response is the last element just added; earlier entries belong
-                    // to other units and are not re-read.
-                    dynamic resMessage = dataMain[dataMain.Count - 1];
-                    // data_count may arrive as a string or a number, so it is parsed only when it
-                    // is a string; a count of zero skips decryption.
-                    if (dataMain != null && (resMessage.data_count is string ? int.Parse(resMessage.data_count) : resMessage.data_count) != 0)
+                    foreach (FMUnit u in fmunits)
                     {
-                        // Decryption uses a key derived from this unit's own encryption key; when
-                        // the derived key is null or empty the fields stay as received.
-                        string key = json.createEncryptKey(u.EncryptionKey);
-                        // 警告検索queryを画面表示用に切り分け
-                        foreach (dynamic data in resMessage.sect_result)
+                        CommonUtil.SettingNotifyItem.FMUnitVersion = CommonUtil.GetServerVersion(u.IPAddr, u.Port);
+                        string url = CommonUtil.GetInterfaceUrl(ParameterInfo.KEY2_GET_ALARM_CROSS_SEARCH, u.IPAddr, u.Port);
+                        InterfaceHeader header = new InterfaceHeader();
+                        dataMain.Add(json.JsonToDynamicData(
+                                        json.PostJsonStandardWaitTime(
+                                            url, strLogContent, header, x_Mddb_Session_id, false)));
+                        // Each unit's response is the last element just added; earlier entries belong
+                        // to other units and are not re-read.
+                        dynamic resMessage = dataMain[dataMain.Count - 1];
+                        // data_count may arrive as a string or a number, so it is parsed only when it
+                        // is a string; a count of zero skips decryption.
+                        if (dataMain != null && (resMessage.data_count is string ? int.Parse(resMessage.data_count) : resMessage.data_count) != 0)
                         {
-                            if (!string.IsNullOrEmpty(key))
+                            // Decryption uses a key derived from this unit's own encryption key; when
+                            // the derived key is null or empty the fields stay as received.
+                            string key = json.createEncryptKey(u.EncryptionKey);
+                            // 警告検索queryを画面表示用に切り分け
+                            foreach (dynamic data in resMessage.sect_result)
                             {
-                                // Each personal field is decrypted only when present and non-null,
-                                // so missing fields are left untouched and replaced in place
-                                // inside the response.
-                                if (data.IsDefined("last_name") && data.last_name != null)
+                                if (!string.IsNullOrEmpty(key))
                                 {
-                                    data.last_name = CryptgraphyAES.Decrypt(data.last_name, key);
-                                }
-                                if (data.IsDefined("first_name") && data.first_name != null)
-                                {
-                                    data.first_name = CryptgraphyAES.Decrypt(data.first_name, key);
-                                }
-                                if (data.IsDefined("age") && data.age != null)
-                                {
-                                    data.age = CryptgraphyAES.Decrypt(data.age, key);
-                                }
-                                if (data.IsDefined("sex") && data.sex != null)
-                                {
-                                    data.sex = CryptgraphyAES.Decrypt(data.sex, key);
-                                }
-                                if (data.IsDefined("remarks") && data.remarks != null)
-                                {
-                                    data.remarks = CryptgraphyAES.Decrypt(data.remarks, key);
+                                    // Each personal field is decrypted only when present and non-null,
+                                    // so missing fields are left untouched and replaced in place
+                                    // inside the response.
+                                    if (data.IsDefined("last_name") && data.last_name != null)
+                                    {
+                                        data.last_name = CryptgraphyAES.Decrypt(data.last_name, key);
+                                    }
+                                    if (data.IsDefined("first_name") && data.first_name != null)
+                                    {
+                                        data.first_name = CryptgraphyAES.Decrypt(data.first_name, key);
+                                    }
+                                    if (data.IsDefined("age") && data.age != null)
+                                    {
+                                        data.age = CryptgraphyAES.Decrypt(data.age, key);
+                                    }
+                                    if (data.IsDefined("sex") && data.sex != null)
+                                    {
+                                        data.sex = CryptgraphyAES.Decrypt(data.sex, key);
+                                    }
+                                    if (data.IsDefined("remarks") && data.remarks != null)
+                                    {
+                                        data.remarks = CryptgraphyAES.Decrypt(data.remarks, key);
+                                    }
                                 }
                             }
                         }
-                    }
-                    // A missing status header counts as failure; only an explicit NG status also
-                    // reports the error, and only when no reserved dialog is pending.
-                    if (header.XStatus == null)
-                    {
-                        result = FaceMatchingConst.RES_NG;
-                    }
-                    else if (header.XStatus[0] == FaceMatchingConst.RES_NG)
-                    {
-                        result = FaceMatchingConst.RES_NG;
-                        // While a reserved error display is pending, per-unit messages are
-                        // suppressed so the single dialog below covers them.
-                        if (!ReserveShowErrDisp)
+                        // A missing status header counts as failure; only an explicit NG status also
+                        // reports the error, and only when no reserved dialog is pending.
+                        if (header.XStatus == null)
                         {
-                            CommonUtil.MsgDisplayToOpe(new ErrResult(u.LogicalId, header));
+                            result = FaceMatchingConst.RES_NG;
+                        }
+                        else if (header.XStatus[0] == FaceMatchingConst.RES_NG)
+                        {
+                            result = FaceMatchingConst.RES_NG;
+                            // While a reserved error display is pending, per-unit messages are
+                            // suppressed so the single dialog below covers them.
+                            if (!ReserveShowErrDisp)
+                            {
+                                CommonUtil.MsgDisplayToOpe(new ErrResult(u.LogicalId, header));
+                            }
                         }
                     }
                 }
-                // Restores the version saved before the loop, so later callers see the original
-                // setting rather than the last unit's.
-                CommonUtil.SettingNotifyItem.FMUnitVersion = backup;
+                finally
+                {
+                    // Restores the version saved before the loop, so later callers see the original
+                    // setting rather than the last unit's.
+                    CommonUtil.SettingNotifyItem.FMUnitVersion = backup;
+                }
                 object[] eary = { dataMain, camDisplayNames };
                 // The alarm panel is filled first because the face list then reads its rtaData to
                 // pick faces to select.

@@ -265,9 +265,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                     int oldSettingFMUnitVersion = 0;
                     oldSettingFMUnitVersion = CommonUtil.SettingNotifyItem.FMUnitVersion;
                     // The shared FMUnitVersion is swapped to this server's version for the request
-                    // and restored at the end of this block. It stays changed if anything in
-                    // between throws.
+                    // and restored at the end of this block, even if anything in between throws.
                     CommonUtil.SettingNotifyItem.FMUnitVersion = CommonUtil.GetServerVersion(svrinfo.Value.IpAddr, svrinfo.Value.Port);
+                    try
+                    {
 
                     //照合局情報を取得するためのWEB API URL作成
                     string url = CommonUtil.GetInterfaceUrl(ParameterInfo.KEY2_GET_ALARM_CROSS_SEARCH, svrinfo.Value.IpAddr,
@@ -354,8 +355,12 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                     //再取得用アラーム情報をクリアする
                     uCRTAlarmPanel1.rtaData = null;
 
-                    //元の値に戻す
-                    CommonUtil.SettingNotifyItem.FMUnitVersion = oldSettingFMUnitVersion;
+                    }
+                    finally
+                    {
+                        //元の値に戻す
+                        CommonUtil.SettingNotifyItem.FMUnitVersion = oldSettingFMUnitVersion;
+                    }
 
                 }
 

@@ -25,6 +25,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         /// <param name="page"></param>
         public void LoadPerson(RegisteredImgCond cond = null, int page = 0)
         {
+            // FM情報の設定
+            int tempVersion = CommonUtil.SettingNotifyItem.FMUnitVersion;
             try
             {
                 //表示域の人物ダータ
@@ -33,11 +35,9 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 XmlConfig.ServerInfo broker_node = XmlConfig.GetBrokerNode();
 
                 #region 新しい機能
-                // FM情報の設定
-                int tempVersion = CommonUtil.SettingNotifyItem.FMUnitVersion;
                 // The server's version is written into the shared setting for the duration of this
                 // load, because the IsOverFMVer5_00 checks below read it. The caller's value,
-                // saved just above, is put back at the end of the try block.
+                // saved before the try block, is put back in its finally block.
                 CommonUtil.SettingNotifyItem.FMUnitVersion = CommonUtil.GetServerVersion(broker_node.IpAddr, broker_node.Port);
 
                 string resQuestData = string.Empty;
@@ -343,13 +343,15 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 }
 
                 temp_result = null;
-
-                //FM情報に戻す
-                CommonUtil.SettingNotifyItem.FMUnitVersion = tempVersion;
             }
             catch (Exception ex)
             {
                 ExceptionAfterProc.AfterProc(ex);
+            }
+            finally
+            {
+                //FM情報に戻す
+                CommonUtil.SettingNotifyItem.FMUnitVersion = tempVersion;
             }
         }
     }

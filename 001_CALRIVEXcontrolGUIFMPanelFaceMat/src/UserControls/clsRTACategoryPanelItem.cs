@@ -312,6 +312,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         private void GetPerson()
         {
             bool isErr = false;
+            // 登録済み画像一括取得（FMのバージョン取得の結果保存用）
+            int saveFMVersion = CommonUtil.SettingNotifyItem.FMUnitVersion;
 
             try
             {
@@ -330,8 +332,6 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 
                 XmlConfig.ServerInfo brokerInfo = XmlConfig.GetBrokerNode();
                 
-                // 登録済み画像一括取得（FMのバージョン取得の結果保存用）
-                int saveFMVersion = CommonUtil.SettingNotifyItem.FMUnitVersion;
                 CommonUtil.SettingNotifyItem.FMUnitVersion = CommonUtil.GetServerVersion(brokerInfo.IpAddr, brokerInfo.Port);
                 
                 string jsonResponse = string.Empty;
@@ -555,14 +555,16 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     });
                     _Dispatcher.Invoke(NetErrAction);
                 }
-
-                //バージョン保存情報復元
-                CommonUtil.SettingNotifyItem.FMUnitVersion = saveFMVersion;
             }
             catch (Exception ex)
             {
                 CommonUtil.Log("FaceMatchingMonitor", CommonUtil.Level.Debug, "CautionFaceSearch() Error Message = " + ex.Message + ""
                                                                                                                         + ", StackTrace = " + ex.StackTrace);
+            }
+            finally
+            {
+                //バージョン保存情報復元
+                CommonUtil.SettingNotifyItem.FMUnitVersion = saveFMVersion;
             }
 
             // The flag is cleared only after the alarm sets have been applied. A SelectCautionFace
