@@ -180,7 +180,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
             {
                 scrollpos = imageAndCheck.Count - 1;
             }
-            m_ListView.ScrollIntoView(m_ListView.Items[scrollpos]);
+            if (scrollpos >= 0)
+            {
+                m_ListView.ScrollIntoView(m_ListView.Items[scrollpos]);
+            }
         }
 
 
@@ -216,9 +219,11 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                     imageAndCheck[i].IsChecked = false;
                 }
             }
-            // Relies on SelectedIndex being valid; a click on empty space with no selection gives
-            // -1.
-            imageAndCheck[m_ListView.SelectedIndex].IsChecked = true;
+            // A click on empty space with no selection gives -1, and then nothing is marked.
+            if (m_ListView.SelectedIndex >= 0)
+            {
+                imageAndCheck[m_ListView.SelectedIndex].IsChecked = true;
+            }
         }
         private void ListView_MouseRightButtonUp(object sender, MouseButtonEventArgs e)
         {
@@ -286,8 +291,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
         }
 
         /// <summary>
-        /// The filter and search handlers do not check for an unmarked state; with nothing marked,
-        /// i equals the count when the callback is reached.
+        /// The filter and search handlers return without acting when nothing is marked.
         /// </summary>
         private void FaceFilter1Button_Click(object sender, RoutedEventArgs e)
         {
@@ -298,6 +302,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 {
                     break;
                 }
+            }
+            if (i == imageAndCheck.Count)
+            {
+                return;
             }
             Close();
             // The last argument tells the callback which action was chosen: 2 and 3 for the
@@ -316,6 +324,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                     break;
                 }
             }
+            if (i == imageAndCheck.Count)
+            {
+                return;
+            }
             Close();
             UCSetFaceImageCall(imageAndCheck[i].Images, facePos_x[i], facePos_y[i], facePos_w[i], facePos_h[i],
                 3);
@@ -330,6 +342,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 {
                     break;
                 }
+            }
+            if (i == imageAndCheck.Count)
+            {
+                return;
             }
             Close();
             UCSetFaceImageCall(imageAndCheck[i].Images, facePos_x[i], facePos_y[i], facePos_w[i], facePos_h[i],
@@ -346,6 +362,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                     break;
                 }
             }
+            if (i == imageAndCheck.Count)
+            {
+                return;
+            }
             Close();
             UCSetFaceImageCall(imageAndCheck[i].Images, facePos_x[i], facePos_y[i], facePos_w[i], facePos_h[i],
                 5);
@@ -360,6 +380,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 {
                     break;
                 }
+            }
+            if (i == imageAndCheck.Count)
+            {
+                return;
             }
             Close();
             UCSetFaceImageCall(imageAndCheck[i].Images, facePos_x[i], facePos_y[i], facePos_w[i], facePos_h[i],
