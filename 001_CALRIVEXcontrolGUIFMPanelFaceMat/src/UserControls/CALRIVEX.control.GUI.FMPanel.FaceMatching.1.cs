@@ -55,9 +55,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         /// <param name="face_h">顔領域h</param>
         /// <param name="viserverID">VIサーバーID</param>
         public TimelineIconContextMenuEventArgs(RoutedEvent e, BitmapImage thumbnail, string thumbnailUri, DateTime playDateTime,string playGuid,
-            string face_x , string face_y ,string face_w,string face_h, int viserverID )
+            string face_x , string face_y ,string face_w,string face_h, int viserverID ) :
+            base(e)
         {
-            // This overload does not call base(e), so the routed event passed in is never attached
+            // This overload passes the routed event to base(e), which attaches it
             // to these arguments. RegisteredThumbnailImg and AlarmInfo stay null.
             try
             {
