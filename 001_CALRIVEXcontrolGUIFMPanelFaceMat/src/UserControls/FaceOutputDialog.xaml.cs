@@ -623,9 +623,9 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 {
                     string filename = Path.GetFileName(_sfd.FileName);
                     // 空き容量をチェックする
-                    DriveInfo cDriver = new DriveInfo(_outputFilePath);
+                    DriveInfo cDriver = _outputFilePath.StartsWith(@"\\") ? null : new DriveInfo(_outputFilePath);
                     // 50MB以下なら処理を終了する
-                    if (((cDriver.AvailableFreeSpace / 1024F) / 1024F) <= 50)
+                    if (cDriver != null && ((cDriver.AvailableFreeSpace / 1024F) / 1024F) <= 50)
                     {
                         // 50MB以下の場合
                         _errorMessage = Properties.Resources.STR_FILE_WRITE_ERROR;
@@ -899,8 +899,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             WordChangeCSV("H_SEARCHRESULTCAMERANAME", System.Net.WebUtility.HtmlEncode(resultData.CameraName), ref _line);
 
             // DCT顔画像パスを取得できない場合
-            string imagePath1 = ImageDownLoad(resultData.DCTFaceImagePath);
-            if (imagePath1 == null)
+            string imagePath1 = resultData.DCTFaceImagePath == null ? null : ImageDownLoad(resultData.DCTFaceImagePath);
+            if (imagePath1 == null && resultData.DCTFaceImagePath != null)
             {
                 _errorMessage = Properties.Resources.STR_FILE_NOT_FOUND_ERROR;
                 _outputFailureFlag = true;
@@ -908,7 +908,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
             else
             {
-                WordChange("H_SEARCHFACEIMAGE", imagePath1.Replace("\\", "/"), ref _line);
+                WordChange("H_SEARCHFACEIMAGE", imagePath1 == null ? null : imagePath1.Replace("\\", "/"), ref _line);
             }
 
             // 類似度
@@ -1363,8 +1363,11 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 encoder.Frames.Add(BitmapFrame.Create(bitmapImage));
                 encoder.Save(ms);
                 // A GDI+ Bitmap needs its stream to stay open for the bitmap's lifetime. Here the
-                // stream is closed right after the bitmap is created.
-                bitmap = new Bitmap(ms);
+                // bitmap is copied so the stream can be closed right after.
+                using (Bitmap temp = new Bitmap(ms))
+                {
+                    bitmap = new Bitmap(temp);
+                }
                 ms.Close();
 
                 if (ms != null)
@@ -1785,7 +1788,13 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                         catch (IOException)
                         {
                             // ファイルを開いているみたい
-                            Directory.Delete(_mainFolderPath, true);
+                            try
+                            {
+                                Directory.Delete(_mainFolderPath, true);
+                            }
+                            catch (IOException)
+                            {
+                            }
                         }
                         break;
                 }

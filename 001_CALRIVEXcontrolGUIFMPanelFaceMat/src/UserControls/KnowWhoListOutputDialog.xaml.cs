@@ -631,10 +631,11 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 if (_sfd.ShowDialog() == Forms.DialogResult.OK)
                 {
                     string fileName = System.IO.Path.GetFileName(_sfd.FileName);
-                    DriveInfo driveInfo = new DriveInfo(_outputFilePath);
+                    DriveInfo driveInfo = _outputFilePath.StartsWith(@"\\") ? null : new DriveInfo(_outputFilePath);
                     // At least 50 MB must be free on the target drive's root. For example,
-                    // 52,428,800 bytes is exactly 50 MB and is refused.
-                    if ((driveInfo.AvailableFreeSpace) / 1024F / 1024F > 50F)
+                    // 52,428,800 bytes is exactly 50 MB and is refused. A network path has no
+                    // drive and is not checked.
+                    if (driveInfo == null || (driveInfo.AvailableFreeSpace) / 1024F / 1024F > 50F)
                     {
                         // The file name inside the output path is replaced with "Image", which
                         // gives the image folder next to the report.
@@ -1338,12 +1339,15 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 MemoryStream memoryStream = null;
 
                 // The WPF image is encoded to BMP in memory, and the GDI+ Bitmap is built from
-                // that stream.
+                // that stream and copied, so the stream can be closed right after.
                 BmpBitmapEncoder bmpEncoder = new BmpBitmapEncoder();
                 bmpEncoder.Frames.Add(BitmapFrame.Create(bitmapImage));
                 memoryStream = new MemoryStream();
                 bmpEncoder.Save(memoryStream);
-                bitmap = new System.Drawing.Bitmap(memoryStream);
+                using (System.Drawing.Bitmap streamBitmap = new System.Drawing.Bitmap(memoryStream))
+                {
+                    bitmap = new System.Drawing.Bitmap(streamBitmap);
+                }
                 memoryStream.Close();
                 if (memoryStream != null)
                 {
@@ -1762,12 +1766,18 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                         try
                         {
                             // A failed recursive delete is tried once more. A second IOException
-                            // propagates to the caller.
+                            // is ignored.
                             Directory.Delete(_mainFolderPath, true);
                         }
                         catch (IOException)
                         {
-                            Directory.Delete(_mainFolderPath, true);
+                            try
+                            {
+                                Directory.Delete(_mainFolderPath, true);
+                            }
+                            catch (IOException)
+                            {
+                            }
                         }
                         break;
                 }

@@ -234,10 +234,11 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 
                     // _outputFilePath already holds the nested path here because the FileOk
                     // handler ran before ShowDialog returned.
-                    DriveInfo drive = new DriveInfo(this._outputFilePath);
+                    DriveInfo drive = this._outputFilePath.StartsWith(@"\\") ? null : new DriveInfo(this._outputFilePath);
                     // This converts bytes to megabytes. For example, 52,428,800 bytes gives 50.0,
-                    // which is still refused because the test is "less than or equal".
-                    float freeSpace = drive.AvailableFreeSpace / 1024f / 1024f;
+                    // which is still refused because the test is "less than or equal". A network
+                    // path has no drive and is not checked.
+                    float freeSpace = drive != null ? drive.AvailableFreeSpace / 1024f / 1024f : float.MaxValue;
 
                     // A failure before any thread exists goes straight to CallbackMethod. There
                     // _outputThread is still null, so the dialog is shown modally to report the
@@ -1516,14 +1517,19 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                         {
                             try
                             {
-                                // One retry is made on IOException. A second failure propagates to
-                                // the caller.
+                                // One retry is made on IOException. A second failure is ignored.
                                 Directory.Delete(this._mainFolderPath, true);
                             }
                             catch (IOException)
                             {
                                 //概念図HTML出力ボタンが非活性になるタイミングと、処理の終了タイミングが合っていない為、掃除が終わっていないタイミングがある為、リトライするようにしている。
-                                Directory.Delete(this._mainFolderPath, true);
+                                try
+                                {
+                                    Directory.Delete(this._mainFolderPath, true);
+                                }
+                                catch (IOException)
+                                {
+                                }
                             }
                         }
                         break;
