@@ -126,6 +126,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         public void Update(CALRIVEX.control.GUI.FMPanel.FaceMatching.UCFaceMatchingBase.AlarmNoticeEventArgs e)
         {
               this.uc_FacePopupCtrl.Update(e);
+              if (m_AlmSettingData != null && BuzzerTimer != null)
+              {
+                  BuzzerStart();
+              }
               WindowShow();                       
         }
 
