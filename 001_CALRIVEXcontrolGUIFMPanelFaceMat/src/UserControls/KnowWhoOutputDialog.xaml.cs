@@ -998,7 +998,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 BmpBitmapEncoder encoder = new BmpBitmapEncoder();
                 encoder.Frames.Add(BitmapFrame.Create(bitmapImage));
                 encoder.Save(stream);
-                converted = new System.Drawing.Bitmap(stream);
+                using (System.Drawing.Bitmap streamBitmap = new System.Drawing.Bitmap(stream))
+                {
+                    converted = new System.Drawing.Bitmap(streamBitmap);
+                }
                 stream.Close();
                 if (stream != null)
                 {
@@ -1758,9 +1761,12 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             lock (_lockobj)
             {
                 this._outputCancelFlag = true;
-                // Deletion runs while the worker may still be writing. The worker's own callback
-                // then takes the cancel path and deletes again.
-                this.FileCloseAndDelete();
+                // Deletion runs here only when no worker is running. Otherwise the worker's own
+                // callback takes the cancel path and deletes on the UI thread.
+                if (this._outputThread == null || !this._outputThread.IsAlive)
+                {
+                    this.FileCloseAndDelete();
+                }
             }
         }
 
