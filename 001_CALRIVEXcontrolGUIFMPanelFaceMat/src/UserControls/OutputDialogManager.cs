@@ -344,6 +344,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 
 
             }
+            catch (ThreadAbortException)
+            {
+                // キャンセルによる中断は例外として記録しない
+            }
             catch (Exception ex)
             {
                 BetweenThreadVariable.IsException = true;

@@ -347,6 +347,11 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
             catch (Exception e)
             {
+                // キャンセルによる中断は例外として記録しない
+                if ((Thread.CurrentThread.ThreadState & System.Threading.ThreadState.AbortRequested) != 0)
+                {
+                    return;
+                }
                 BetweenThreadVariable.IsException = true;
                 BetweenThreadVariable.Exception = new FaceMatchingException(e);
                 dialog.Dispatcher.Invoke(new DialogCloseDelegate(dialog.Close));
