@@ -119,6 +119,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 				{
 					// The dummy is shown instead of the stored value, so the real password stays
 					// only in textboxBack; its length says nothing about the real length.
+					this.initvalue = false;
 					passwordboxFront.Password = "0123456789";
 					textboxBack.Text = value;
 					// Setting Password above already raised PasswordChanged; initvalue is set
@@ -237,7 +238,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 
 			if (pbox != null)
 			{
-				if (this.initvalue)
+				if (this.initvalue && !IsNonEditingKey(e))
 				{
 					// パスワード初期値の場合、passwordboxの内容を空にします
 					this.initvalue = false;
@@ -245,6 +246,35 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 					// starts from empty instead of appending to the dummy.
 					pbox.Password = string.Empty;
 				}
+			}
+		}
+
+		/// <summary>
+		/// 入力内容を変更しないキー（Tab・矢印・修飾キー）かを判定します
+		/// </summary>
+		/// <param name="e"></param>
+		/// <returns>true:入力内容を変更しないキー</returns>
+		private static bool IsNonEditingKey(System.Windows.Input.KeyEventArgs e)
+		{
+			Key key = (e.Key == Key.System) ? e.SystemKey : e.Key;
+			switch (key)
+			{
+				case Key.Tab:
+				case Key.Left:
+				case Key.Right:
+				case Key.Up:
+				case Key.Down:
+				case Key.LeftShift:
+				case Key.RightShift:
+				case Key.LeftCtrl:
+				case Key.RightCtrl:
+				case Key.LeftAlt:
+				case Key.RightAlt:
+				case Key.LWin:
+				case Key.RWin:
+					return true;
+				default:
+					return false;
 			}
 		}
 
