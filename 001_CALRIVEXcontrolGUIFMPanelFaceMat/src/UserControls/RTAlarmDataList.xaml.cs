@@ -513,7 +513,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             {
                 // The hash must use the same field as Equals so that equal entries land in the
                 // same bucket.
-                return (obj.matchingFaceUri.GetHashCode());
+                return (obj.matchingFaceUri == null ? 0 : obj.matchingFaceUri.GetHashCode());
             }
 		}
     }

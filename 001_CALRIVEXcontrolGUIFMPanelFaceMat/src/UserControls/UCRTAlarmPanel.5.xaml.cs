@@ -82,7 +82,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     if (item.allDataList != null)
                     {
                         var Selection = item.allDataList.Where(
-                                e => e.matchingFaceUri.Equals(thisdata.matching_img_binary)).ToArray();
+                                e => e.matchingFaceUri == thisdata.matching_img_binary).ToArray();
                         if (Selection != null && Selection.Length > 0)
                         {
                             RTAlarmFromList = Selection[0];
