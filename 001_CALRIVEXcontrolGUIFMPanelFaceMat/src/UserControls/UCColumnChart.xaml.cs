@@ -203,13 +203,13 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 
                     // 自動で選択した項目を保存
                     chartParam.SelectedXValueIndex = selectXIndex - 1;//内部の番号に戻して保存
+                    selectXIndex = Math.Max(selectXIndex - 1, 0);
 
                 }
                 else
                 {
                     // After a click, SelectedXValueIndex holds the zero-based point index from the
-                    // hit test. It is used here for the zoom without the +1 shift that the
-                    // automatic path applies.
+                    // hit test, the same base the automatic path uses for the zoom.
                     selectXIndex = chartParam.SelectedXValueIndex;
                 }
 
