@@ -132,6 +132,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls.UCKnowWhoSearch
                             // A fresh collection is always assigned, so KnowWhoDataList is never
                             // null after a clear, even when it started null.
                             this.KnowWhoDataList = new ObservableCollection<KnowWhoData>();
+                            this.SelectedItem = null;
                         }
                         catch (Exception ex)
                         {
