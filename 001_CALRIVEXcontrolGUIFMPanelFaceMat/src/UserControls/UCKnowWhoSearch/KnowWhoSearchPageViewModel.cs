@@ -36,8 +36,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls.UCKnowWhoSearch
         private KnowWhoDetailsViewModel GetDetailsViewModel(out ErrResult err)
         {
             // Stays null when the fetch reports an error or the build on the UI thread throws;
-            // callers treat null as "raise no event", so the error held in err is then never
-            // passed on.
+            // callers still raise the event when err holds an error, so that error is passed on.
             KnowWhoDetailsViewModel viewModel = null;
             err = null;
 
@@ -93,14 +92,15 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls.UCKnowWhoSearch
                     );
 
                     // Rethrows the exception recorded on the UI thread, so it reaches the outer
-                    // catch. viewModel may already have been assigned, and it is still returned.
+                    // catch, where a viewModel that may already have been assigned is cleared.
                     BetweenThreadVariable.CheckException();
                 }
             }
             catch (Exception ex)
             {
-                // Handles every failure here and falls through to return whatever viewModel holds,
+                // Handles every failure here and falls through to return null,
                 // so callers never see an exception from this method.
+                viewModel = null;
                 ExceptionAfterProc.AfterProc(ex);
             }
 
@@ -116,11 +116,11 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls.UCKnowWhoSearch
             {
                 // KnowWho用データ作成
                 ErrResult err = null;
-                // err is only ever non-null when viewModel is null, and the check below skips that
-                // case, so the event args never carry an error from this path.
+                // err is only ever non-null when viewModel is null; the check below still raises
+                // the event in that case, so the event args carry the error.
                 KnowWhoDetailsViewModel viewModel = this.GetDetailsViewModel(out err);
 
-                if (this.ShowDtlEvent != null && viewModel != null)
+                if (this.ShowDtlEvent != null && (viewModel != null || err != null))
                 {
                     // detail画面表示
                     this.ShowDtlEvent(this, new KnowWhoDetailsEventArgs(viewModel, err));
@@ -149,7 +149,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls.UCKnowWhoSearch
                 ErrResult err = null;
                 KnowWhoDetailsViewModel viewModel = this.GetDetailsViewModel(out err);
 
-                if (this.OutPutHtmlEvent != null && viewModel != null)
+                if (this.OutPutHtmlEvent != null && (viewModel != null || err != null))
                 {
                     // HTML出力
                     this.OutPutHtmlEvent(this, new KnowWhoDetailsEventArgs(viewModel, err));
