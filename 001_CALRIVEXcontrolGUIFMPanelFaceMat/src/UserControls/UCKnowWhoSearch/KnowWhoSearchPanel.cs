@@ -128,13 +128,13 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls.UCKnowWhoSearch
                     if (!textBox.Text.Equals(input))
                     {
                         // Moves the caret back by the number of removed characters so it stays
-                        // near the edit point; it can become negative if the removed characters
+                        // near the edit point; it is kept at zero or above if the removed characters
                         // came after the caret.
                         int caretIndex = textBox.CaretIndex;
                         // 入力されている文字列が規制文字列に無いとき
                         caretIndex -= textBox.Text.Length - input.Length;
                         textBox.Text = input;
-                        textBox.CaretIndex = caretIndex;
+                        textBox.CaretIndex = Math.Max(0, caretIndex);
                     }
                 }
                 else
