@@ -259,9 +259,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         {
             try
             {
-                // Reads DataContext, the array set at load time, not the currently sorted
-                // ItemsSource. registTime is updated in place on those shared PersonData objects.
-                PersonData[] arrInfo = (PersonData[])registerListview.DataContext;
+                // Reads the currently shown ItemsSource, falling back to DataContext, so the current
+                // order is kept. registTime is updated in place on those shared PersonData objects.
+                IEnumerable<PersonData> currentItems = (IEnumerable<PersonData>)registerListview.ItemsSource ?? (IEnumerable<PersonData>)registerListview.DataContext;
+                PersonData[] arrInfo = currentItems == null ? null : currentItems.ToArray<PersonData>();
                 if (arrInfo == null)
                 {
                     return;
