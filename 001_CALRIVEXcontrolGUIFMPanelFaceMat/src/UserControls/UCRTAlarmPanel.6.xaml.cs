@@ -25,7 +25,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
         {
             try
             {
-                foreach (TabControl tabs in RTAlarmDock.Children)
+                foreach (TabControl tabs in RTAlarmDock.Children.OfType<TabControl>())
                 {
                     if (tabs.SelectedContent != null)
                     {
