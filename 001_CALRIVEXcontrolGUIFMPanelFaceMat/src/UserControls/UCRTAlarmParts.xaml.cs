@@ -1045,11 +1045,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                                 // ビデオ情報
                                 VideoDropInfo v_info = new VideoDropInfo();
                                 v_info.guid = data.guid;
-                                // The displayed timestamp text is parsed back with the invariant
-                                // culture, so a display format or culture set through
-                                // UpdateDateTime that it cannot read makes the drag fail into the
-                                // catch.
-                                v_info.playDateTime = DateTime.Parse(data.timestamp, CultureInfo.InvariantCulture);
+                                // The play time is taken from the stored date value, so the
+                                // display format or culture set through UpdateDateTime does not
+                                // affect it.
+                                v_info.playDateTime = data.timestampDatetime;
                                 dropInfo.v_info = v_info;
                                 // 顔情報
                                 PersonDropInfo p_info = new PersonDropInfo();
