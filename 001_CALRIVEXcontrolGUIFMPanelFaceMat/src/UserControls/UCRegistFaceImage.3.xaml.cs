@@ -145,9 +145,12 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     {
                         // On the detail screen, the slot right after the restored faces shows
                         // imgSrc outlined in lime, marking it apart from the registered faces.
-                        registListImages[registFaces].Source = imgSrc;
-                        registListBorders[registFaces].BorderBrush =
-                            Brushes.Lime;
+                        if (registFaces < MAX_FACE_REGIST)
+                        {
+                            registListImages[registFaces].Source = imgSrc;
+                            registListBorders[registFaces].BorderBrush =
+                                Brushes.Lime;
+                        }
                     }
                 }
 
