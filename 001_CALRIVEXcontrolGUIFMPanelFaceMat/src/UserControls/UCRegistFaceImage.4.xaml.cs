@@ -95,7 +95,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     }
 
                     // Set personal information
-                    personData.name = receiveData.first_name;
+                    personData.name = (string)receiveData.first_name + " " + (string)receiveData.last_name;
                     personData.age = receiveData.age;
                     personData.remarks = receiveData.remarks;
                     personData.sensitivity = receiveData.threshold;
