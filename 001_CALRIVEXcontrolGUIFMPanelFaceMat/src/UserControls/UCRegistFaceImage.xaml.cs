@@ -721,12 +721,16 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     setRegistFaceImage(dialog.FileName);
                 }
 
-                pictureList.SelectionChanged += new SelectionChangedEventHandler( this.pictureList_SelectionChanged );
             }
             catch( Exception ex )
             {
                 ExceptionAfterProc.AfterProc( ex );
                 e.Handled = true;
+            }
+            finally
+            {
+                pictureList.SelectionChanged -= new SelectionChangedEventHandler( this.pictureList_SelectionChanged );
+                pictureList.SelectionChanged += new SelectionChangedEventHandler( this.pictureList_SelectionChanged );
             }
         }
 
