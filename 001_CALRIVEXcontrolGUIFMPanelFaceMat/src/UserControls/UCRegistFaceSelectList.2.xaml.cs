@@ -130,7 +130,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     int temp_cnt = page * ItemCountPerPage;
                     if (TotalItemCount <= temp_cnt)
                     {
-                        temp_cnt = (TotalItemCount / ItemCountPerPage) * ItemCountPerPage;
+                        temp_cnt = ((TotalItemCount - 1) / ItemCountPerPage) * ItemCountPerPage;
                     }
 
                     //登録されたインスタンス取得リクエストのjsonリクエストを作成
