@@ -113,12 +113,15 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls {
             try {
                 //　画像一覧の選択したデータを取得
                 RefferPersonData item = (RefferPersonData)this.uCRegistFaceSelectList1.registerListview.SelectedItem;
+                if (item == null) {
+                    return;
+                }
 
                 this.selectBorder.Visibility = Visibility.Visible;
                 this.selectBorder.BorderBrush = System.Windows.Media.Brushes.Lime;
                 JsonUtil jsonUtil = new JsonUtil();
                 // item is null when the selection is cleared, for example after reloading the
-                // list; the resulting exception goes to the catch block.
+                // list; that case returns above before the panel is touched.
                 BitmapImage bitmapImage = jsonUtil.ConvUriToImage(item.faceImageUri);
 
                 if (bitmapImage != null && bitmapImage.CanFreeze) {
