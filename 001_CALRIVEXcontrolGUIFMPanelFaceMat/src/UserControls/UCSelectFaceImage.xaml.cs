@@ -158,6 +158,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
             }
             catch (Exception ex)
             {
+                this.pictureList.SelectionChanged += this.pictureList_SelectionChanged;
                 ExceptionAfterProc.AfterProc(ex);
                 e.Handled = true;
             }
@@ -382,6 +383,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 // as chosen.
                 this.previewImage.Source = new BitmapImage(new Uri("/CALRIVEX.control.GUI.FMPanel.FaceMatching;Component/Resources/gender_unknown_2.png", UriKind.Relative));
                 this.previewBorder.BorderBrush = null;
+                this.s_flg = false;
+                this.okButton.IsEnabled = false;
 
                 FaceDataList faceDataList = null;
                 var bridge = BridgeX86Server.Instance;
@@ -407,6 +410,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 // There is no detection result, so the previous list and arrays stay as they were.
                 if (faceDataList == null)
                 {
+                    Mouse.OverrideCursor = null;
                     return false;
                 }
 
@@ -427,7 +431,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 }
 
                 // 画像情報初期化
-                BitmapFrame detectOriginalImage = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(fileName, UriKind.Relative));
+                BitmapFrame detectOriginalImage = System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(fileName, UriKind.RelativeOrAbsolute));
                 this.images = new ImageSource[listCnt];
                 this.borders = new Border[listCnt];
                 this.detectFacePoses = new Rect[listCnt];
@@ -663,6 +667,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                         this.pictureList.Items.Add(border);
                     }
                     System.Windows.Controls.ScrollViewer.SetHorizontalScrollBarVisibility(this.pictureList, ScrollBarVisibility.Hidden);
+                    this.okButton.IsEnabled = true;
                 }
             }
             catch (Exception ex)
