@@ -49,7 +49,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 sliderItems = items.Where(data =>
                                         (ethnicity != null) ? ((data.Similarity == "-") || double.Parse(data.Similarity, CultureInfo.InvariantCulture) >= double.Parse(similarity, CultureInfo.InvariantCulture)) && (int.Parse(data.EthnicityCode) == int.Parse(ethnicity)) :
                                                                       (data.Similarity == "-") || double.Parse(data.Similarity, CultureInfo.InvariantCulture) >= double.Parse(similarity, CultureInfo.InvariantCulture))
-                          .OrderByDescending(data => data.Similarity)
+                          .OrderByDescending(data => (data.Similarity == "-") ? double.MinValue : double.Parse(data.Similarity, CultureInfo.InvariantCulture))
                           .ThenByDescending(data => data.shotDate);
             }
             catch (Exception e)
