@@ -626,7 +626,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 
                 //後ろのダミー追加
                 headD.Children.Add(CreateDummyLabel(40, 50, false));
-                headerList.Add(headD);
+                if (!headFlg)
+                {
+                    headerList.Add(headD);
+                }
 
 
                 this.uCTimelineParts1.List.ItemsSource = coutentsList;
