@@ -111,7 +111,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
                 {
                     // Only a value equal to 1 counts as support. A missing key or any other value
                     // gives false.
-                    ServerEncryptionSupport = encSystemInfo.encrypt_value == 1;
+                    ServerEncryptionSupport = Convert.ToString((object)encSystemInfo.encrypt_value) == "1";
                 }
                 else
                 {
@@ -172,7 +172,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
                 dynamic encSystemInfo = Codeplex.Data.DynamicJson.Parse(encrep);
                 if (encSystemInfo.IsDefined("encrypt_value"))
                 {
-                    ServerEncryptionSupport = encSystemInfo.encrypt_value == 1;
+                    ServerEncryptionSupport = Convert.ToString((object)encSystemInfo.encrypt_value) == "1";
                 }
                 else
                 {

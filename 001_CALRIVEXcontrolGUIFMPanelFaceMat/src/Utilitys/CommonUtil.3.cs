@@ -94,7 +94,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
                 
                 // 暗号化情報確認
                 if (jsonData.IsDefined("encrypt_value"))
-                    flAuthKey = (bool)(jsonData.encrypt_value == 1);
+                    flAuthKey = Convert.ToString((object)jsonData.encrypt_value) == "1";
             }
             catch { }
 
