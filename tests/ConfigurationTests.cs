@@ -103,6 +103,17 @@ namespace CALRIVEX.control.GUI.FMPanel.Tests
         }
 
         [Fact]
+        public void ServerCheckReadsTheVersionAfterAProductNameWithAFullWidthSpaceAndAnEncryptionFlagSentAsText()
+        {
+            using (var server = new LocalResponder(r => LocalResponder.Ok(
+                "{\"svr_version\":\"CALRIVEX オートメーション５　フェースマッチング Ver5.00\",\"encrypt_value\":\"1\"}")))
+            {
+                Assert.Equal("5.00", CommonUtil.GetASFServerVersion("127.0.0.1", server.PortText));
+                Assert.True(CommonUtil.GetServerEncryptionValue("127.0.0.1", server.PortText));
+            }
+        }
+
+        [Fact]
         public void ServerCheckTellsANotRunningServerByItsErrorCode0601()
         {
             using (var server = new LocalResponder(r => LocalResponder.Ng("0601")))

@@ -157,10 +157,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
                                 string[] ripSvrVersion = serverVersion.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries);
                                 if (ripSvrVersion.Length > 1)
                                 {
-                                    // For a value of the form "<name> V2.1.0", the second
-                                    // space-separated token is kept with its leading V removed,
-                                    // giving "2.1.0"; a single-token value is kept unchanged.
-                                    serverVersion = ripSvrVersion[1].TrimStart(new char[] { 'V', 'v' });
+                                    // For a value of the form "<name> V2.1.0", the last
+                                    // space-separated token is kept with its leading V or Ver
+                                    // removed, giving "2.1.0"; a single-token value is kept unchanged.
+                                    serverVersion = ripSvrVersion[ripSvrVersion.Length - 1].TrimStart(new char[] { 'V', 'v', 'e', 'r' });
                                 }
                             }
                         }

@@ -128,12 +128,12 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
 
                 if (!string.IsNullOrEmpty(asfdevicetypenmae))
                 {
-                    // Keeps the second space-separated token without its leading V or v, e.g.
+                    // Keeps the last space-separated token without its leading V or Ver, e.g.
                     // "WV-ASF950 V1.00" gives "1.00". A value with one token is kept unchanged.
                     var nmaearry = asfdevicetypenmae.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries);
                     if (nmaearry.Length > 1)
                     {
-                        asfdevicetypenmae = nmaearry[1].TrimStart('V', 'v');
+                        asfdevicetypenmae = nmaearry[nmaearry.Length - 1].TrimStart('V', 'v', 'e', 'r');
                     }
                 }
                 else

@@ -314,12 +314,12 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
                         // The version string is split on single spaces with empty entries dropped,
                         // so runs of spaces do not shift the token positions. A full-width space
                         // inside the product name is not a separator here, so the version token is
-                        // whichever space-delimited word comes second.
+                        // taken as the last space-delimited word.
                         string[] vers = ver.Split(new string[]{" "}, StringSplitOptions.RemoveEmptyEntries);
                         if (vers.Length > 1)
                         {
-                            //2番目の文字列から先頭の"V"を除いたもの
-                            ver = vers[1].TrimStart(new char[] { 'V', 'v' });
+                            //最後の文字列から先頭の"V"または"Ver"を除いたもの
+                            ver = vers[vers.Length - 1].TrimStart(new char[] { 'V', 'v', 'e', 'r' });
                             svrVer = ver;
                         }
                     }
