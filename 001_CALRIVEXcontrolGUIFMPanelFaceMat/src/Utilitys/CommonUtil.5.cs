@@ -415,7 +415,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
             int ret = defaultval;
             try
             {
-                Int32.TryParse(intstr, out ret);
+                if (!Int32.TryParse(intstr, out ret))
+                {
+                    ret = defaultval;
+                }
             }
             catch
             {
