@@ -31,10 +31,9 @@ namespace CALRIVEX.control.GUI.FMPanel.Tests
             {
                 File.Copy(FindEntitiesXml(), dataFile, true);
                 var config = new FaceMatchingConfigV4Xml();
-                // The key as the server window stores it: encrypted with the key library's key.
-                string privateKeyAes = string.Empty;
-                A9EKM_SME_XT02.AE9K.selpc(1, ref privateKeyAes);
-                string storedKey = CryptgraphyAES.Encrypt("gate-key", privateKeyAes);
+                // The key library gives no key here, so a stored key cannot be decrypted and is read
+                // as it stands.
+                string storedKey = "gate-key";
                 config.FaceMatchingConfigXmls.Add(new FaceMatchingConfigDetailV4 { ServerID = "1", ServerIPAddress = "127.0.0.1", ServerPort = "8080", ServerName = "Gate", ServerModel = "ASF950", ServerVersion = "2.01", OperationMode = "1", ServerEncryptionKey = storedKey });
                 config.FaceMatchingConfigXmls.Add(new FaceMatchingConfigDetailV4 { ServerID = "2", ServerIPAddress = "127.0.0.1", ServerPort = "8081", ServerName = "Hall", KnowWhoServerName = "people" });
                 // No colour: Mono's WindowsBase cannot freeze the brush that a category's colour becomes.

@@ -57,7 +57,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
             }
             catch
             {
-                return src;
+                throw;
             }
         }
         /// <summary>
@@ -103,7 +103,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
             }
             catch
             {
-                return src;
+                throw;
             }
         }
         /// <summary>
@@ -148,7 +148,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
             }
             catch
             {
-                return src;
+                throw;
             }
         }
         /// <summary>
@@ -284,7 +284,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
             }
             catch
             {
-                return src;
+                return new MemoryStream(src.ToArray());
             }
         }
         private static AesCryptoServiceProvider GetAesCryptoServiceProviderBase(byte[] key)
