@@ -124,7 +124,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
         {
             get
             {
-                return XErrorCode == FaceMatchingConst.REG_FACE_CERTIFICATION_ERROS || XErrorCode.Contains("0603");
+                return XErrorCode == FaceMatchingConst.REG_FACE_CERTIFICATION_ERROS || XErrorCode.Contains("6034");
             }
         }
         /// <summary>
