@@ -39,6 +39,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
             // Returns the decoded image or null. On null, err holds either the server's NG header
             // or an NG header built in the catch block.
             err = null;
+            WebResponse objRes = null;
             try
             {
                 HttpWebRequest httpWReq = CreateWebClient(url, session);
@@ -55,7 +56,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
                 Trace.WriteLine("Json.GetIamgeByJson() Res");
 
 
-                WebResponse objRes = httpWReq.GetResponse();
+                objRes = httpWReq.GetResponse();
                 WebHeaderCollection headerCol = objRes.Headers;
                 string[] headerVal = headerCol.GetValues(InterfaceHeader.KEY_CONTENT_LENGTH);
                 // If the response lacks this header, GetValues returns null, this line throws, and
@@ -187,6 +188,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
             {
                 InterfaceHeader header = new InterfaceHeader();
                 header.XStatus = new string[] { FaceMatchingConst.RES_NG };
+                try { if (objRes != null) objRes.Close(); } catch { }
 
                 // The certificate check records cv.customSslPolicyError, which is mapped to an
                 // error code here. Any other failure gives status NG with XErrorCode left null.
@@ -249,6 +251,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
         private ErrResult SaveImageByJson(string url, string json, string session, string savePath, int imageSize)
         {
             ErrResult err = null;
+            WebResponse objRes = null;
             try
             {
                 //protocolをmultiimgの設定にあわせて修正
@@ -300,7 +303,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
                 Trace.WriteLine("Json.GetIamgeByJson() Res");
 
 
-                WebResponse objRes = httpWReq.GetResponse();
+                objRes = httpWReq.GetResponse();
                 WebHeaderCollection headerCol = objRes.Headers;
                 string[] headerVal = headerCol.GetValues(InterfaceHeader.KEY_CONTENT_LENGTH);
                 Trace.WriteLine("Json.GetIamgeByJson() Content-Length: " + headerVal[0]);
@@ -409,6 +412,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
 
 
 
+                try { if (objRes != null) objRes.Close(); } catch { }
                 err = new ErrResult(0, header);
 
                 Trace.WriteLine("Exception :JsonUtil GetIamgeByJson " + ex.InnerException);
