@@ -428,9 +428,9 @@ namespace CALRIVEX.control.GUI.FMPanel.AreaRegist
 				}
 				else
 				{
-					// On this path data is dereferenced, so resInfo has to be non-null whenever
-					// the recorder does not support the camera.
-					CameraSettingManager.Instance.GetAllResorution();
+					// On this path data is dereferenced, so when resInfo is null the full
+					// resolution list is used instead.
+					data = data ?? new CameraSettingManager.ResolutionInfo { resolutionlist = CameraSettingManager.Instance.GetAllResorution()?.resolution ?? new List<resolution>() };
 					var selected = selectedValue;
 					var rsl = data.resolutionlist.Where(res => res.id == selected).DefaultIfEmpty(null).First();
 					// An unsupported camera keeps only its current resolution. That resolution
@@ -876,7 +876,7 @@ namespace CALRIVEX.control.GUI.FMPanel.AreaRegist
             foreach (var item in quaInfoTmp.qualitylist)
             {
                 data.Rows.Add(item.display, item.value);
-                if (selected != item.id)
+                if (selected != item.value)
                 {
                     continue;
                 }
