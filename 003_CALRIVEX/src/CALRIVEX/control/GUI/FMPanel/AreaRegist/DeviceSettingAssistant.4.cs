@@ -546,7 +546,7 @@ namespace CALRIVEX.control.GUI.FMPanel.AreaRegist
 
             // Get compress technology
             vm.CompressionTechnology = -1;
-            vm.CompressionTechnologyItem = DeviceSettingCommon.GetCompressType(vm.SearchModelName, recId, vm.ParentDeviceInfo.RecorderInfo.VersionNo, vm.ParentDeviceInfo.RecorderInfo.DispCatalogName, vm.ParentDeviceInfo.OffLineFlag, ref selectCompressType);
+            vm.CompressionTechnologyItem = DeviceSettingCommon.GetCompressType(vm.SearchModelName, recId, recorderInfo?.VersionNo, recorderInfo?.DispCatalogName, vm.ParentDeviceInfo.OffLineFlag, ref selectCompressType);
             vm.CompressionTechnology = selectCompressType;
 
             // Get movie resolution
