@@ -207,6 +207,7 @@ namespace Lorvolin.Bus.Asx.Logic.DataModel.OperationDataModel
                 this._resolutionType = source.ResolutionType;
                 this._frameRate = source.FrameRate;
                 this._compressType = source.CompressType;
+                this._encCameraLogPass = source.EncCameraLogPass;
                 this._audioBitrate = source.AudioBitrate;
                 /*ロギングサーバー対応*/
                 this._audioInterval = source.AudionInterval;
