@@ -213,7 +213,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     selectXIndex = chartParam.SelectedXValueIndex;
                 }
 
-                //IAF-69 Y軸調整
+                //Y軸調整
                 int yMaxVal = 0;
                 if (chartParam.StackButtonMode)
                 {
@@ -229,7 +229,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     // at 0, 1, 2 and 3.
                     if (yMaxVal < 4)
                     {
-                        //IAF-69 表示が見えない対応
+                        //表示が見えない対応
                         ca.AxisY.Interval = 1;
                     }
                 }
@@ -297,7 +297,6 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     // 項目のデータを取得
                     myChart.Series[yKey].Points.DataBindXY(formatColumnXValue, controller.CastYValue(colYvalue));
 
-                    //IAF-69 
                     //0～10%のラベルのみ右、十文字エリア側に表示する。
                     //6総数スタック縦棒グラフ修正
                     for (int i = 0; i < myChart.Series[yKey].Points.Count - 1; i++)

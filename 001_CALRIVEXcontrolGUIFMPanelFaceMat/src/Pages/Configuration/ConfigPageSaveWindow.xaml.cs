@@ -138,7 +138,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages.Configuration
             }
         }
 
-        // Task 15470 環境情報 : Save ボタン押下で、設定内容を保存し画面を閉じる
+        // 環境情報 : Save ボタン押下で、設定内容を保存し画面を閉じる
         private void ExportClicked(object sender, RoutedEventArgs e)
         {
             // Save is reachable only after Check has enabled the button, so the values saved are
@@ -146,20 +146,20 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages.Configuration
             this.Save();
         }
 
-        // Task 15470 環境情報 : Cancel ボタン押下で、設定変更を破棄し画面を閉じる
+        // 環境情報 : Cancel ボタン押下で、設定変更を破棄し画面を閉じる
         private void CancleClicked(object sender, RoutedEventArgs e)
         {
             this.Close();
         }
 
         /// <summary>
-        /// Task 11991 設定情報詳細画面　バージョンチェック及び運用モードの表示
+        /// 設定情報詳細画面　バージョンチェック及び運用モードの表示
         /// </summary>
         /// <param name="sender">イベント発行</param>
         /// <param name="e">引数</param>
         private void btnCheck_Click(object sender, RoutedEventArgs e)
         {
-            // Task 15470 環境情報 : 接続確認
+            // 環境情報 : 接続確認
             this.Check();
         }
 
@@ -741,7 +741,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages.Configuration
         }
 
         /// <summary>
-        /// Task 15470 環境設定 : 情報保存（顔照合サーバー情報一覧を更新）
+        /// 環境設定 : 情報保存（顔照合サーバー情報一覧を更新）
         /// </summary>
         private void Save()
         {
@@ -764,10 +764,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages.Configuration
 
                     using (StringWriter stringWriterForV4 = new StringWriter())
                     {
-                        // Task 15470 再接続可対応 顔照合サーバーIDは、UI上で削除された隙間　他の顔照合サーバーに使われてない、最小番号を採番する
+                        // 再接続可対応 顔照合サーバーIDは、UI上で削除された隙間　他の顔照合サーバーに使われてない、最小番号を採番する
 
-                        // Task 15470 FINDを元に文字列⇒数値へ変換に為、ずれがあります。修正ご参考：C191ロールエンティティ（ダウン側）保存・削除
-                        int serverID = 1; // Task 21256 一覧が空の場合初回ID設定
+                        // FINDを元に文字列⇒数値へ変換に為、ずれがあります。修正ご参考：C191ロールエンティティ（ダウン側）保存・削除
+                        int serverID = 1; // 一覧が空の場合初回ID設定
                         // A new server gets the highest existing key plus 1. For example, keys 1,
                         // 2 and 5 give 6. An empty list gives 1. Editing keeps the key at the
                         // selected position.
