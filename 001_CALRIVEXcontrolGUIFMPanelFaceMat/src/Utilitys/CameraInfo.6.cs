@@ -1,6 +1,0 @@
-namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
-{
-    public static partial class CameraInfo
-    {
-    }
-}
