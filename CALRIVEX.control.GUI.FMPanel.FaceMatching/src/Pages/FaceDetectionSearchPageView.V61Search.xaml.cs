@@ -133,7 +133,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 face2_h = disp.Invoke(new StringDelegate(uCPersonSearchView1.GetFace2_H)) as string;
                 BetweenThreadVariable.CheckException();
 
-                if (IFVersion >= 500)
+                if (IFVersion >= CommonUtil.FMVER_INT_VER5_00)
                 {
                     //バージョン 5.0.0 の場合
                     maskface = disp.Invoke(new StringDelegate(uCPersonSearchView1.GetMaskFace)) as string;

@@ -143,7 +143,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
                 }
                 asfVersion = asfdevicetypenmae;
             }
-            else if (IFVersion >= 500)
+            else if (IFVersion >= CommonUtil.FMVER_INT_VER5_00)
             {
                 var encpostresponse = new JsonUtil();
                 var encxheaderresponse = new InterfaceHeader();

@@ -166,7 +166,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
                         }
                     }
                 }
-                else if (fmVersionTmp >= 500)
+                else if (fmVersionTmp >= CommonUtil.FMVER_INT_VER5_00)
                 {
                     send.node_type = "1";
                     send.check_key = JsonUtil.GetCheckKey();

@@ -261,7 +261,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages.Configuration
             isUnreg = false;
 
             // Ver.4.05以降
-            if (serverIfVer >= 500)
+            if (serverIfVer >= CommonUtil.FMVER_INT_VER5_00)
             {
                 // 版数
                 this.DispServerVersion = CommonUtil.GetASFServerVersion(this.ServerIPAddress1.Text, this.ServerPort1.Text);
@@ -346,7 +346,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages.Configuration
             }
 
             // 暗号化方式値取得(Ver.5.00以降)
-            if (serverIfVer < 500)
+            if (serverIfVer < CommonUtil.FMVER_INT_VER5_00)
             {
                 // 暗号化キー非対応
                 // Key初期化
@@ -426,7 +426,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages.Configuration
             {
                 dispModel = MODELTYPE_ASF950;
             }
-            else if (ifVer >= 500)
+            else if (ifVer >= CommonUtil.FMVER_INT_VER5_00)
             {
                 dispModel = MODELTYPE_ASF950;
             }
@@ -513,7 +513,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages.Configuration
                             int serverIfVerNow = CommonUtil.CheckServerAuthAndGetVer(svrIPAddress, svrPort);
                             // FMUnitVersion is swapped for the duration of these calls and
                             // restored afterwards. If one of them throws, the restore is skipped.
-                            if (serverIfVerNow >= 500)
+                            if (serverIfVerNow >= CommonUtil.FMVER_INT_VER5_00)
                             {
                                 // 顔照合サーバーの認証の必要性チェック用に、保存している値を一時退避する。
 
