@@ -56,7 +56,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
 						}
 						// Maps the server's page offset to a 1-based page number in steps of 256,
 						// e.g. 0 gives 1, 255 gives 1, 256 gives 2, 512 gives 3.
-						text2 = (text2 + 256) / 256;
+						text2 = (text2 + PageControlManage.PAGE_DATA_NO) / PageControlManage.PAGE_DATA_NO;
 						text = text2.ToString();
 					}
 					foreach (dynamic current in data.sect_result)

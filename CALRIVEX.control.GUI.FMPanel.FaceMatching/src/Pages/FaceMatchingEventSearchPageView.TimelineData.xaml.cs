@@ -40,7 +40,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                         dynamic page = data.page_num is string ? int.Parse(data.page_num) : data.page_num;
                         // This turns the result offset into a 1-based page of 256 results. For
                         // example, 0 and 255 both give page 1, and 256 gives page 2.
-                        page = (page + 256) / 256;
+                        page = (page + PageControlManage.PAGE_DATA_NO) / PageControlManage.PAGE_DATA_NO;
                         pageNum = page.ToString();
                     }
 

@@ -331,7 +331,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 
                 // The page count uses 256 rows per page. For example, 257 rows give 2 pages, 256
                 // give 1 and 0 give 0.
-                decimal pagecount = Math.Ceiling((decimal)AllData.Length / (decimal)256);
+                decimal pagecount = Math.Ceiling((decimal)AllData.Length / PageControlManage.PAGE_DATA_NO);
                 partControl.tabRelatedInfo.MaxPage = pagecount;
 
                 RTAlarmDataList[] setdata = null;

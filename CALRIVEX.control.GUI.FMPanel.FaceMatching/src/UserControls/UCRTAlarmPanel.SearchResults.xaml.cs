@@ -216,13 +216,13 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                 // A whole-number page_num is treated as a row offset and turned into a 1-based
                 // page of 256 rows. For example, 0 to 255 give page 1 and 256 gives page 2. If
                 // page_num arrives as a non-integer number, this division is not truncated.
-                pageNum = ((dynamic)pageNum + 256) / 256;
+                pageNum = ((dynamic)pageNum + PageControlManage.PAGE_DATA_NO) / PageControlManage.PAGE_DATA_NO;
 
 
                 // Page count is the total rounded up to whole pages of 256. For example, 600 rows
                 // give 3 pages. A count that is not numeric makes decimal.Parse throw, which the
                 // catch below records.
-                decimal v = Math.Ceiling(decimal.Parse(count) / (decimal)256);
+                decimal v = Math.Ceiling(decimal.Parse(count) / PageControlManage.PAGE_DATA_NO);
 
                 decimal i = Decimal.Parse(pageNum.ToString());
 

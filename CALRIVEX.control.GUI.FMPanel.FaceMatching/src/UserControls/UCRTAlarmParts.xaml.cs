@@ -569,7 +569,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     // enumerates it again, both over the same item objects.
                     foreach (RTAlarmDataList data in ieList)
                     {
-                        data.pageNo = Math.Ceiling((decimal)n / 256).ToString();
+                        data.pageNo = Math.Ceiling((decimal)n / PageControlManage.PAGE_DATA_NO).ToString();
                         n++;
                     }
                 }

@@ -92,7 +92,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
                     setPageNum = ItemDataList[0].PageNum;
                 }
                 this.uCPageControler1.textDataCount.Content = setDataCount;
-                this.uCPageControler1.MaxPageValue = Math.Ceiling(decimal.Parse(setDataCount) / 256);
+                this.uCPageControler1.MaxPageValue = Math.Ceiling(decimal.Parse(setDataCount) / PageControlManage.PAGE_DATA_NO);
                 this.uCPageControler1.IsEvent = false;
                 this.uCPageControler1.CurrentPageValue = decimal.Parse(setPageNum);
 

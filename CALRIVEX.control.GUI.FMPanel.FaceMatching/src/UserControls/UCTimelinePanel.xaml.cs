@@ -651,7 +651,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls
 
                 // Pages hold 256 items each, rounded up. Example: 600 items give 3 pages, 256 give
                 // 1, and 0 give 0.
-                decimal maxPageNum = Math.Ceiling(decimal.Parse(setDataCount) / 256);
+                decimal maxPageNum = Math.Ceiling(decimal.Parse(setDataCount) / PageControlManage.PAGE_DATA_NO);
                 decimal presentPageNum = decimal.Parse(setPageNum);
 
 

@@ -34,7 +34,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys {
 				// Page is 1-based and each page spans 256 results, so this sends the zero-based
 				// offset: page "1" gives 0, page "3" gives 512. A non-numeric page throws here and
 				// is rethrown as FaceMatchingException.
-				jsonObj.page = (int.Parse(page) * 256 - 256).ToString();
+				jsonObj.page = (int.Parse(page) * UserControls.PageControlManage.PAGE_DATA_NO - UserControls.PageControlManage.PAGE_DATA_NO).ToString();
 				if (!String.IsNullOrEmpty(sort)) { jsonObj.sort = sort; }
 				if (!String.IsNullOrEmpty(startDate)) { jsonObj.start_date = startDate; }
 				if (!String.IsNullOrEmpty(endDate)) { jsonObj.end_date = endDate; }
