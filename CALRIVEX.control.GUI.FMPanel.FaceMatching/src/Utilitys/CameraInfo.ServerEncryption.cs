@@ -120,28 +120,28 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
 
                 // Used as the version string when svr_version is absent. With the split below it
                 // yields "1.00".
-                string asfdevicetypenmae = "WV-ASF950 V1.00";
+                string svrVersion = "WV-ASF950 V1.00";
                 if (encSystemInfo.IsDefined("svr_version"))
                 {
-                    asfdevicetypenmae = encSystemInfo.svr_version;
+                    svrVersion = encSystemInfo.svr_version;
                 }
 
-                if (!string.IsNullOrEmpty(asfdevicetypenmae))
+                if (!string.IsNullOrEmpty(svrVersion))
                 {
                     // Keeps the last space-separated token without its leading V or Ver, e.g.
                     // "WV-ASF950 V1.00" gives "1.00". A value with one token is kept unchanged.
-                    var nmaearry = asfdevicetypenmae.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries);
-                    if (nmaearry.Length > 1)
+                    var versionWords = svrVersion.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries);
+                    if (versionWords.Length > 1)
                     {
-                        asfdevicetypenmae = nmaearry[nmaearry.Length - 1].TrimStart('V', 'v', 'e', 'r');
+                        svrVersion = versionWords[versionWords.Length - 1].TrimStart('V', 'v', 'e', 'r');
                     }
                 }
                 else
                 {
                     // Applies when svr_version is present but null or empty.
-                    asfdevicetypenmae = "1.00";
+                    svrVersion = "1.00";
                 }
-                asfVersion = asfdevicetypenmae;
+                asfVersion = svrVersion;
             }
             else if (IFVersion >= CommonUtil.FMVER_INT_VER5_00)
             {

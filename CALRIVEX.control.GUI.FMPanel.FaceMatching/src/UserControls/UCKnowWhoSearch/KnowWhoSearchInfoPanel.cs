@@ -127,7 +127,7 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls.UCKnowWhoSearch
         /// <summary>
         /// 顔画像クリアコマンド変数
         /// </summary>
-        private ICommand _cmdClearFaceIamge;
+        private ICommand _cmdClearFaceImage;
         /// <summary>
         /// 顔画像クリアコマンド
         /// </summary>
@@ -135,12 +135,12 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls.UCKnowWhoSearch
         {
             get
             {
-                if (this._cmdClearFaceIamge == null)
+                if (this._cmdClearFaceImage == null)
                 {
-                    this._cmdClearFaceIamge = new DelegateCommand()
+                    this._cmdClearFaceImage = new DelegateCommand()
                     { ExecuteHandler = ClearFaceImageExecute, CanExecuteHandler = ClearFaceImageCanExecute };
                 }
-                return this._cmdClearFaceIamge;
+                return this._cmdClearFaceImage;
             }
         }
 
