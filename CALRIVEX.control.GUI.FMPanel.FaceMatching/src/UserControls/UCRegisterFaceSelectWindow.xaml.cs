@@ -113,7 +113,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.UserControls {
             try {
                 //　画像一覧の選択したデータを取得
                 RefferPersonData item = (RefferPersonData)this.uCRegistFaceSelectList1.registerListview.SelectedItem;
-                if (item == null) {
+                if (item == null)
+                {
                     return;
                 }
 

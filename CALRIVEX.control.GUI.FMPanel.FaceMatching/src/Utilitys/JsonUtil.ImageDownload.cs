@@ -188,7 +188,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
             {
                 InterfaceHeader header = new InterfaceHeader();
                 header.XStatus = new string[] { FaceMatchingConst.RES_NG };
-                try { if (objRes != null) objRes.Close(); } catch { }
+                if (objRes != null)
+                {
+                    objRes.Close();
+                }
 
                 // The certificate check records cv.customSslPolicyError, which is mapped to an
                 // error code here. Any other failure gives status NG with XErrorCode left null.
@@ -412,7 +415,10 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Utilitys
 
 
 
-                try { if (objRes != null) objRes.Close(); } catch { }
+                if (objRes != null)
+                {
+                    objRes.Close();
+                }
                 err = new ErrResult(0, header);
 
                 Trace.WriteLine("Exception :JsonUtil GetIamgeByJson " + ex.InnerException);
