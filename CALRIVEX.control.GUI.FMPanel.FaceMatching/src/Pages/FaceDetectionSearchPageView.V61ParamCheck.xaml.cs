@@ -194,8 +194,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages {
 
 		/// <summary>
 		/// Fields are read at fixed offsets and everything after position 20 is taken as
-		/// milliseconds, capped at 999, so ".5" gives 5 ms rather than 500; a result of 0 still rounds up. Any
-		/// parse failure returns DateTime.MinValue instead of throwing.
+		/// milliseconds, capped at 999, so ".5" gives 5 ms rather than 500; a result of 0 still
+		/// rounds up. Any parse failure returns DateTime.MinValue instead of throwing.
 		/// </summary>
 		private DateTime GetDateTimeWithMSec(string srcDttm) {
 			DateTime dttm = DateTime.MinValue;

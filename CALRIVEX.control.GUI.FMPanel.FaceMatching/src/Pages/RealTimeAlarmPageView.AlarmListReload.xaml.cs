@@ -36,8 +36,8 @@ namespace CALRIVEX.control.GUI.FMPanel.FaceMatching.Pages
                 string strLogContent = json.CreateJsonForRTAlarm("1", null, null, null, search_info_id, null, null);
                 string result = FaceMatchingConst.RES_OK;
                 // The shared unit version is overwritten per unit inside the loop so each request
-                // is built for that unit's server version; it is restored after the loop, even if the
-                // loop throws.
+                // is built for that unit's server version; it is restored after the loop, even if
+                // the loop throws.
                 int backup = CommonUtil.SettingNotifyItem.FMUnitVersion;
                 List<Entity> fmunits = Sdk.GetEntity(EntityType.FMUnit);
                 List<object> dataMain = new List<object>();
